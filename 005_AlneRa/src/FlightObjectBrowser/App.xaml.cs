@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FlightObjectBrowser
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+
+namespace AlneRa
+{
+    /// <summary>
+    /// User-scoped settings kept between runs; OutputTextureFormat is stored under the key
+    /// "OutputTextureFormat".
+    /// </summary>
+    internal class NewContentSettings : ApplicationSettingsBase
+    {
+        [UserScopedSetting()]
+        [DefaultSettingValue("")]
+        public LiverySettings.OutputTextureFormat OutputTextureFormat
+        {
+            get
+            {
+                return ((LiverySettings.OutputTextureFormat)(this["OutputTextureFormat"]));
+            }
+            set
+            {
+                this["OutputTextureFormat"] = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.IO;
+
+namespace AlneRa
+{
+	class DirectoryFileEntry : FileEntry
+	{
+		internal DirectoryFileEntry(DirectoryFileMapping parent, string relativePath)
+		{
+			this.parent = parent;
+			this.MappingRelativePath = relativePath;
+		}
+
+		internal override Stream OpenFile()
+		{
+			// The stored relative path uses backslashes, so it combines directly with the folder's
+			// physical path.
+			return File.OpenRead(Path.Combine(((DirectoryFileMapping)parent).physicalPath, MappingRelativePath));
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using MySql.Data.MySqlClient;
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Text;
+
+namespace AlneRa
+{
+    public struct LiveID
+    {
+        long id;
+
+        public static implicit operator Int64(LiveID id)
+        {
+            return id.id;
+        }
+
+        public static implicit operator LiveID(Int64 val)
+        {
+            return new LiveID { id = val };
+        }
+
+    }
+    public class LiveProfile
+    {
+
+        public string Username { get; private set; }
+        public LiveID LiveID { get; private set; }
+        public Boolean Online { get; private set; }
+        public List<LiveID> Friends { get; private set; }
+
+        internal LiveProfile() { }
+
+        static internal LiveProfile Login(MySqlConnection connection, string username,string password)
+        {
+            using (MySqlCommand sql = new MySqlCommand("SELECT * FROM LiveProfile WHERE Username=@username", connection))
+            {
+                sql.Parameters.AddWithValue("@username", username);
+                using (MySqlDataReader r = sql.ExecuteReader())
+                {
+                    var enc = new System.Text.ASCIIEncoding();
+                    if (!r.Read() || enc.GetString((byte[])r["password"]) != password) {
+                        throw new Exception("Unknown username/password");
+                    }
+                    return new LiveProfile
+                    {
+                        LiveID = (long)r["LiveID"],
+                        Username = (string)r["Username"]
+                    };
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace AlneRa
+{
+    /// <summary>
+    /// Thrown by every ConnectionManager request method when IsConnected is false at the moment of
+    /// the call.
+    /// </summary>
+    public class NotConnectedException : Exception
+    {
+        public NotConnectedException() : base("No connection to the Flight process")
+        { }
+    }
+}
