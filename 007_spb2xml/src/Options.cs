@@ -10,7 +10,7 @@ namespace spb2xml
 		/// <summary>
 		/// When left unset, the symbol files come from the installed simulator.
 		/// </summary>
-		[Option('s', "symbolSearchPath", Description = "Path to the directory containing the simprop symbols to use.  Default: Use the symbol files from the Flight installation.")]
+		[Option('s', "symbolSearchPath", Required = false, Description = "Path to the directory containing the simprop symbols to use.  Default: Use the symbol files from the Flight installation.")]
 		public string SymbolSearchPath
 		{
 			get;

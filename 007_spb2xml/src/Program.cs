@@ -19,17 +19,17 @@ namespace spb2xml
 			// Matching is ordinal and case-sensitive, so "2XML" falls through to usage.
 			if (options.Mode.Equals("2xml"))
 			{
-				PropertySet.Load(symbols, options.Input).Save(options.Output, Format.Xml);
+				PropertySet.Load(symbols, options.Input).Save(options.Output, Format.XML);
 				return;
 			}
 			if (options.Mode.Equals("2spb"))
 			{
-				PropertySet.Load(symbols, options.Input).Save(options.Output, Format.Flight);
+				PropertySet.Load(symbols, options.Input).Save(options.Output, Format.FlightBinary);
 				return;
 			}
 			if (options.Mode.Equals("2fsx_spb"))
 			{
-				PropertySet.Load(symbols, options.Input).Save(options.Output, Format.Fsx);
+				PropertySet.Load(symbols, options.Input).Save(options.Output, Format.FSXBinary);
 				return;
 			}
 			// Reached only when no mode matched; nothing is read or written.

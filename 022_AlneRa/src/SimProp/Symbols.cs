@@ -103,8 +103,8 @@ namespace AlneRa.SimProp
                 UriBuilder uri = new UriBuilder(Assembly.GetExecutingAssembly().CodeBase);
                 String path = Uri.UnescapeDataString(uri.Path);
 
-                String flightSymbols = Path.Combine(Path.GetDirectoryName(path), "SimPropSymbols\\Flight");
-                String toolkitSymbols = Path.Combine(Path.GetDirectoryName(path), "SimPropSymbols\\Toolkit");
+                String flightSymbols = Path.Combine(Path.GetDirectoryName(path), "SimPropSymbols", "Flight");
+                String toolkitSymbols = Path.Combine(Path.GetDirectoryName(path), "SimPropSymbols", "Toolkit");
                 return flightSymbols + ';' + toolkitSymbols;
             }
         }
