@@ -781,7 +781,7 @@ namespace AlneRa
 
                     if (!File.Exists(compiledContentPath) && !File.Exists(compiledDependenciesPath))
                     {
-                        PropertySet doc = PropertySet.CreateDocument();
+                        PropertySet doc = PropertySet.CreateDocument(null);
                         doc.CreateChildProperty("DLC.CompiledContent\\ContentID").String = addon.AddonPackage.ID.ToString();
                         foreach (var dependency in addon.AddonPackage.Dependencies)
                         {
