@@ -321,7 +321,7 @@ namespace AlneRa
 
         private void Click_About(object sender, RoutedEventArgs e)
         {
-            var dlg = new AlneRa.Controls.About("Flight Addon Builder");
+            var dlg = new AlneRa.About("Flight Addon Builder");
             dlg.ShowDialog();
         }
 

@@ -356,7 +356,7 @@ namespace AlneRa
 
         private void Click_About(object sender, RoutedEventArgs e)
         {
-            var dialog = new Controls.About("Flight Asset Viewer");
+            var dialog = new About("Flight Asset Viewer");
             dialog.ShowDialog();
         }
 
