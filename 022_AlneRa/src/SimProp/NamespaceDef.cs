@@ -80,7 +80,8 @@ namespace AlneRa.SimProp
                 PropertySetDef setDef = (PropertySetDef)item.Value;
                 if (setDef.propertyNames == null)
                     continue;
-                foreach(string propertyName in setDef.propertyNames)
+                // A set based on an included set already holds the base's resolved ids.
+                foreach(string propertyName in setDef.propertyNames.Skip(setDef.properties.Count))
                 {
                     Guid nameGuid = LookupSymbolIDByName(propertyName);
                     if (nameGuid != Guid.Empty)

@@ -158,7 +158,7 @@ namespace AlneRa.SimProp {
 
 			switch(this.def.Type.Type) {
 			case Type.Guid:					data = new Guid[1]; break;
-			case Type.Filetime:				data = new DateTime[1]; break;
+			case Type.Filetime:				data = new DateTime[] { DateTime.FromFileTimeUtc(0) }; break;
 			case Type.Byte4:				data = new byte[4]; break;
 			case Type.Enum: case Type.Bool: case Type.Long: case Type.ULong:
 											data = new int[1]; break;
@@ -222,7 +222,7 @@ namespace AlneRa.SimProp {
 			case Type.Long4:
 			case Type.ULong:
 				int[] ia = (int[])data;
-				text = string.Join(",", ia.Select(n => n.ToString()).ToArray());
+				text = string.Join(",", ia.Select(n => def.Type.Type == Type.ULong ? ((uint)n).ToString() : n.ToString()).ToArray());
 				break;
 			case Type.Filetime:
 				DateTime dt = ((DateTime[])data)[0];
@@ -271,9 +271,9 @@ namespace AlneRa.SimProp {
 				}
 				xr.MoveToElement();
 			}
-			// An attribute already holds its value; an element's text is read with
-			// ReadElementString, which advances the reader.
-			string text = (xr.HasValue ? xr.Value : xr.ReadElementString());
+			// An attribute already holds its value; an element's text is read with ReadString,
+			// which leaves the reader on the element's end tag for the caller's next Read.
+			string text = (xr.HasValue ? xr.Value : xr.ReadString());
 			switch(def.Type.Type) {
 			case Type.Byte4:
 				Byte = text.Split(',').Select(n => Convert.ToByte(n)).ToArray();
@@ -294,7 +294,7 @@ namespace AlneRa.SimProp {
 			case Type.Long3:
 			case Type.Long4:
 			case Type.ULong:
-				Int = text.Split(',').Select(n => Convert.ToInt32(n)).ToArray();
+				Int = text.Split(',').Select(n => def.Type.Type == Type.ULong ? (int)Convert.ToUInt32(n) : Convert.ToInt32(n)).ToArray();
 				break;
 			case Type.Float:
 			case Type.Float2:
@@ -431,7 +431,7 @@ namespace AlneRa.SimProp {
 				bw.Write(Guid.ToByteArray());
 				break;
 			case Type.String:
-				byte[] bytes = System.Text.Encoding.UTF8.GetBytes((string)data);
+				byte[] bytes = System.Text.Encoding.UTF8.GetBytes((string)data ?? "");
 				// The written length includes the terminator byte, matching len - 1 in
 				// ReadBinaryData.
 				bw.Write((Int32)bytes.Length + 1);

@@ -885,15 +885,14 @@ namespace AlneRa.SimProp
 
         internal void ReadXML(Symbols symbols, XmlTextReader xr)
         {
-            // A prefixed name switches namespaceDef for the rest of this element. Unprefixed names
-            // that follow resolve in the namespace of the last prefix seen.
-            NamespaceDef namespaceDef = this.def.namespaceDef;
-
+            // A prefixed name resolves in the namespace it names; unprefixed names resolve in this
+            // set's namespace.
             // Depth is recorded while the reader is on the start element, so the matching
             // EndElement has the same depth and ends this set.
             int depth = xr.Depth;
             while (xr.MoveToNextAttribute())
             {
+                NamespaceDef namespaceDef = this.def.namespaceDef;
                 string[] parts = xr.LocalName.Split('.');
                 string localName;
                 if (parts.Length > 1)
@@ -933,6 +932,7 @@ namespace AlneRa.SimProp
                     {
                         case XmlNodeType.Element:
                             {
+                                NamespaceDef namespaceDef = this.def.namespaceDef;
                                 string[] parts = xr.LocalName.Split('.');
                                 string localName;
                                 if (parts.Length > 1)

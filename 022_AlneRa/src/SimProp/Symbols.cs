@@ -177,9 +177,11 @@ namespace AlneRa.SimProp
                 throw new Exception("Trying to parse a file that has already been loaded: " + filename);
             }
 
-            Stream symbolFileStream = symbolIncludeFunctor(filename);
-            // The stream opened by symbolIncludeFunctor is never closed here.
-            XDocument symbolSet = XDocument.Load(symbolFileStream);
+            XDocument symbolSet;
+            using (Stream symbolFileStream = symbolIncludeFunctor(filename))
+            {
+                symbolSet = XDocument.Load(symbolFileStream);
+            }
 
             foreach (var typedefElement in symbolSet.Descendants("TypeDef"))
             {
