@@ -60,7 +60,7 @@ namespace AlneRa
             if (!String.IsNullOrEmpty(steamPath))
             {
                 // Find location of steam folder with Flight
-                string steamManifestPath = Path.Combine(steamPath, "steamapps\\appmanifest_203850.acf");
+                string steamManifestPath = Path.Combine(steamPath, "steamapps", "appmanifest_203850.acf");
 
                 session.Log(String.Format("Looking for location of Flight.exe in {0}...", steamManifestPath));
 
@@ -107,7 +107,7 @@ namespace AlneRa
                                 {
                                     // Here installdir holds only a folder name, so it is made
                                     // absolute under steamapps\common of the Steam root.
-                                    flightPath = Path.Combine(steamPath, "steamapps\\common", match.Groups["InstallPath"].Value.Replace("\\\\", "\\"));
+                                    flightPath = Path.Combine(steamPath, "steamapps", "common", match.Groups["InstallPath"].Value.Replace("\\\\", "\\"));
                                     break;
                                 }
                             }
@@ -119,7 +119,7 @@ namespace AlneRa
                         {
                             // This default is not checked here; the Flight.exe test below decides
                             // whether the registry fallbacks still run.
-                            flightPath = Path.Combine(steamPath, "steamapps\\common\\microsoft flight");
+                            flightPath = Path.Combine(steamPath, "steamapps", "common", "microsoft flight");
                         }
                     }
                 }
@@ -211,7 +211,7 @@ namespace AlneRa
 
                 if (!String.IsNullOrEmpty(dlcPath))
                 {
-                    dlcPath = Path.Combine(dlcPath, "4d5308d2\\00000002");
+                    dlcPath = Path.Combine(dlcPath, "4d5308d2", "00000002");
                 }
             }
             catch (Exception ex)
@@ -224,7 +224,7 @@ namespace AlneRa
                     Registry.CurrentUser.CreateSubKey("Software\\Classes\\SOFTWARE\\Microsoft\\XLive", RegistryKeyPermissionCheck.ReadWriteSubTree)
                         .SetValue("DLCBasePath", defaultDlcPath);
 
-                    dlcPath = Path.Combine(defaultDlcPath, "4d5308d2\\00000002");
+                    dlcPath = Path.Combine(defaultDlcPath, "4d5308d2", "00000002");
                 }
                 catch(Exception ex2)
                 {
@@ -347,7 +347,7 @@ namespace AlneRa
         {
             // If Alaska DLC is installed, make sure the original FileLocator.config
             // is restored so that Flight doesn't flip out
-            var alaskaDlcFileLocatorPath = Path.Combine(session["FLIGHTDLCFOLDER"], "a956054769629e09f0159d73dbf23b351f59b859\\Content\\FileLocator.config");
+            var alaskaDlcFileLocatorPath = Path.Combine(session["FLIGHTDLCFOLDER"], "a956054769629e09f0159d73dbf23b351f59b859", "Content", "FileLocator.config");
 
             // Nothing is changed unless this DLC's FileLocator.config exists.
             if (File.Exists(alaskaDlcFileLocatorPath))
@@ -356,6 +356,7 @@ namespace AlneRa
                 doc.Load(alaskaDlcFileLocatorPath);
 
                 bool foundBackup = false;
+                XmlNode importNode = null;
 
                 var importNodes = doc.SelectNodes("FileLocator/Import/@Path");
 
@@ -366,6 +367,7 @@ namespace AlneRa
                     if (node.Value.Equals(@"..\..\FileLocator.config", StringComparison.OrdinalIgnoreCase))
                     {
                         foundBackup = true;
+                        importNode = ((XmlAttribute)node).OwnerElement;
                         break;
                     }
                 }
@@ -383,8 +385,6 @@ namespace AlneRa
                     {
                         // Remove the import node
                         XmlNode root = doc.SelectSingleNode("FileLocator");
-
-                        XmlNode importNode = root.SelectSingleNode("Import");
 
                         if (importNode != null)
                         {
@@ -481,7 +481,7 @@ namespace AlneRa
             {
                 // The match is on the trailing DLC subpath only, so an import to an older DLC base
                 // is repointed instead of a second one being added.
-                if (node.Value.EndsWith("4d5308d2\\00000002\\FileLocator.config", StringComparison.OrdinalIgnoreCase))
+                if (node.Value.EndsWith(Path.Combine("4d5308d2", "00000002", "FileLocator.config"), StringComparison.OrdinalIgnoreCase))
                 {
                     importNode = node;
                     break;
