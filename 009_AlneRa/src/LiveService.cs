@@ -55,8 +55,8 @@ namespace AlneRa
 
         DBInfo[] databases = new DBInfo[]
         {
-            new DBInfo() { address = "db-approved.live-host.example", database = "flive", username = "DB_USERNAME_APPROVED", password = "DB_PASSWORD" },
-            new DBInfo() { address = "db-pending.live-host.example", database = "flightlive", username = "DB_USERNAME_PENDING", password = "DB_PASSWORD" },
+            new DBInfo() { address = Properties.Settings.Default.ApprovedDatabaseHost, database = "flive", username = "DB_USERNAME_APPROVED", password = "DB_PASSWORD" },
+            new DBInfo() { address = Properties.Settings.Default.PendingDatabaseHost, database = "flightlive", username = "DB_USERNAME_PENDING", password = "DB_PASSWORD" },
         };
 
         enum DatabaseType
@@ -105,8 +105,9 @@ namespace AlneRa
         {
             lock (this)
             {
-                if (connections[(int)dbType] == null)
+                if (connections[(int)dbType] == null || dbType == DatabaseType.ApprovedWriteable)
                 {
+                    connections[(int)dbType]?.Close();
                     DBInfo db;
                     if (dbType == DatabaseType.ApprovedWriteable)
                     {
@@ -135,14 +136,14 @@ namespace AlneRa
                     switch (ex.Number)
                     {
                         case 0:
-                            MessageBox.Show("Cannot connect to server.  Contact administrator");
+                            ShowMessage("Cannot connect to server.  Contact administrator");
                             break;
 
                         case 1045:
-                            MessageBox.Show("Invalid username/password, please try again");
+                            ShowMessage("Invalid username/password, please try again");
                             break;
                     }
-                    return null;
+                    throw;
                 }
             }
         }
@@ -160,7 +161,7 @@ namespace AlneRa
                 }
                 catch (MySqlException ex)
                 {
-                    MessageBox.Show(ex.Message);
+                    ShowMessage(ex.Message);
                     return false;
                 }
             }
@@ -289,7 +290,7 @@ namespace AlneRa
             {
                 using (WebResponse resp = req.GetResponse())
                 {
-                    return resp.ContentLength != 0;
+                    return resp.ContentLength > 0;
                 }
             }
             catch (WebException)
@@ -298,12 +299,28 @@ namespace AlneRa
             }
         }
 
+        // The WPF calls (JpegBitmapDecoder here, MessageBox in ShowMessage) stand in methods of their own, so the
+        // methods that call them also compile where WPF can't load (Mono) and run up to that call.
+        static void CheckImageSize(Stream fileStream, int expectedWidth, int expectedHeight)
+        {
+            JpegBitmapDecoder Decoder = new JpegBitmapDecoder(fileStream, BitmapCreateOptions.None, BitmapCacheOption.None);
+            var previewSize = Decoder.Frames[0];
+            if (previewSize.PixelWidth != expectedWidth || previewSize.PixelHeight != expectedHeight)
+                throw new Exception(string.Format("Image size is not correct, should be {2}x{3}, but it is {0}x{1}",
+                    Decoder.Frames[0].PixelWidth, Decoder.Frames[0].PixelHeight, expectedWidth, expectedHeight));
+        }
+
+        static void ShowMessage(string message)
+        {
+            MessageBox.Show(message);
+        }
+
         void UploadImageToPendingWebServerPath(string localPath, int expectedWidth, int expectedHeight, string serverRelativePath, out uint crcPicture)
         {
-            var httpAddress = "http://www.content-host.example/FlightLiveCDN";
-            var ftpPath = "ftp://ftp.content-host.example/" + serverRelativePath;
+            var httpAddress = "http://" + Properties.Settings.Default.HttpHost + "/FlightLiveCDN";
+            var ftpPath = "ftp://" + Properties.Settings.Default.FtpHost + "/" + serverRelativePath;
             var httpApprovedWebPath = httpAddress + "/" + serverRelativePath;
-            var httpPendingWebPath = "http://www.content-host.example/PENDING_REVIEW_PATH" + "/" + serverRelativePath;
+            var httpPendingWebPath = "http://" + Properties.Settings.Default.HttpHost + httpPendingReviewPath + "/" + serverRelativePath;
 
             if (!File.Exists(localPath))
                 throw new FileNotFoundException("File doesn't exist", localPath);
@@ -313,11 +330,7 @@ namespace AlneRa
 
             using (FileStream fileStream = File.OpenRead(localPath))
             {
-                JpegBitmapDecoder Decoder = new JpegBitmapDecoder(fileStream, BitmapCreateOptions.None, BitmapCacheOption.None);
-                var previewSize = Decoder.Frames[0];
-                if (previewSize.PixelWidth != expectedWidth || previewSize.PixelHeight != expectedHeight)
-                    throw new Exception(string.Format("Image size is not correct, should be {2}x{3}, but it is {0}x{1}",
-                        Decoder.Frames[0].PixelWidth, Decoder.Frames[0].PixelHeight, expectedWidth, expectedHeight));
+                CheckImageSize(fileStream, expectedWidth, expectedHeight);
 
                 fileStream.Seek(0, SeekOrigin.Begin);
                 byte[] data = new byte[fileStream.Length];
@@ -340,7 +353,7 @@ namespace AlneRa
 
         public void AddMessageOfTheDay(string title, string contents, string linkURL, string picturePath, byte priority, ulong offerId)
         {
-            var httpAddress = "http://www.content-host.example/FlightLiveCDN";
+            var httpAddress = "http://" + Properties.Settings.Default.HttpHost + "/FlightLiveCDN";
             var pngFilename = Path.GetFileName(picturePath);
 
             uint crcPicture;
@@ -411,7 +424,7 @@ namespace AlneRa
                 if (aerocacheId == Guid.Empty)
                     aerocacheId = Guid.NewGuid();
 
-                var httpAddress = "http://www.content-host.example/FlightLiveCDN/Aerocache";
+                var httpAddress = "http://" + Properties.Settings.Default.HttpHost + "/FlightLiveCDN/Aerocache";
                 var previewImageFilename = aerocacheId + "_preview.jpg";
                 var thumbnailFilename = aerocacheId + "_thumbnail.jpg";
 
@@ -454,8 +467,11 @@ namespace AlneRa
 
         public void Login(string username, string password)
         {
-            var connection = OpenConnection();
-            CurrentUser = LiveProfile.Login(connection, username, password);
+            lock (this)
+            {
+                var connection = OpenConnection();
+                CurrentUser = LiveProfile.Login(connection, username, password);
+            }
         }
     }
 
