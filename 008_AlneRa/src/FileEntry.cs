@@ -12,8 +12,8 @@ namespace AlneRa
 			get
 			{
 				// Combines the mapping's virtual prefix with the relative path, such as "a" plus
-				// "b\c.x" giving "a\b\c.x".
-				return Path.Combine(parent.virtualPath, MappingRelativePath);
+				// "b\c.x" giving "a\b\c.x"; virtual paths keep backslashes on every platform.
+				return Path.Combine(parent.virtualPath, MappingRelativePath).Replace(Path.DirectorySeparatorChar, '\\');
 			}
 		}
 

@@ -108,6 +108,12 @@ namespace AlneRa
 		{
 			var addonList = DLCManager.Instance.InstalledAddons;
 
+			// The previous index's paks are closed, so an uninstalled add-on's folder can be
+			// deleted.
+			if (fileMappings != null)
+				foreach (var pak in fileMappings.OfType<PakFileMapping>())
+					pak.file.Dispose();
+
 			// The new list is assigned to the field at once. Concurrent readers can therefore see
 			// a partly built list.
 			fileMappings = new List<FileMapping>();
@@ -181,8 +187,8 @@ namespace AlneRa
 		{
 
 			// Escapes the pattern, then turns * into .* and ? into a single character. The regex
-			// has no anchors, so a pattern can match in the middle of a path.
-			return Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".");
+			// matches a whole virtual path or a folder prefix of one; an empty pattern matches all.
+			return "^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + (pattern.Length > 0 ? @"(\\|$)" : "");
 		}
 
 
@@ -218,8 +224,8 @@ namespace AlneRa
 		{
 			foreach (FileMapping fileMapping in fileMappings)
 			{
-				// Walk through filemappings matching virtualPath
-				if (String.Compare(virtualPath, 0, fileMapping.virtualPath, 0, fileMapping.virtualPath.Length, true) == 0)
+				// Walk through filemappings whose prefix, with its separator, starts virtualPath
+				if (String.Compare(virtualPath, 0, fileMapping.virtualPath + "\\", 0, fileMapping.virtualPath.Length + 1, true) == 0)
 				{
 					// Skips the prefix and the separator after it. For prefix "a" and path
 					// "a\b.x", this gives "b.x".

@@ -15,7 +15,7 @@ namespace AlneRa
 			this.physicalPath = physicalPath;
 			this.virtualPath = virtualPath;
 			// The archive opens when the mapping is built and stays open for the entries to read
-			// from.
+			// from, until FileLocator.Refresh replaces the mapping.
 			this.file = ZipFile.Read(this.physicalPath);
 		}
 

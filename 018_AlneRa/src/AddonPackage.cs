@@ -549,7 +549,7 @@ namespace AlneRa
 
                 foreach (var file in output)
                 {
-                    var path = Path.Combine(contentPath, file.Key);
+                    var path = Path.Combine(contentPath, file.Key.Replace('\\', Path.DirectorySeparatorChar));
 
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
 
@@ -560,7 +560,7 @@ namespace AlneRa
                         File.Copy((file.Value as System.IO.FileStream).Name, path);
                     }
                     else {
-                        using (var fs = File.OpenWrite(path))
+                        using (var fs = File.Create(path))
                             file.Value.CopyTo(fs);
                     }
                     // Closing here releases the temp file so the finally block can delete it.

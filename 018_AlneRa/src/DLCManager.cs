@@ -213,18 +213,18 @@ namespace AlneRa
                     foreach (XmlNode content in xmlDocument.SelectNodes("FileLocator/Import/@Path"))
                     {
                         //The Hardware Folder will have a <folder guid>\HardwareFileLocator.config
-                        var id = new ContentID(Path.GetDirectoryName(Path.GetDirectoryName(content.Value)));
+                        var id = new ContentID(Path.GetDirectoryName(Path.GetDirectoryName(content.Value.Replace('\\', Path.DirectorySeparatorChar))));
                         enabledAddonIDs.Add(id);
                     }
                 }
 
                 foreach (var folder in Directory.EnumerateDirectories(Configurator.Instance.FlightDLCFolder))
                 {
-                    if (File.Exists(Path.Combine(folder, @"Content\AddonDescription.xml")))
+                    if (File.Exists(Path.Combine(folder, "Content", "AddonDescription.xml")))
                     {
                         try
                         {
-                            var package = new AddonPackage(Path.Combine(folder, @"Content\AddonDescription.xml"));
+                            var package = new AddonPackage(Path.Combine(folder, "Content", "AddonDescription.xml"));
                             var addon = new InstalledAddon { Enabled = false, AddonPackage = package };
                             addon.Enabled = enabledAddonIDs.Contains(addon.AddonPackage.ID);
                             addon.PropertyChanged += OnAvailableAddonPropertyChanged;
@@ -433,7 +433,7 @@ namespace AlneRa
                             //Write the content.xml file ourselves.
                             var newAddon = new AddonPackage(Path.Combine(dlcPath, "content.xbx"));
 
-                            using (var fileStream = File.OpenWrite(Path.Combine(dlcPath, @"Content\AddonDescription.xml")))
+                            using (var fileStream = File.Create(Path.Combine(dlcPath, "Content", "AddonDescription.xml")))
                             {
                                 newAddon.WriteAddonDescriptionXML(fileStream);
                             }
@@ -776,8 +776,8 @@ namespace AlneRa
                 /// Create the Content.spb if needed on all enabled third party addons.
                 foreach (var addon in InstalledAddons.Where(x => x.Enabled && x.AddonPackage.IsThirdPartyAddon))
                 {
-                    var compiledContentPath = Path.Combine(Configurator.Instance.FlightDLCFolder, addon.AddonPackage.ID.ToString(), @"Content\Content.spb");
-                    var compiledDependenciesPath = Path.Combine(Configurator.Instance.FlightDLCFolder, addon.AddonPackage.ID.ToString(), @"Content\Dependencies.spb");
+                    var compiledContentPath = Path.Combine(Configurator.Instance.FlightDLCFolder, addon.AddonPackage.ID.ToString(), "Content", "Content.spb");
+                    var compiledDependenciesPath = Path.Combine(Configurator.Instance.FlightDLCFolder, addon.AddonPackage.ID.ToString(), "Content", "Dependencies.spb");
 
                     if (!File.Exists(compiledContentPath) && !File.Exists(compiledDependenciesPath))
                     {
