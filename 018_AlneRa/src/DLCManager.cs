@@ -176,6 +176,19 @@ namespace AlneRa
         }
         public event PropertyChangedEventHandler PropertyChanged;
 
+        // Message boxes and dialogs are shown from lambdas passed here: a method that names a WPF
+        // type fails as a whole where WPF is absent (Mono), so the methods around them still run
+        // as long as they show nothing.
+        private static void Ui(Action show)
+        {
+            show();
+        }
+
+        private static bool Ui(Func<bool> ask)
+        {
+            return ask();
+        }
+
         /// <summary>
         /// Walks the known Flight DLC directories, locates all known addons and updates the list.
         /// </summary>
@@ -373,11 +386,11 @@ namespace AlneRa
                 using (var readmeStream = readme.OpenReader())
                 {
                     bool? result = null;
-                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    Ui(() => Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         var dlg = new RTFViewerDialog(readmeStream, true);
                         result = dlg.ShowDialog();
-                    }));
+                    })));
                     if (result == null || !result.Value)
                         return false;
                 }
@@ -413,7 +426,7 @@ namespace AlneRa
                             StringBuilder sb = new StringBuilder(255);
                             if(GetPrivateProfileString("All", "ContentID", "", sb, sb.Capacity, tempFilename) == 0)
                             {
-                                MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error);                            
+                                Ui(() => MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error));
                                 return;
                             }
                             newlyInstalledContentID = new ContentID(sb.ToString());
@@ -422,7 +435,7 @@ namespace AlneRa
                             String dlcPath = Path.Combine(Configurator.Instance.FlightDLCFolder, newlyInstalledContentID.ToString());
                             if (addonCab.GetFiles().Any(f => !IsPathInsideFolder(dlcPath, Path.Combine(f.Path ?? "", f.Name))))
                             {
-                                MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error);
+                                Ui(() => MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error));
                                 return;
                             }
                             Directory.CreateDirectory(dlcPath);
@@ -459,7 +472,7 @@ namespace AlneRa
                             }
                             catch (Exception)
                             {
-                                MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error);
+                                Ui(() => MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error));
                                 return;
                             }
                             newlyInstalledContentID = newAddon.ID;
@@ -471,7 +484,7 @@ namespace AlneRa
 
                             if (downloadedPackageContents.Entries.Any(x => !IsPathInsideFolder(dlcPath, x.FileName)))
                             {
-                                MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error);
+                                Ui(() => MessageBox.Show("Failed to install addon.  The addon is most likely in an unexpected format", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error));
                                 return;
                             }
 
@@ -480,10 +493,10 @@ namespace AlneRa
                             {
                                 if (existingInstalledAddon.AddonPackage.Version >= newAddon.Version)
                                 {
-                                    MessageBox.Show("The same or newer version of this addon is already installed.", "Addon Install Failed", MessageBoxButton.OK, MessageBoxImage.Error);
+                                    Ui(() => MessageBox.Show("The same or newer version of this addon is already installed.", "Addon Install Failed", MessageBoxButton.OK, MessageBoxImage.Error));
                                     return;
                                 }
-                                if (MessageBoxResult.OK != MessageBox.Show("The addon you are installing is a newer version of an existing addon.  If you continue it will uninstall the old version first.", "Newer Version of Addon", MessageBoxButton.OKCancel, MessageBoxImage.Information))
+                                if (Ui(() => MessageBoxResult.OK != MessageBox.Show("The addon you are installing is a newer version of an existing addon.  If you continue it will uninstall the old version first.", "Newer Version of Addon", MessageBoxButton.OKCancel, MessageBoxImage.Information)))
                                 {
                                     return;
                                 }
@@ -492,7 +505,7 @@ namespace AlneRa
                             //Make sure they agree to the Readme associated with this package
                             if (!PromptAcceptReadmeOrLicense(downloadedPackageContents))
                             {
-                                MessageBox.Show("Failed to install addon.  License was not accepted", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error);
+                                Ui(() => MessageBox.Show("Failed to install addon.  License was not accepted", "Could not install addon.", MessageBoxButton.OK, MessageBoxImage.Error));
                                 return;
                             }
 
@@ -604,7 +617,7 @@ namespace AlneRa
                 {
                     //ask the user if they want to disable the addons.
                     String question = "Other enabled addons depend on " + addon.AddonPackage.Name + ".  Uninstalling this addon requires disabling the other addons.  Would you like to continue?";
-                    if (silent || MessageBoxResult.Yes == MessageBox.Show(question, "Dependencies", MessageBoxButton.YesNo, MessageBoxImage.Information))
+                    if (silent || Ui(() => MessageBoxResult.Yes == MessageBox.Show(question, "Dependencies", MessageBoxButton.YesNo, MessageBoxImage.Information)))
                     {
                         foreach (var id in addonsEnabledOrDisabled)
                         {
@@ -634,7 +647,7 @@ namespace AlneRa
             }
             catch (IOException e)
             {
-                MessageBox.Show("Failed to completely uninstall addon.  Some files may have been uninstalled properly.  " + e.Message);
+                Ui(() => MessageBox.Show("Failed to completely uninstall addon.  Some files may have been uninstalled properly.  " + e.Message));
                 return;
             }
             finally
@@ -711,10 +724,10 @@ namespace AlneRa
                 {
                     addon.Enabled = false;
 
-                    if (MessageBoxResult.No == MessageBox.Show(addon.AddonPackage.Name + " depends on other addons that are not installed.  The addon cannot be enabled until it's dependencies are installed and enabled.  Would you like to download and install them now?",
+                    if (Ui(() => MessageBoxResult.No == MessageBox.Show(addon.AddonPackage.Name + " depends on other addons that are not installed.  The addon cannot be enabled until it's dependencies are installed and enabled.  Would you like to download and install them now?",
                         "Missing Dependencies",
                         MessageBoxButton.YesNo,
-                        MessageBoxImage.Warning))
+                        MessageBoxImage.Warning)))
                     {
                         return;
                     }
@@ -738,7 +751,7 @@ namespace AlneRa
                         "Other enabled addons depend on " + addon.AddonPackage.Name + ".  Would you like to disable them as well?");
 
                     ignoreAddonEnableChanges = true;
-                    if (MessageBoxResult.Yes == MessageBox.Show(question, "Dependencies", MessageBoxButton.YesNo, MessageBoxImage.Information))
+                    if (Ui(() => MessageBoxResult.Yes == MessageBox.Show(question, "Dependencies", MessageBoxButton.YesNo, MessageBoxImage.Information)))
                     {
                         foreach (var id in addonsToEnableOrDisable)
                         {
@@ -856,7 +869,7 @@ namespace AlneRa
             }
             catch(IOException e)
             {
-                MessageBox.Show("Failed to enable\\disable addon(s).  Make sure Microsoft Flight is not running.  " + e.Message);
+                Ui(() => MessageBox.Show("Failed to enable\\disable addon(s).  Make sure Microsoft Flight is not running.  " + e.Message));
                 Refresh();
             }
         }

@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Ionic.Zip;
 using Xunit;
 
 namespace AlneRa.Tests
@@ -25,6 +30,98 @@ namespace AlneRa.Tests
             Assert.Equal("Microsoft Flight Core Content", addons[0].AddonPackage.Name);
             Assert.Equal("Sample Addon", DLCManager.Instance.GetAddon(new ContentID(SampleAddonID)).AddonPackage.Name);
             Assert.True(DLCManager.Instance.IsAddonEnabled(new ContentID(SampleAddonID)));
+        }
+
+        // A third-party add-on with one pak holding one file, named after the add-on.
+        static AddonPackage NewPackage(string name, Guid id)
+        {
+            var package = new AddonPackage(name, id, new Version(1, 0, 0, 0));
+            package.ContentPak(name.Replace(" ", ""), name.Replace(" ", ""), null).AddEntry(@"Sample\Readme.xml", "<Sample />");
+            return package;
+        }
+
+        static string AddonFolderOf(AddonPackage package)
+        {
+            return Path.Combine(SampleInstall.AddonFolder, package.ID.ToString());
+        }
+
+        [Fact]
+        public void DisablingAndEnablingAnAddonRewritesTheAddonFolderConfiguration()
+        {
+            var id = new ContentID(SampleAddonID);
+            var compiledContent = Path.Combine(SampleInstall.AddonFolder, SampleAddonID, "Content", "Content.spb");
+            File.Delete(compiledContent);
+
+            DLCManager.Instance.GetAddon(id).Enabled = false;
+            Assert.False(DLCManager.Instance.IsAddonEnabled(id));
+            Assert.DoesNotContain(SampleAddonID, File.ReadAllText(Path.Combine(SampleInstall.AddonFolder, "AddonConfiguration.xml")));
+
+            DLCManager.Instance.GetAddon(id).Enabled = true;
+            Assert.True(DLCManager.Instance.IsAddonEnabled(id));
+            Assert.Contains(SampleAddonID + @"\Content\FileLocator.config", File.ReadAllText(Path.Combine(SampleInstall.AddonFolder, "FileLocator.config")));
+            Assert.Contains(SampleAddonID, File.ReadAllText(compiledContent));
+        }
+
+        [Fact]
+        public async Task InstallsAFlightAddonFromDisk()
+        {
+            var package = NewPackage("Installed Addon", Guid.NewGuid());
+            var file = Path.Combine(SampleInstall.Folder, "Installed.flightAddon");
+            package.Export(file, "", new Progress<double>(), CancellationToken.None);
+
+            await DLCManager.InstallAddonAsync(file);
+            Directory.Delete(AddonFolderOf(package), true);
+            var installed = DLCManager.Instance.IsAddonEnabled(package.ID);
+            DLCManager.Instance.Refresh();
+            Assert.True(installed);
+        }
+
+        [Fact]
+        public void UninstallDisablesDependantsAndDeletesTheFolder()
+        {
+            // The dependant's ID sorts before its dependency's, so listing has to move it below.
+            var dependency = NewPackage("Dependency Addon", new Guid("f0000000-0000-0000-0000-000000000001"));
+            var dependant = NewPackage("Dependant Addon", new Guid("10000000-0000-0000-0000-000000000001"));
+            dependant.Dependencies.Add(new DLCDependency(dependency.ID, dependency.Version, dependency.Name, ""));
+            dependency.SaveToDLC(Path.Combine(SampleInstall.Folder, "temp"), new Progress<double>(), CancellationToken.None);
+            dependant.SaveToDLC(Path.Combine(SampleInstall.Folder, "temp"), new Progress<double>(), CancellationToken.None);
+            var manager = DLCManager.Instance;
+            manager.Refresh();
+            Assert.True(manager.InstalledAddons.IndexOf(manager.GetAddon(dependency.ID)) < manager.InstalledAddons.IndexOf(manager.GetAddon(dependant.ID)));
+            manager.GetAddon(dependency.ID).Enabled = true;
+            manager.GetAddon(dependant.ID).Enabled = true;
+            Assert.NotNull(FileLocator.Instance.OpenFile(@"DependencyAddon\Sample\Readme.xml"));
+
+            List<ContentID> changed;
+            manager.UninstallAddon(dependency.ID, out changed, false, true);
+            Directory.Delete(AddonFolderOf(dependant), true);
+            var enabledAfter = manager.IsAddonEnabled(dependant.ID);
+            manager.Refresh();
+
+            Assert.Equal(new[] { dependency.ID, dependant.ID }, changed);
+            Assert.False(enabledAfter);
+            Assert.False(Directory.Exists(AddonFolderOf(dependency)));
+            // The file locator holds no pak of the deleted add-on open.
+            var ls = Process.Start(new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.DoesNotContain(AddonFolderOf(dependency), ls.StandardOutput.ReadToEnd());
+        }
+
+        [Fact]
+        public void ExportsAFlightAddonAndSavesIntoTheAddonFolder()
+        {
+            var file = Path.Combine(SampleInstall.Folder, "Exported.flightAddon");
+            NewPackage("Exported Addon", Guid.NewGuid()).Export(file, "", new Progress<double>(), CancellationToken.None);
+            using (var zip = ZipFile.Read(file))
+                Assert.Equal(new[] { "Content/AddonDescription.xml", "Content/ExportedAddon.pak", "Content/FileLocator.config" }, zip.EntryFileNames.OrderBy(x => x));
+
+            var saved = NewPackage("Saved Addon", Guid.NewGuid());
+            saved.SaveToDLC(Path.Combine(SampleInstall.Folder, "temp"), new Progress<double>(), CancellationToken.None);
+            var loaded = new AddonPackage(Path.Combine(AddonFolderOf(saved), "Content", "AddonDescription.xml"));
+            var pakSaved = File.Exists(Path.Combine(AddonFolderOf(saved), "Content", "SavedAddon.pak"));
+            Directory.Delete(AddonFolderOf(saved), true);
+            Assert.Equal("Saved Addon", loaded.Name);
+            Assert.Equal("SavedAddon.pak", loaded.FileMappings.First().Key);
+            Assert.True(pakSaved);
         }
 
         [Fact]
