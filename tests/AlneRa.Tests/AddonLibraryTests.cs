@@ -36,7 +36,7 @@ namespace AlneRa.Tests
         static AddonPackage NewPackage(string name, Guid id)
         {
             var package = new AddonPackage(name, id, new Version(1, 0, 0, 0));
-            package.ContentPak(name.Replace(" ", ""), name.Replace(" ", ""), null).AddEntry(@"Sample\Readme.xml", "<Sample />");
+            package.ContentPak(name.Replace(" ", ""), name.Replace(" ", ""), null).AddEntry(@"Sample\Hello.xml", "<Hello />");
             return package;
         }
 
@@ -90,7 +90,7 @@ namespace AlneRa.Tests
             Assert.True(manager.InstalledAddons.IndexOf(manager.GetAddon(dependency.ID)) < manager.InstalledAddons.IndexOf(manager.GetAddon(dependant.ID)));
             manager.GetAddon(dependency.ID).Enabled = true;
             manager.GetAddon(dependant.ID).Enabled = true;
-            Assert.NotNull(FileLocator.Instance.OpenFile(@"DependencyAddon\Sample\Readme.xml"));
+            Assert.NotNull(FileLocator.Instance.OpenFile(@"DependencyAddon\Sample\Hello.xml"));
 
             List<ContentID> changed;
             manager.UninstallAddon(dependency.ID, out changed, false, true);

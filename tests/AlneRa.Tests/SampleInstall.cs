@@ -32,7 +32,7 @@ namespace AlneRa.Tests
             }
             Registry.LocalMachine.CreateSubKey("Software\\Wow6432Node\\Microsoft\\Microsoft Flight").SetValue("InstallPath", InstallFolder);
             Registry.CurrentUser.CreateSubKey("Software\\Classes\\SOFTWARE\\Microsoft\\XLive").SetValue("DLCBasePath", Path.Combine(Folder, "XLive"));
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Folder, true);
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(Folder, true);
         }
     }
 }
