@@ -96,7 +96,7 @@ namespace AlneRa
             // CanExecute is polled often, so any exception from the connection just disables the
             // command instead of escaping.
             CommandBindings.Add(new CommandBinding(AppCommands.LoadMission, Click_LoadMission, (sender, e) => { try { e.CanExecute = IncludedProjectsList.SelectedItem is MissionAsset && ConnectionManager.Instance.IsConnected; } catch { e.CanExecute = false; } }));
-            CommandBindings.Add(new CommandBinding(AppCommands.CloseMission, Click_CloseMission, (sender, e) => { try { e.CanExecute = ConnectionManager.Instance.IsConnected && ConnectionManager.Instance.GameMode != GameMode.Startup; } catch { e.CanExecute = false; } }));
+            CommandBindings.Add(new CommandBinding(AppCommands.CloseMission, Click_CloseMission, (sender, e) => { try { e.CanExecute = ConnectionManager.Instance.IsConnected && ConnectionManager.Instance.GameMode != GameMode.Playing; } catch { e.CanExecute = false; } }));
 
             // connectionStatus and _log get ConnectionManager as their own DataContext so
             // IsConnected and Log bind to it, while everything else binds to this window.
@@ -133,10 +133,9 @@ namespace AlneRa
                 // This is not saved here; the Settings.Save in AddToRecentFiles persists it.
                 Properties.Settings.Default.LastAddonSettingsPath = dialog.SelectedPath;
 
-                // For a folder path this gives the last segment with anything after its last dot
-                // dropped. For example, C:\Addons\My.Plane gives "My", so the file is
-                // C:\Addons\My.Plane\My.addonSettings.
-                var dirName = Path.GetFileNameWithoutExtension(dialog.SelectedPath);
+                // The folder's name, dots and all: C:\Addons\My.Plane gives the file
+                // C:\Addons\My.Plane\My.Plane.addonSettings.
+                var dirName = Path.GetFileName(dialog.SelectedPath);
                 var path = Path.Combine(dialog.SelectedPath, dirName + ".addonSettings");
                 var settings = new AddonSettings(path);
                 settings.Name = dirName;
@@ -314,9 +313,9 @@ namespace AlneRa
         private async void Click_CloseMission(object sender, RoutedEventArgs e)
         {
             var manager = await ConnectionManager.GetInstanceAsync();
-            // A mission is closed by switching to the Startup game mode. CanExecute disables this
-            // while already in Startup.
-            await manager.SetCurrentGameModeAsync(GameMode.Startup);
+            // A mission is closed by switching to the Playing game mode (out of a mission).
+            // CanExecute disables this while already in Playing.
+            await manager.SetCurrentGameModeAsync(GameMode.Playing);
         }
 
         private void Click_About(object sender, RoutedEventArgs e)

@@ -4,7 +4,6 @@ using System.Windows;
 using System.IO;
 using Microsoft.Win32;
 using System.Windows.Input;
-using AlneRa.FileLocator;
 using System.Threading;
 
 namespace AlneRa.AddonBuilder
@@ -61,7 +60,7 @@ namespace AlneRa.AddonBuilder
             this.CommandBindings.Add(new System.Windows.Input.CommandBinding(AddonBuilderCommands.Export, new System.Windows.Input.ExecutedRoutedEventHandler(Click_Export), (sender, e) => { e.CanExecute = CurrentAddon != null; }));
             // Refresh also needs a live connection, so it is re-evaluated as the connection
             // manager's state changes.
-            this.CommandBindings.Add(new System.Windows.Input.CommandBinding(AddonBuilderCommands.Refresh, new System.Windows.Input.ExecutedRoutedEventHandler(Click_Refresh), (sender, e) => { e.CanExecute = CurrentAddon != null && AlneRa.ConnectionManager.ConnectionManager.Instance.IsConnected; }));
+            this.CommandBindings.Add(new System.Windows.Input.CommandBinding(AddonBuilderCommands.Refresh, new System.Windows.Input.ExecutedRoutedEventHandler(Click_Refresh), (sender, e) => { e.CanExecute = CurrentAddon != null && ConnectionManager.Instance.IsConnected; }));
             this.CommandBindings.Add(new System.Windows.Input.CommandBinding(AddonBuilderCommands.Exit, new System.Windows.Input.ExecutedRoutedEventHandler(Click_Exit)));
             
             // Set after CurrentAddon may have been loaded from the command line; the bindings read
@@ -69,8 +68,8 @@ namespace AlneRa.AddonBuilder
             DataContext = this;
 
             // The status button and log bind to the connection manager rather than to this window.
-            connectionStatus.DataContext = ConnectionManager.ConnectionManager.Instance;
-            _log.DataContext = ConnectionManager.ConnectionManager.Instance;
+            connectionStatus.DataContext = ConnectionManager.Instance;
+            _log.DataContext = ConnectionManager.Instance;
         }
 
         #region PropertyChanged
@@ -138,7 +137,7 @@ namespace AlneRa.AddonBuilder
                 return;
             }
 
-            if (CurrentAddon.SourceContent.Count == 0)
+            if (CurrentAddon.SourceContent == null || CurrentAddon.SourceContent.Count == 0)
             {
                 MessageBox.Show("You must add at least one content file before exporting.");
                 return;
