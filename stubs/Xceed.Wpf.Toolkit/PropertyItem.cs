@@ -26,6 +26,7 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 
         public string DisplayName { get { return _descriptor.DisplayName; } }
         public Type PropertyType { get { return _descriptor.PropertyType; } }
+        public PropertyDescriptor PropertyDescriptor { get { return _descriptor; } }
         internal string Category { get { return _descriptor.Category; } }
         internal string Description { get { return _descriptor.Description; } }
         internal bool IsReadOnly { get; private set; }

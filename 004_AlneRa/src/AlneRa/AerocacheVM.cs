@@ -63,6 +63,8 @@ namespace AlneRa
             ActivationDistance = 1000;
             POIDistance = 1000;
             XPGranted = 1000;
+            // The area starts at the first one, so the id sent is never null.
+            AssociatedContent = AerocacheContent.BigIsland;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace AlneRa
             var propItem = button.DataContext as PropertyItem;
 
             var dialog = new OpenFileDialog();
-            dialog.Filter = "JPG|*.jpg";
+            dialog.Filter = (propItem.PropertyDescriptor.Attributes[typeof(FilePathEditorSettingsAttribute)] as FilePathEditorSettingsAttribute)?.Filter ?? "JPG|*.jpg";
             // ShowDialog returns a nullable bool; only an explicit true means a file was chosen,
             // so cancel leaves the value unchanged.
             if ( dialog.ShowDialog() == true )

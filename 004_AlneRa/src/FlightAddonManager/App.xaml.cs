@@ -26,6 +26,7 @@ namespace FlightAddonManager
             {
                 MessageBox.Show("Another instance of Addon Manager is already running.  Please close that one first.", "Addon Manager is already running", MessageBoxButton.OK, MessageBoxImage.Hand);
                 this.Shutdown();
+                return;
             }
 
             // Finish initialization as normal

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using AlneRa.DLCManager;
 using Microsoft.Win32;
 
 namespace AlneRa.Manager
@@ -27,7 +26,7 @@ namespace AlneRa.Manager
 
             // Only the list gets the manager as its context; the property grid follows the list's
             // selection by element binding instead.
-            Addons.DataContext = DLCManager.DLCManager.Instance;
+            Addons.DataContext = DLCManager.Instance;
         }
 
         private void Click_Install(object sender, RoutedEventArgs e)
@@ -38,7 +37,7 @@ namespace AlneRa.Manager
             // null as no choice.
             if (true == dlg.ShowDialog())
             {
-                DLCManager.DLCManager.Instance.InstallAddon(dlg.FileName);
+                DLCManager.InstallAddonAsync(dlg.FileName);
             }
         }
 
@@ -58,7 +57,7 @@ namespace AlneRa.Manager
                 // removing the add-on may drop from the list.
                 var id = addon.AddonPackage.ID;
                 addon = null;
-                DLCManager.DLCManager.Instance.UninstallAddon(id);
+                DLCManager.Instance.UninstallAddon(id, out _);
             }
         }
 
