@@ -72,7 +72,7 @@ namespace AlneRa
         private TreeViewItem PopulateAssetTreeViewItem(SelectableAssetDependencyTreeNode node)
         {
             // Skip invalid assets
-            if (!(new Guid[] { Asset.ToGuid(Asset.Type.Aircraft), Asset.ToGuid(Asset.Type.LiveryTypes), Asset.ToGuid(Asset.Type.Manifest), Asset.ToGuid(Asset.Type.Texture) }.Contains(node.AssetMetadata.Type)))
+            if (!(new Guid[] { Asset.ToGuid(Asset.Type.Aircraft), Asset.ToGuid(Asset.Type.Livery), Asset.ToGuid(Asset.Type.Manifest), Asset.ToGuid(Asset.Type.Texture) }.Contains(node.AssetMetadata.Type)))
             {
                 // A node of any other type is dropped together with its whole subtree, because its
                 // children are never visited.

@@ -10,11 +10,11 @@ namespace AlneRa
     {
         [UserScopedSetting()]
         [DefaultSettingValue("")]
-        public LiverySettings.OutputTextureFormat OutputTextureFormat
+        public OutputTextureFormat OutputTextureFormat
         {
             get
             {
-                return ((LiverySettings.OutputTextureFormat)(this["OutputTextureFormat"]));
+                return ((OutputTextureFormat)(this["OutputTextureFormat"]));
             }
             set
             {

@@ -59,7 +59,7 @@ namespace AlneRa
 
         public void Save(Stream s)
         {
-            PropertySet document = PropertySet.CreateDocument();
+            PropertySet document = PropertySet.CreateDocument(null);
             PropertySet mds = document.CreateChildSet("Asset.Metadata");
             // Written with braces, e.g. "{faac47a8-...}"; Guid.Parse in Load accepts that form.
             mds.CreateChildProperty("id").String = "{"+id.ToString()+"}";
@@ -70,7 +70,7 @@ namespace AlneRa
                 foreach (var tag in tags)
                     mds.CreateChildProperty("Tag").String = tag;
             }
-            document.Save(s, Format.Xml);
+            document.Save(s, Format.XML);
         }
     }
 }

@@ -128,7 +128,7 @@ namespace AlneRa
             await tcs.Task;
         }
 
-        void RegisterFactory(Guid typeID, Type type, IAssetFactory factory)
+        internal void RegisterFactory(Guid typeID, Type type, IAssetFactory factory)
         {
             // Rejects any registration whose asset type does not implement IAsset; the exception
             // escapes Initialize, leaving the manager uninitialized.
@@ -198,15 +198,15 @@ namespace AlneRa
                 // If the metadata couldn't be found, it isn't a known asset ID
                 if (metadata == null)
                 {
-                    throw new MissingAssetReferenceException(id, AssetReference<T>.GetExpectedAssetTypeId());
+                    throw new MissingAssetReferenceException(id, typeof(T) == typeof(IAsset) ? Guid.Empty : AssetReference<T>.GetExpectedAssetTypeId());
                 }
                 
                 // The asset type ID from the metadata selects the factory; an unregistered type
                 // throws KeyNotFoundException.
                 Factory factory = factories[metadata.Type];
                 
-                // Ensure the asset type is either the type we're trying to load, or IAsset itself
-                if (factory.type == typeof(T) || typeof(T) == typeof(IAsset))
+                // Ensure the asset type is the type we're trying to load, one it derives from, or IAsset itself
+                if (typeof(T).IsAssignableFrom(factory.type))
                 {
                     // Start loading the asset
                     loadingAssets.Add(id, new List<Action<IAsset>> { (asset) => { action((T)asset); } });

@@ -36,7 +36,15 @@ namespace AlneRa
             Guid.Parse("{3CE048D5-243F-473C-A434-157D145DFEB7}"),
             Guid.Parse("{493F150D-6CB0-6E18-D536-5E51E3052F8E}"),
             Guid.Parse("{77D674EE-455F-4548-8E0C-19B6BAFD03E2}"),
-            Guid.Parse("{0710F63A-84AE-440E-A833-F38B003BA034}")
+            Guid.Parse("{0710F63A-84AE-440E-A833-F38B003BA034}"),
+            Guid.Parse("{FFA3F4BB-EF63-421A-8644-C5C07AB5F4C0}"),
+            Guid.Parse("{0AE690DF-84B6-4D7A-BCE0-7957AF256BC9}"),
+            Guid.Parse("{16101B95-FA6C-4EC7-B989-C08DEE92005B}"),
+            Guid.Parse("{18FAB254-80D5-4EC0-B8CA-D14BE4A6B728}"),
+            Guid.Parse("{B8B939B7-5A74-44BE-801E-1B78781B4616}"),
+            Guid.Parse("{299DC5BE-D00F-4DD4-8C76-D7AF5D836C9A}"),
+            Guid.Parse("{B4079602-BE2F-4A15-8421-AF32CBADDBF4}"),
+            Guid.Parse("{048208CE-76BE-49DD-B140-F1D9BB2145F9}")
         };
 
         public enum Type {
@@ -60,7 +68,15 @@ namespace AlneRa
             USM,
             DLL,
             SkyVariation,
-            Cloud
+            Cloud,
+            Aircraft,
+            Paint,
+            Submodel,
+            Visual,
+            FDk,
+            Manifest,
+            Autogen,
+            InputDataFormat
         }
 
         /// <summary>
@@ -87,7 +103,15 @@ namespace AlneRa
             ".usm",
             ".dll",
             ".skyVar",
-            ".cloud"
+            ".cloud",
+            ".xml",
+            ".paint",
+            ".submodel",
+            ".visual",
+            ".fdk",
+            ".manifest",
+            ".autogen",
+            ".inputDataFormat"
         };
 
         public static string[] TypeNames =
@@ -112,12 +136,20 @@ namespace AlneRa
             "USM",
             "DLL",
             "SkyVariation",
-            "Cloud"
+            "Cloud",
+            "Aircraft",
+            "Paint",
+            "Submodel",
+            "Visual",
+            "FDk",
+            "Manifest",
+            "Autogen",
+            "InputDataFormat"
         };
 
         public static Guid ToGuid(this Type type)
         {
-            // A value outside 0..20 throws IndexOutOfRangeException.
+            // A value outside 0..28 throws IndexOutOfRangeException.
             return TypeIDs[(int)type];
         }
 

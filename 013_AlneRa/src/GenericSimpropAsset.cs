@@ -75,9 +75,8 @@ namespace AlneRa
         {
             foreach (var property in set.ChildProperties)
             {
-                // An Enum property counts only when its Guid resolves to known asset metadata.
-                // Enum values that are not asset IDs are skipped.
-                if (property.Type == AlneRa.SimProp.Type.Enum && AssetLocator.Instance.GetAssetMetadata(property.Guid) != null)
+                // A Guid property counts only when it resolves to known asset metadata.
+                if (property.Type == AlneRa.SimProp.Type.Guid && AssetLocator.Instance.GetAssetMetadata(property.Guid) != null)
                 {
                     dependencies.Add(property.Guid);
                 }

@@ -52,7 +52,7 @@ namespace AlneRa
         {
             foreach (var prop in set.ChildProperties)
             {
-                if (prop.Type == SimProp.Type.PsGuid && AssetLocator.Instance.GetAssetMetadata(prop.Guid) != null)
+                if (prop.Type == SimProp.Type.Guid && AssetLocator.Instance.GetAssetMetadata(prop.Guid) != null)
                 {
                     dependencies.Add(prop.Guid);
                 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 using AlneRa.SimProp;
-using AlneRa.AssetLocator;
-using AlneRa.AssetManager;
 
 namespace AlneRa
 {

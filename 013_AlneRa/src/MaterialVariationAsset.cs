@@ -1,11 +1,13 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.ComponentModel;
 using System.Collections.Generic;
 using AlneRa.SimProp;
-using AlneRa.AssetLocator;
-using AlneRa.AssetManager;
+using PropertyDescriptor = System.ComponentModel.PropertyDescriptor;
+using Type = System.Type;
 
 namespace AlneRa
 {
@@ -298,19 +300,21 @@ namespace AlneRa
                     if (parts.Length > 1)
                     {
                         // Multiple fixed values
-                        val = parts.Select(x => Double.Parse(x)).ToArray();
+                        val = parts.Select(x => Double.Parse(x, CultureInfo.InvariantCulture)).ToArray();
                     }
                     else if (parts.Length == 1)
                     {
                         var s = parts[0];
-                        if (s.Contains(':') || s.Contains('-'))
+                        // A '-' only separates a range after a number, so "-2" and "-2--1" keep
+                        // their minus signs.
+                        var minMax = Regex.Split(s, @"(?<=[0-9.]\s*)[:-]");
+                        if (minMax.Length > 1)
                         {
-                            var minMax = s.Split(':', '-');
                             // A range must have exactly two ends. "1:2:3" throws.
                             if (minMax.Length != 2) { throw new Exception("Unexpected data in InstanceDataGroup"); }
-                            val = new Tuple<double, double>(Double.Parse(minMax[0]), Double.Parse(minMax[1]));
+                            val = new Tuple<double, double>(Double.Parse(minMax[0], CultureInfo.InvariantCulture), Double.Parse(minMax[1], CultureInfo.InvariantCulture));
                         }
-                        else { val = Double.Parse(parts[0]); }
+                        else { val = Double.Parse(parts[0], CultureInfo.InvariantCulture); }
                     }
                     else { throw new Exception("Unexpected data in InstanceDataGroup"); }
                     dict[item] = val;

@@ -65,13 +65,13 @@ namespace AlneRa
                 // Loaded lazily on first read, then cached for later reads.
                 if (this.rawData == null)
                 {
-                    // Requires OpenFile to return a MemoryStream. Any other stream type gives null
-                    // here and throws on stream.Length.
-                    using (var stream = FileLocator.Instance.OpenFile(this.MetaData.VirtualPath) as MemoryStream)
+                    // Copied through a MemoryStream, since a file from a loose folder comes as a
+                    // FileStream.
+                    using (var file = FileLocator.Instance.OpenFile(this.MetaData.VirtualPath))
+                    using (var stream = new MemoryStream())
                     {
-                        // GetBuffer can be longer than the data, so only Length bytes are copied.
-                        this.rawData = new byte[stream.Length];
-                        Array.Copy(stream.GetBuffer(), this.rawData, this.rawData.Length);
+                        file.CopyTo(stream);
+                        this.rawData = stream.ToArray();
                     }
                 }
 

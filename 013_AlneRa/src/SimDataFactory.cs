@@ -6,8 +6,10 @@ namespace AlneRa
     using AlneRa.SimProp;
 
     /// <summary>
-    /// No AssetFactory attribute, unlike the other factories.
+    /// Serves the GenericSimprop ID, which SimDataAsset shares with GenericSimpropAsset: a
+    /// SimDataAsset is a GenericSimpropAsset, so it answers requests for either.
     /// </summary>
+    [AssetFactory("CBE4B7E4-A2E7-4078-B031-BA309E04417A", typeof(SimDataAsset))]
     public class SimDataFactory : IAssetFactory
     {
         public void Create(Guid id, Action<IAsset> action)

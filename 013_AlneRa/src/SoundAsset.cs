@@ -62,13 +62,13 @@ namespace AlneRa
             {
                 if (this.rawData == null)
                 {
-                    // Requires a MemoryStream from OpenFile. Otherwise stream is null and this
-                    // throws.
-                    using (var stream = FileLocator.Instance.OpenFile(this.MetaData.VirtualPath) as MemoryStream)
+                    // Copied through a MemoryStream, since a file from a loose folder comes as a
+                    // FileStream.
+                    using (var file = FileLocator.Instance.OpenFile(this.MetaData.VirtualPath))
+                    using (var stream = new MemoryStream())
                     {
-                        this.rawData = new byte[stream.Length];
-                        // Copies only Length bytes, since the buffer may be larger.
-                        Array.Copy(stream.GetBuffer(), this.rawData, this.rawData.Length);
+                        file.CopyTo(stream);
+                        this.rawData = stream.ToArray();
                     }
                 }
 

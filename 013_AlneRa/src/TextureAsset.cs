@@ -1,4 +1,3 @@
-using AlneRa.FileLocator;
 using System;
 using System.IO;
 using System.Windows.Media;
@@ -94,7 +93,7 @@ namespace AlneRa
                 // Loads the whole file on first access and keeps it for the life of the asset.
                 if (rawData == null)
                 {
-                    using (Stream stream = FileLocator.FileLocator.Instance.OpenFile(MetaData.VirtualPath))
+                    using (Stream stream = FileLocator.Instance.OpenFile(MetaData.VirtualPath))
                     {
                         rawData = new byte[stream.Length];
                         // Relies on a single Read filling the whole buffer, and the cast limits
@@ -162,15 +161,13 @@ namespace AlneRa
                                 filename.EndsWith("_N", StringComparison.OrdinalIgnoreCase) ||
                                 filename.EndsWith("_S", StringComparison.OrdinalIgnoreCase) ||
                                 filename.EndsWith("_FB", StringComparison.OrdinalIgnoreCase) ||
-                                filename.EndsWith("_CL", StringComparison.OrdinalIgnoreCase) ||
                                 filename.EndsWith("_DXT5", StringComparison.OrdinalIgnoreCase))
                                 return true;
                             else
                                 return false;
                         // lightmap
                         case 87:
-                            if (filename.EndsWith("_PNG", StringComparison.OrdinalIgnoreCase) ||
-                                filename.EndsWith("_RGB", StringComparison.OrdinalIgnoreCase) ||
+                            if (filename.EndsWith("_RGB", StringComparison.OrdinalIgnoreCase) ||
                                 filename.EndsWith("_CL", StringComparison.OrdinalIgnoreCase))
                                 return true;
                             else

@@ -188,7 +188,7 @@ namespace AlneRa
                     MemoryStream targetMemoryStream = new MemoryStream();
                     // The source and target streams stay open until the task completes. They are
                     // disposed in the loop below.
-                    Task<string> convertTask = TextureAsset.ConvertToOutputFormatAsync(textureSourceStream, outputTextureFormat, DDSConverter.ConversionFlags.None, absoluteAssetPath, -1, -1, targetMemoryStream);
+                    Task<string> convertTask = TextureAsset.ConvertToOutputFormatAsync(textureSourceStream, outputTextureFormat, DDSConverter.DDSConverter.ConversionFlags.None, absoluteAssetPath, -1, -1, targetMemoryStream);
                     tasks.Add(convertTask);
                     // Textures are not in the type list above, so only their ".meta" set was
                     // loaded. That is the one kept for this task.
@@ -201,11 +201,23 @@ namespace AlneRa
                     absoluteAssetPath = Path.ChangeExtension(absoluteAssetPath, Asset.GetDefaultFileExtension(Asset.ToAssetType(metadata.Type)));
                     using (FileStream fs = File.Open(absoluteAssetPath, FileMode.Create, FileAccess.Write))
                     {
-                        assetMetadataFiles[assetFilePath].Save(fs, Format.Xml);
+                        // Assets of types outside the list above were not loaded, so their file
+                        // is copied as it is.
+                        if (assetMetadataFiles.ContainsKey(assetFilePath))
+                        {
+                            assetMetadataFiles[assetFilePath].Save(fs, Format.XML);
+                        }
+                        else
+                        {
+                            using (Stream source = FileLocator.Instance.OpenFile(assetFilePath))
+                            {
+                                source.CopyTo(fs);
+                            }
+                        }
                     }
                     using (FileStream fs = File.Open(absoluteAssetPath + ".meta", FileMode.Create, FileAccess.Write))
                     {
-                        assetMetadataFiles[assetMetadataFilePath].Save(fs, Format.Xml);
+                        assetMetadataFiles[assetMetadataFilePath].Save(fs, Format.XML);
                     }
                 }
             }
@@ -243,7 +255,7 @@ namespace AlneRa
                 }
                 using (FileStream fs = File.Open(writePath + ".meta", FileMode.Create, FileAccess.Write))
                 {
-                    currentTaskStreams.Item1.Save(fs, Format.Xml);
+                    currentTaskStreams.Item1.Save(fs, Format.XML);
                 }
                 currentTaskStreams.Item2.Dispose();
                 currentTaskStreams.Item3.Dispose();

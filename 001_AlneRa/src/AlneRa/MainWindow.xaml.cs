@@ -288,7 +288,7 @@ namespace AlneRa
                     }
                     break;
 
-                case Asset.Type.SeasonalMaterialVariation:
+                case Asset.Type.SeasonalVariation:
                     {
 
                         try

@@ -380,7 +380,7 @@ namespace AlneRa
                this.genericSimPropMetasTask = genericSimPropMetasTask;
                metadataTasks.Add(genericSimPropMetasTask);
 
-               var shaderPipelineMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.Shader));
+               var shaderPipelineMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.ShaderPipeline));
                this.shaderPipelineMetasTask = shaderPipelineMetasTask;
                metadataTasks.Add(shaderPipelineMetasTask);
 
