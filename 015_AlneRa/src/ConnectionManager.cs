@@ -31,7 +31,7 @@ namespace AlneRa
             // The flight loaded on entering mission editing from Playing is addressed under its
             // virtual root, "AlneRa".
             var assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            listFileMappings.Add(new Tuple<string, string>(assemblyPath + @"\Content", "AlneRa"));
+            listFileMappings.Add(new Tuple<string, string>(Path.Combine(assemblyPath, "Content"), "AlneRa"));
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace AlneRa
                     // session.
                     var logPath =
                         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                                     @"Flight Tools\AlneRa\ConnectionManager.log");
+                                     "Flight Tools", "AlneRa", "ConnectionManager.log");
                     Directory.CreateDirectory(Path.GetDirectoryName(logPath));
                     swLog = new StreamWriter(logPath);
                 }
@@ -222,7 +222,11 @@ namespace AlneRa
                     {
                         GameMode mode = await GetCurrentGameModeAsync();
                         this.GameMode = mode; // Initial report
-                        foreach (var mapping in listFileMappings)
+                        // A copy, so a mapping added meanwhile (that call sends it itself) doesn't
+                        // end the replay.
+                        Tuple<string, string>[] mappings;
+                        lock (listFileMappings) mappings = listFileMappings.ToArray();
+                        foreach (var mapping in mappings)
                         {
                             // Id -1 means no reply is awaited; see the Response handler.
                             interop.SendAddFileMapping(-1, mapping.Item1, mapping.Item2);
@@ -235,9 +239,9 @@ namespace AlneRa
                 catch (Exception)
                 {
                     // Failures, including one during the replay above, are logged and the loop
-                    // retries. abort is still honoured on the next pass.
+                    // retries after the same wait. abort is still honoured on the next pass.
                     ErrorLog("Unexpected exception in connection thread.");
-                    continue;
+                    Thread.Sleep(1000);
                 }
             }
 
@@ -308,7 +312,10 @@ namespace AlneRa
         /// </summary>
         public async Task AddFileMappingAsync(string physicalPath, string virtualPath)
         {
-            listFileMappings.Add(new Tuple<string, string>(physicalPath, virtualPath));
+            lock (listFileMappings)
+            {
+                listFileMappings.Add(new Tuple<string, string>(physicalPath, virtualPath));
+            }
             if (IsConnected)
             {
                 await Task.Run(async () =>

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 
 namespace AlneRa
@@ -83,7 +85,10 @@ namespace AlneRa
         KILOGRAMS_PER_CUBIC_METER, SLUGS_PER_CUBIC_FEET,
 
         /* Force*Distance == Torque */
-        NEWTON_METERS, FOOT_POUNDS, LBF_FEET, KGF_METERS, POUNDAL_FEET
+        NEWTON_METERS, FOOT_POUNDS, LBF_FEET, KGF_METERS, POUNDAL_FEET,
+
+        /* Added after the rest, so no member above is renumbered */
+        G, PERCENT32, FOOT_ABOVE_GROUND
 
 
     }
@@ -98,11 +103,11 @@ namespace AlneRa
         private double m_value;
 
         /// <summary>
-        /// The table is sized from POUNDAL_FEET, so that member must stay the highest value (130,
-        /// giving 131 slots). A member added after it, or any Unit cast from an int outside 0 to
-        /// 130, throws IndexOutOfRangeException in ToString.
+        /// The table is sized from FOOT_ABOVE_GROUND, so that member must stay the highest value
+        /// (133, giving 134 slots). A member added after it, or any Unit cast from an int outside 0
+        /// to 133, throws IndexOutOfRangeException in ToString.
         /// </summary>
-        private static String[] UnitNames = new String[ (int)Unit.POUNDAL_FEET + 1];
+        private static String[] UnitNames = new String[ (int)Unit.FOOT_ABOVE_GROUND + 1];
         static UnitValue()
         {
             UnitNames[(int)Unit.METERS] = "m";
@@ -263,6 +268,10 @@ namespace AlneRa
             UnitNames[(int)Unit.KGF_METERS] = "kgf m";
             UnitNames[(int)Unit.POUNDAL_FEET] = "ft-pdl";
 
+            UnitNames[(int)Unit.G] = "G";
+            UnitNames[(int)Unit.PERCENT32] = "%";
+            UnitNames[(int)Unit.FOOT_ABOVE_GROUND] = "ft AGL";
+
         }
 
         /// <summary>
@@ -287,6 +296,47 @@ namespace AlneRa
         public Unit GetUnits() { return m_units; }
 
         public double GetValue() { return m_value; }
+
+        /// <summary>
+        /// Size of one unit in meters (lengths) or radians (angles); ConvertTo scales within one
+        /// table.
+        /// </summary>
+        private static readonly Dictionary<Unit, double>[] Scales =
+        {
+            new Dictionary<Unit, double>
+            {
+                { Unit.METERS, 1.0 }, { Unit.CENTIMETERS, 0.01 }, { Unit.KILOMETERS, 1000.0 },
+                { Unit.MILLIMETERS, 0.001 }, { Unit.MILES, 1609.344 }, { Unit.NMILES, 1852.0 },
+                { Unit.FEET, 0.3048 }, { Unit.INCHES, 0.0254 }, { Unit.YARDS, 0.9144 },
+            },
+            new Dictionary<Unit, double>
+            {
+                { Unit.RADIANS, 1.0 }, { Unit.DEGREES, Math.PI / 180.0 }, { Unit.ROUNDS, 2.0 * Math.PI },
+                { Unit.GRADS, Math.PI / 200.0 },
+            },
+        };
+
+        /// <summary>
+        /// The same quantity in another unit, e.g. 100 ft in METERS is 30.48 m. Any unit converts
+        /// to itself; a length or angle to another of its kind. Other pairs throw
+        /// InvalidOperationException.
+        /// </summary>
+        public UnitValue ConvertTo(Unit units)
+        {
+            var result = new UnitValue(units);
+            if (units == m_units)
+            {
+                result.m_value = m_value;
+                return result;
+            }
+            var scale = Scales.FirstOrDefault((x) => x.ContainsKey(m_units) && x.ContainsKey(units));
+            if (scale == null)
+            {
+                throw new InvalidOperationException(string.Format("Cannot convert {0} to {1}", m_units, units));
+            }
+            result.m_value = m_value * scale[m_units] / scale[units];
+            return result;
+        }
 
         [System.Runtime.CompilerServices.SpecialName]
         public void op_Assign(double value) { m_value = value; }
