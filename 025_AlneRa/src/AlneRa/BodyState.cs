@@ -68,21 +68,21 @@ namespace AlneRa
             GForce = new UnitValue(Unit.G);
             GForceLat = new UnitValue(Unit.G);
             GForceLon = new UnitValue(Unit.G);
-            VelocityX = new UnitValue(Unit.FT_SEC);
-            VelocityY = new UnitValue(Unit.FT_SEC);
-            VelocityZ = new UnitValue(Unit.FT_SEC);
-            PitchVelocity = new UnitValue(Unit.RAD_SEC);
-            HeadingVelocity = new UnitValue(Unit.RAD_SEC);
-            BankVelocity = new UnitValue(Unit.RAD_SEC);
-            AccelerationX = new UnitValue(Unit.FT_SEC2);
-            AccelerationY = new UnitValue(Unit.FT_SEC2);
-            AccelerationZ = new UnitValue(Unit.FT_SEC2);
-            PitchAcceleration = new UnitValue(Unit.RAD_SEC2);
-            HeadingAcceleration = new UnitValue(Unit.RAD_SEC2);
-            BankAcceleration = new UnitValue(Unit.RAD_SEC2);
-            TotalWeight = new UnitValue(Unit.POUND);
-            EmptyWeight = new UnitValue(Unit.POUND);
-            PayloadWeight = new UnitValue(Unit.POUND);
+            VelocityX = new UnitValue(Unit.FEET_PER_SECOND);
+            VelocityY = new UnitValue(Unit.FEET_PER_SECOND);
+            VelocityZ = new UnitValue(Unit.FEET_PER_SECOND);
+            PitchVelocity = new UnitValue(Unit.RADIANS_PER_SECOND);
+            HeadingVelocity = new UnitValue(Unit.RADIANS_PER_SECOND);
+            BankVelocity = new UnitValue(Unit.RADIANS_PER_SECOND);
+            AccelerationX = new UnitValue(Unit.FEET_PER_SECOND_SQUARED);
+            AccelerationY = new UnitValue(Unit.FEET_PER_SECOND_SQUARED);
+            AccelerationZ = new UnitValue(Unit.FEET_PER_SECOND_SQUARED);
+            PitchAcceleration = new UnitValue(Unit.RADIANS_PER_SECOND_SQUARED);
+            HeadingAcceleration = new UnitValue(Unit.RADIANS_PER_SECOND_SQUARED);
+            BankAcceleration = new UnitValue(Unit.RADIANS_PER_SECOND_SQUARED);
+            TotalWeight = new UnitValue(Unit.POUNDS);
+            EmptyWeight = new UnitValue(Unit.POUNDS);
+            PayloadWeight = new UnitValue(Unit.POUNDS);
 
             // Must come after every property above has been assigned.
             AddStates();

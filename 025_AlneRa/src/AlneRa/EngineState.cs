@@ -51,18 +51,18 @@ namespace AlneRa
             Starter = new UnitValue(Unit.BOOL);
             ThrottlePercent = new UnitValue(Unit.PERCENT);
             RPM = new UnitValue(Unit.RPM);
-            ShaftTorque = new UnitValue(Unit.FT_POUND);
+            ShaftTorque = new UnitValue(Unit.FOOT_POUNDS);
             Combustion = new UnitValue(Unit.PERCENT);
-            OilPressure = new UnitValue(Unit.POUNDS_SQUARE_INCH);
+            OilPressure = new UnitValue(Unit.POUND_FORCE_PER_SQUARE_INCH);
             OilTemperature = new UnitValue(Unit.FAHRENHEIT);
-            AccumulatedTime = new UnitValue(Unit.SECOND);
-            RatedPower = new UnitValue(Unit.WATT);
-            RatedOmega = new UnitValue(Unit.RAD_SEC);
+            AccumulatedTime = new UnitValue(Unit.SECONDS);
+            RatedPower = new UnitValue(Unit.WATTS);
+            RatedOmega = new UnitValue(Unit.RADIANS_PER_SECOND);
             MixtureLeverPercent = new UnitValue(Unit.PERCENT);
             // MixtureRatio uses PERCENT32, while the other percentages here use PERCENT.
             MixtureRatio = new UnitValue(Unit.PERCENT32);
             ManifoldPressure = new UnitValue(Unit.INCHES_OF_MERCURY);
-            ShaftPower = new UnitValue(Unit.WATT);
+            ShaftPower = new UnitValue(Unit.WATTS);
             PercentPower = new UnitValue(Unit.PERCENT);
             LeftMagnetoSwitch = new UnitValue(Unit.BOOL);
             RightMagnetoSwitch = new UnitValue(Unit.BOOL);
@@ -73,8 +73,8 @@ namespace AlneRa
             CylinderHeadTemperature = new UnitValue(Unit.FAHRENHEIT);
             TurboWastegate = new UnitValue(Unit.PERCENT);
             // UsableFuel is a volume in gallons, while FuelFlow is a mass rate in pounds per hour.
-            UsableFuel = new UnitValue(Unit.GALLON);
-            FuelFlow = new UnitValue(Unit.POUND_HOUR);
+            UsableFuel = new UnitValue(Unit.GALLONS);
+            FuelFlow = new UnitValue(Unit.POUNDS_PER_HOUR);
 
             // Must come after every property, including the FuelSystem ones, has been assigned.
             AddStates();

@@ -18,9 +18,9 @@ namespace AlneRa
         public FuelTankState(int index)
             : base("FuelSystem", index)
         {
-            TankQuantity = new UnitValue(Unit.GALLON);
-            TankCapacity = new UnitValue(Unit.GALLON);
-            UsableFuel = new UnitValue(Unit.GALLON);
+            TankQuantity = new UnitValue(Unit.GALLONS);
+            TankCapacity = new UnitValue(Unit.GALLONS);
+            UsableFuel = new UnitValue(Unit.GALLONS);
             TankQuantityPercent = new UnitValue(Unit.PERCENT);
 
             AddStates();

@@ -21,16 +21,16 @@ namespace AlneRa
         public PropellerState(int index)
             : base("Propeller", index)
         {
-            Beta = new UnitValue(Unit.RADIAN);
+            Beta = new UnitValue(Unit.RADIANS);
             AdvanceRatio = new UnitValue(Unit.G);
-            RotationAngle = new UnitValue(Unit.RADIAN);
+            RotationAngle = new UnitValue(Unit.RADIANS);
             Speed = new UnitValue(Unit.RPM);
             RpmPercent = new UnitValue(Unit.PERCENT);
             MaxRpmPercent = new UnitValue(Unit.PERCENT);
             PowerCf = new UnitValue(Unit.G);
             ThrustEfficiency = new UnitValue(Unit.G);
-            Thrust = new UnitValue(Unit.POUND);
-            InducedVelocity = new UnitValue(Unit.FT_SEC);
+            Thrust = new UnitValue(Unit.POUNDS);
+            InducedVelocity = new UnitValue(Unit.FEET_PER_SECOND);
             LeverPercent = new UnitValue(Unit.PERCENT);
 
             // Must come after every property has been assigned.

@@ -120,7 +120,7 @@ namespace AlneRa
         {
             get
             {
-                if (fuelPumpStates.Count < 1) return null;
+                if (fuelPumpStates.Count < 2) return null;
                 return fuelPumpStates[1];
             }
         }

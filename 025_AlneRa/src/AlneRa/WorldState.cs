@@ -38,27 +38,27 @@ namespace AlneRa
         {
             // These match the units the copy buttons convert to, radians for angles and feet for
             // altitude.
-            Latitude = new UnitValue(Unit.RADIAN);
-            Longitude = new UnitValue(Unit.RADIAN);
-            Altitude = new UnitValue(Unit.FOOT);
-            Pitch = new UnitValue(Unit.RADIAN);
-            Bank = new UnitValue(Unit.RADIAN);
-            Heading = new UnitValue(Unit.RADIAN);
+            Latitude = new UnitValue(Unit.RADIANS);
+            Longitude = new UnitValue(Unit.RADIANS);
+            Altitude = new UnitValue(Unit.FEET);
+            Pitch = new UnitValue(Unit.RADIANS);
+            Bank = new UnitValue(Unit.RADIANS);
+            Heading = new UnitValue(Unit.RADIANS);
 
             IsOnGround = new UnitValue(Unit.BOOL);
-            // HeightAboveGround uses FOOT_ABOVE_GROUND, not the FOOT used by Altitude.
+            // HeightAboveGround uses FOOT_ABOVE_GROUND, not the FEET used by Altitude.
             HeightAboveGround = new UnitValue(Unit.FOOT_ABOVE_GROUND);
-            HeadingMagnetic = new UnitValue(Unit.RADIAN);
-            MagneticVariation = new UnitValue(Unit.RADIAN);
+            HeadingMagnetic = new UnitValue(Unit.RADIANS);
+            MagneticVariation = new UnitValue(Unit.RADIANS);
 
-            VelocityX = new UnitValue(Unit.FT_SEC);
-            VelocityY = new UnitValue(Unit.FT_SEC);
-            VelocityZ = new UnitValue(Unit.FT_SEC);
-            PitchVelocity = new UnitValue(Unit.RAD_SEC);
-            HeadingVelocity = new UnitValue(Unit.RAD_SEC);
-            BankVelocity = new UnitValue(Unit.RAD_SEC);
-            GroundSpeed = new UnitValue(Unit.FT_SEC);
-            SurfaceRelativeSpeed = new UnitValue(Unit.FT_SEC);
+            VelocityX = new UnitValue(Unit.FEET_PER_SECOND);
+            VelocityY = new UnitValue(Unit.FEET_PER_SECOND);
+            VelocityZ = new UnitValue(Unit.FEET_PER_SECOND);
+            PitchVelocity = new UnitValue(Unit.RADIANS_PER_SECOND);
+            HeadingVelocity = new UnitValue(Unit.RADIANS_PER_SECOND);
+            BankVelocity = new UnitValue(Unit.RADIANS_PER_SECOND);
+            GroundSpeed = new UnitValue(Unit.FEET_PER_SECOND);
+            SurfaceRelativeSpeed = new UnitValue(Unit.FEET_PER_SECOND);
             IsAvatar = new UnitValue(Unit.BOOL);
 
             // Must come after every property has been assigned.

@@ -54,7 +54,7 @@ namespace SimDataEditor
 
         private void OnApplyPosition(object sender, RoutedEventArgs e)
         {
-            double latitude, longitude, altitude;
+            double latitude = 0, longitude = 0, altitude = 0;
             // Parsed with the current culture, the same culture OnPastePosition uses to write
             // these boxes.
             bool parsed = double.TryParse(_latitude.Text, out latitude)
@@ -82,9 +82,9 @@ namespace SimDataEditor
             // Latitude and longitude are written in radians and altitude in feet, separated by a
             // comma and a space.
             string text = string.Format("{0}, {1}, {2}",
-                world.Latitude.ConvertTo(Unit.RADIAN).GetValue(),
-                world.Longitude.ConvertTo(Unit.RADIAN).GetValue(),
-                world.Altitude.ConvertTo(Unit.FOOT).GetValue());
+                world.Latitude.ConvertTo(Unit.RADIANS).GetValue(),
+                world.Longitude.ConvertTo(Unit.RADIANS).GetValue(),
+                world.Altitude.ConvertTo(Unit.FEET).GetValue());
             // A failed clipboard write is swallowed, and then the button does nothing.
             try
             {
@@ -100,9 +100,9 @@ namespace SimDataEditor
             var world = state.WorldState;
             // Order is pitch, bank, heading, all in radians.
             string text = string.Format("{0}, {1}, {2}",
-                world.Pitch.ConvertTo(Unit.RADIAN).GetValue(),
-                world.Bank.ConvertTo(Unit.RADIAN).GetValue(),
-                world.Heading.ConvertTo(Unit.RADIAN).GetValue());
+                world.Pitch.ConvertTo(Unit.RADIANS).GetValue(),
+                world.Bank.ConvertTo(Unit.RADIANS).GetValue(),
+                world.Heading.ConvertTo(Unit.RADIANS).GetValue());
             try
             {
                 Clipboard.SetText(text);
@@ -119,11 +119,11 @@ namespace SimDataEditor
             var patterns = new List<Regex>
             {
                 // Decimal degrees
-                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+[.]?\d+)[Dd°]?\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+[.]?\d+)[Dd°]?(?:\s*,\s*(?<altitude>[+-]?\d+[.]?\d+))?"),
+                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+(?:[.]\d+)?)[Dd°]?\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+(?:[.]\d+)?)[Dd°]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
                 // Degrees and decimal minutes
-                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+[.]?\d+)[Mm']\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+[.]?\d+)[Mm']?(?:\s*,\s*(?<altitude>[+-]?\d+[.]?\d+))?"),
+                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+(?:[.]\d+)?)[Mm']\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+(?:[.]\d+)?)[Mm']?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
                 // Degrees, minutes and decimal seconds
-                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+)[Mm' ]\s*(?<latseconds>\d+[.]?\d+)[Ss""]?\s*,\s*(?<lonsign>[EeWw+-]?)\s*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+)[Mm' ]\s*(?<lonseconds>\d+[.]?\d+)[Ss""]?(?:\s*,\s*(?<altitude>[+-]?\d+[.]?\d+))?"),
+                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+)[Mm' ]\s*(?<latseconds>\d+(?:[.]\d+)?)[Ss""]?\s*,\s*(?<lonsign>[EeWw+-]?)\s*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+)[Mm' ]\s*(?<lonseconds>\d+(?:[.]\d+)?)[Ss""]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
             };
 
             // Lowercasing means the sign checks below only need to look for 's', 'w' and '-'.
