@@ -6,8 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.IO;
 using Microsoft.Win32;
-using AlneRa.AssetLocator;
-using AlneRa.AssetManager;
 using System.Windows.Controls;
 
 namespace AlneRa
@@ -195,7 +193,7 @@ namespace AlneRa
 
         private async Task PreviewAssetAsync(Guid assetId)
         {
-            IAssetMetadata meta = await AssetLocator.AssetLocator.GetAssetMetadataAsync(assetId);
+            IAssetMetadata meta = await AssetLocator.GetAssetMetadataAsync(assetId);
             // An unknown id is reported through LastError rather than thrown.
             if (meta == null)
             {
@@ -212,7 +210,7 @@ namespace AlneRa
                 case Asset.Type.Model:
                     {
 #pragma warning disable
-                        var modelAsset = await AssetManager.AssetManager.GetAssetAsync<ModelAsset>(assetId);
+                        var modelAsset = await AssetManager.GetAssetAsync<ModelAsset>(assetId);
 #pragma warning restore
 
                         try
@@ -239,7 +237,7 @@ namespace AlneRa
                 case Asset.Type.Material:
                     {
 #pragma warning disable
-                        var materialAsset = await AssetManager.AssetManager.GetAssetAsync<MaterialAsset>(assetId);
+                        var materialAsset = await AssetManager.GetAssetAsync<MaterialAsset>(assetId);
 #pragma warning restore
 
                         try
@@ -288,7 +286,7 @@ namespace AlneRa
                     }
                     break;
 
-                case Asset.Type.SeasonalMaterialVariation:
+                case Asset.Type.SeasonalVariation:
                     {
 
                         try
@@ -296,11 +294,11 @@ namespace AlneRa
 #pragma warning disable
                             // The load sits inside the try here, so a failure to fetch the
                             // seasonal asset is also reported through LastError.
-                            var svAsset = await AssetManager.AssetManager.GetAssetAsync<SeasonalVariationAsset>(assetId);
+                            var svAsset = await AssetManager.GetAssetAsync<SeasonalVariationAsset>(assetId);
 #pragma warning restore
                             // The seasonal asset yields the id of the variation to show, which is
                             // then previewed like a plain material variation.
-                            var id = svAsset.GetAssetForSeason();
+                            var id = svAsset.GetAssetForSeason(null);
                             await Renderer.PreviewMaterialVariationAsync(id);
                         }
                         catch (Exception exc)

@@ -1,4 +1,3 @@
-using Asset;
 using System;
 using System.Threading.Tasks;
 
@@ -14,8 +13,8 @@ namespace AlneRa
        public static Task<Renderer> CreateAsync(IntPtr hwnd)
        {
            Renderer renderer = new Renderer(hwnd);
-           // FinishedCreating ignores the antecedent task, so a failure during initialization does
-           // not fault the returned task. The caller still receives the renderer.
+           // FinishedCreating rethrows a failure during initialization, so the returned task faults
+           // and the caller receives no half set-up renderer.
            return Initializer.Initialize(renderer).ContinueWith<Renderer>(renderer.FinishedCreating);
        }
 
@@ -111,7 +110,7 @@ namespace AlneRa
        /// Clears any current preview and returns a task that has already completed with false. The
        /// asset argument is not read.
        /// </summary>
-       public Task PreviewMaterialAsync(AssetTypes.MaterialAsset asset)
+       public Task PreviewMaterialAsync(MaterialAsset asset)
        {
            SetPreviewObject(null);
            m_pNativeRenderer->ClearPreview();
@@ -207,6 +206,11 @@ namespace AlneRa
 
        private Renderer FinishedCreating(Task task)
        {
+           if (task.IsFaulted)
+           {
+               throw task.Exception;
+           }
+
            return this;
        }
 
@@ -364,8 +368,8 @@ namespace AlneRa
            {
                this.renderer = renderer;
                
-               inputDataFormatTasks = new System.Collections.Generic.List<Task<AssetTypes.GenericSimpropAsset>>();
-               shaderPipelineTasks = new System.Collections.Generic.List<Task<AssetTypes.ShaderPipelineAsset>>();
+               inputDataFormatTasks = new System.Collections.Generic.List<Task<GenericSimpropAsset>>();
+               shaderPipelineTasks = new System.Collections.Generic.List<Task<ShaderPipelineAsset>>();
            }
 
            private void GetMetadatas()
@@ -376,11 +380,11 @@ namespace AlneRa
                // run.
                var assetLocator = AssetLocator.GetInstanceAsync().Result;
 
-               var genericSimPropMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.InputDataFormat));
+               var genericSimPropMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.GenericSimprop));
                this.genericSimPropMetasTask = genericSimPropMetasTask;
                metadataTasks.Add(genericSimPropMetasTask);
 
-               var shaderPipelineMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.Shader));
+               var shaderPipelineMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.ShaderPipeline));
                this.shaderPipelineMetasTask = shaderPipelineMetasTask;
                metadataTasks.Add(shaderPipelineMetasTask);
 
@@ -421,7 +425,7 @@ namespace AlneRa
                    }
 
                    var assetManager = AssetManager.Instance;
-                   var inputDataFormatTask = AssetManager.GetAssetAsync<AssetTypes.GenericSimpropAsset>(metadata.ID);
+                   var inputDataFormatTask = AssetManager.GetAssetAsync<GenericSimpropAsset>(metadata.ID);
                    inputDataFormatTasks.Add(inputDataFormatTask);
                    loadTasks.Add(inputDataFormatTask);
                }
@@ -430,7 +434,7 @@ namespace AlneRa
                foreach (var metadata in shaderPipelineMetasTask.Result)
                {
                    var assetManager = AssetManager.Instance;
-                   var shaderPiplineAssetTask = AssetManager.GetAssetAsync<AssetTypes.ShaderPipelineAsset>(metadata.ID);
+                   var shaderPiplineAssetTask = AssetManager.GetAssetAsync<ShaderPipelineAsset>(metadata.ID);
                    shaderPipelineTasks.Add(shaderPiplineAssetTask);
                    loadTasks.Add(shaderPiplineAssetTask);
                }
@@ -466,11 +470,11 @@ namespace AlneRa
 
            private Renderer renderer;
 
-           private Task<System.Collections.Generic.IEnumerable<AssetTypes.IAssetMetadata>> genericSimPropMetasTask;
-           private Task<System.Collections.Generic.IEnumerable<AssetTypes.IAssetMetadata>> shaderPipelineMetasTask;
+           private Task<System.Collections.Generic.IEnumerable<IAssetMetadata>> genericSimPropMetasTask;
+           private Task<System.Collections.Generic.IEnumerable<IAssetMetadata>> shaderPipelineMetasTask;
 
-           private System.Collections.Generic.List<Task<AssetTypes.GenericSimpropAsset>> inputDataFormatTasks;
-           private System.Collections.Generic.List<Task<AssetTypes.ShaderPipelineAsset>> shaderPipelineTasks;
+           private System.Collections.Generic.List<Task<GenericSimpropAsset>> inputDataFormatTasks;
+           private System.Collections.Generic.List<Task<ShaderPipelineAsset>> shaderPipelineTasks;
        }
 
        private partial class MaterialVariationLoader
@@ -488,8 +492,8 @@ namespace AlneRa
                this.renderer = renderer;
                materialVariationAssetId = assetId;
 
-               materialVariationAssets = new System.Collections.Generic.Dictionary<Guid, AssetTypes.MaterialVariationAsset>();
-               materialTasks = new System.Collections.Generic.Dictionary<string, Task<AssetTypes.MaterialAsset>>();
+               materialVariationAssets = new System.Collections.Generic.Dictionary<Guid, MaterialVariationAsset>();
+               materialTasks = new System.Collections.Generic.Dictionary<string, Task<MaterialAsset>>();
            }
 
            /// <summary>
@@ -502,7 +506,7 @@ namespace AlneRa
                while (assetId != Guid.Empty)
                {
                    var assetManager = AssetManager.Instance;
-                   var loadTask = AssetManager.GetAssetAsync<AssetTypes.MaterialVariationAsset>(assetId);
+                   var loadTask = AssetManager.GetAssetAsync<MaterialVariationAsset>(assetId);
                    loadTask.Wait();
                    materialVariationAssets.Add(assetId, loadTask.Result);
 
@@ -531,7 +535,7 @@ namespace AlneRa
                    if (materialVariation.ModelReference.AssetId != Guid.Empty)
                    {
                        var assetManager = AssetManager.Instance;
-                       modelLoadTask = AssetManager.GetAssetAsync<AssetTypes.ModelAsset>(materialVariation.ModelReference);
+                       modelLoadTask = AssetManager.GetAssetAsync<ModelAsset>(materialVariation.ModelReference);
                        tasks.Add(modelLoadTask);
                    }
 
@@ -543,7 +547,7 @@ namespace AlneRa
                        }
 
                        var assetManager = AssetManager.Instance;
-                       var loadTask = AssetManager.GetAssetAsync<AssetTypes.MaterialAsset>(materialMap.MaterialID);
+                       var loadTask = AssetManager.GetAssetAsync<MaterialAsset>(materialMap.MaterialID);
                        materialTasks.Add(materialMap.ModelMaterialName, loadTask);
                        tasks.Add(loadTask);
                    }
@@ -557,10 +561,10 @@ namespace AlneRa
            private Renderer renderer;
 
            private Guid materialVariationAssetId;
-           private System.Collections.Generic.Dictionary<Guid, AssetTypes.MaterialVariationAsset> materialVariationAssets;
+           private System.Collections.Generic.Dictionary<Guid, MaterialVariationAsset> materialVariationAssets;
 
-           private Task<AssetTypes.ModelAsset> modelLoadTask;
-           private System.Collections.Generic.Dictionary<string, Task<AssetTypes.MaterialAsset>> materialTasks;
+           private Task<ModelAsset> modelLoadTask;
+           private System.Collections.Generic.Dictionary<string, Task<MaterialAsset>> materialTasks;
        }
    }
 }

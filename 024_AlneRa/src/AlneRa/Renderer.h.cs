@@ -153,8 +153,8 @@ namespace AlneRa
 
       /// <summary>
       /// Exposed as a boxed nullable bool: null means the meshes are mixed, true means all are
-      /// visible, and anything else reads as false. The setter casts to bool, so assigning null
-      /// throws.
+      /// visible, and anything else reads as false. Assigning null (mixed) leaves the meshes as they
+      /// are.
       /// </summary>
       [Browsable(false)]
       public ValueType Visibility
@@ -175,6 +175,11 @@ namespace AlneRa
 
          set
          {
+            if (value == null)
+            {
+               return;
+            }
+
             m_pModel->SetLODVisibility(m_uLOD, (bool)value);
             // Every mesh is notified because a LOD-wide change alters each mesh's visibility.
             foreach (MeshObject mesh in m_meshes)
