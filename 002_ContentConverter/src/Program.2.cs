@@ -124,7 +124,7 @@ namespace ContentConverter
 							var converter = new ModelConverter();
 							converter.SetConversionOptions(logger, conversionOptions);
 							converter.ConvertMDL(File.OpenRead(options.Input), options.Input, options.TextureSearchPaths, "", logger, options.PSDTextures ? OutputTextureFormat.PSD : OutputTextureFormat.DDS, false, options.ModelOnly);
-							using (var stream = File.OpenWrite(options.Output))
+							using (var stream = File.Create(options.Output))
 							{
 								// Only the first converted model is written out; with no models,
 								// model.Value throws.
@@ -148,7 +148,11 @@ namespace ContentConverter
 							ModelConverter converter = new ModelConverter();
 							// The output file must already exist; FileMode.Open does not create
 							// it.
-							converter.CopyCollisionGeometry(logger, File.OpenRead(options.Input), File.Open(options.Output, FileMode.Open));
+							using (var input = File.OpenRead(options.Input))
+							using (var output = File.Open(options.Output, FileMode.Open))
+							{
+								converter.CopyCollisionGeometry(logger, input, output);
+							}
 						}
 						else
 						{
@@ -175,7 +179,7 @@ namespace ContentConverter
 
 					case "landmark":
 					{
-						if (!string.IsNullOrWhiteSpace(options.Input) && !string.IsNullOrWhiteSpace(options.Output) && options.ModelSearchPaths.Length > 0 && options.TextureSearchPaths.Length > 0)
+						if (!string.IsNullOrWhiteSpace(options.Input) && !string.IsNullOrWhiteSpace(options.Output) && options.ModelSearchPaths?.Length > 0 && options.TextureSearchPaths?.Length > 0)
 						{
 							logger.WriteLine(ILogger.Level.Info, "Converting FSX scenery objects from '{0}' and outputing to '{1}'", options.Input, options.Output);
 							var converter = new SceneryConverter();
@@ -273,7 +277,7 @@ namespace ContentConverter
 							foreach (var f in allFiles)
 							{
 								var outputFileName = Path.Combine(options.Output, Path.GetFileName(f));
-								logger.WriteLine(ILogger.Level.Info, "Convert FSX vector data from '{0}' and outputing to '{1}'", options.Input, options.Output);
+								logger.WriteLine(ILogger.Level.Info, "Convert FSX vector data from '{0}' and outputing to '{1}'", f, outputFileName);
 								SceneryConverter.ConvertFSXBglToFlight(f, outputFileName);
 							}
 						}
@@ -320,7 +324,7 @@ namespace ContentConverter
 						if (!string.IsNullOrWhiteSpace(options.Input) && !string.IsNullOrWhiteSpace(options.Output))
 						{
 							using (var input = File.OpenRead(options.Input))
-							using (var output = File.OpenWrite(options.Output))
+							using (var output = File.Create(options.Output))
 							{
 								DDSConverter.FileType fileType = DDSConverter.FileType.Unknown;
 								int width = 0;
@@ -343,8 +347,8 @@ namespace ContentConverter
 						{
 							string flightOutputPath = Path.Combine(Path.GetDirectoryName(options.Output), "FlightAutogenList.csv");
 							using (var input = File.OpenRead(options.Input))
-							using (var output = File.OpenWrite(options.Output))
-							using (var flightOutput = File.OpenWrite(flightOutputPath))
+							using (var output = File.Create(options.Output))
+							using (var flightOutput = File.Create(flightOutputPath))
 							{
 								var doc = new XmlDocument();
 								// Disabling the resolver stops the XML load from fetching external
@@ -414,8 +418,7 @@ namespace ContentConverter
 
 								var outputWriter = new StreamWriter(output);
 								outputWriter.WriteLine("FSX Class Name,FSX Id,,Flight Id,Width,Height,,Possible Flight Id,Possible Flight Name");
-								var root = doc.SelectSingleNode("AUTOGEN/REGION");
-								foreach (XmlNode c in root.SelectNodes("CLASS"))
+								foreach (XmlNode c in doc.SelectNodes("AUTOGEN/REGION/CLASS"))
 								{
 									var name = c.SelectSingleNode("NAME");
 									var guid = c.SelectSingleNode("GUID");
@@ -580,18 +583,18 @@ namespace ContentConverter
 									if (bDeleteOBXBGLs || bDeleteCVXBGLs || bDeleteDEMBGLs || bDeleteAPXBGLs)
 									{
 										// Only numbered files such as obx123.bgl are matched; the
-										// backslash in each pattern anchors the prefix to the
+										// separator in each pattern anchors the prefix to the
 										// start of the file name.
 										DeleteFiles(Path.Combine(outputDirectory, "scenery"), s =>
-											bDeleteOBXBGLs && Regex.IsMatch(s, @"\\obx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
-											bDeleteCVXBGLs && Regex.IsMatch(s, @"\\cvx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
-											bDeleteDEMBGLs && Regex.IsMatch(s, @"\\dem[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
-											bDeleteAPXBGLs && Regex.IsMatch(s, @"\\apx[0-9]+\.bgl", RegexOptions.IgnoreCase));
+											bDeleteOBXBGLs && Regex.IsMatch(s, @"[\\/]obx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
+											bDeleteCVXBGLs && Regex.IsMatch(s, @"[\\/]cvx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
+											bDeleteDEMBGLs && Regex.IsMatch(s, @"[\\/]dem[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
+											bDeleteAPXBGLs && Regex.IsMatch(s, @"[\\/]apx[0-9]+\.bgl", RegexOptions.IgnoreCase));
 									}
 
 									if (bDeleteTerrainTextures || bDeleteAGN)
 									{
-										DeleteFiles(Path.Combine(outputDirectory, @"scenery\World\texture"), s =>
+										DeleteFiles(Path.Combine(outputDirectory, "scenery", "World", "texture"), s =>
 										{
 											string extension = Path.GetExtension(s);
 											return bDeleteTerrainTextures && extension.Equals(".dds", StringComparison.OrdinalIgnoreCase) ||
@@ -834,7 +837,7 @@ namespace ContentConverter
 					{
 						// A four-digit folder name in the path is taken as the area; paths
 						// containing nvx or atx files are excluded on the Flight side.
-						string pattern = @"\\(?<Area>[0-9][0-9][0-9][0-9])\\";
+						string pattern = @"[\\/](?<Area>[0-9][0-9][0-9][0-9])[\\/]";
 						var flightAreas = new HashSet<string>();
 						FileLocator.Instance.EnumerateFiles("", x =>
 						{
@@ -893,9 +896,9 @@ namespace ContentConverter
 						// folder. For apx the digit after the four area digits must be 0.
 						string[] patterns = new[]
 						{
-							@"\\apx(?<Area>[0-9][0-9][0-9][0-9])0",
-							@"\\cvx(?<Area>[0-9][0-9][0-9][0-9])",
-							@"\\obx(?<Area>[0-9][0-9][0-9][0-9])",
+							@"[\\/]apx(?<Area>[0-9][0-9][0-9][0-9])0",
+							@"[\\/]cvx(?<Area>[0-9][0-9][0-9][0-9])",
+							@"[\\/]obx(?<Area>[0-9][0-9][0-9][0-9])",
 						};
 						var flightAreas = new HashSet<string>();
 						FileLocator.Instance.EnumerateFiles("", x =>

@@ -194,7 +194,7 @@ namespace AlneRa
             public ZipFile zipFile;
         }
 
-        public ZipFile ContentPak(string name, string virtualPath, System.Globalization.CultureInfo culture)
+        public ZipFile ContentPak(string name, string virtualPath, System.Globalization.CultureInfo culture = null)
         {
             var filename = culture == null ? name + ".pak" : name + "." + culture.IetfLanguageTag + ".pak";
             if (!pakFiles.ContainsKey(filename))

@@ -7,7 +7,7 @@ using System.Xml;
 
 namespace AlneRa
 {
-    public class SceneryConverter : INotifyPropertyChanged
+    public partial class SceneryConverter : INotifyPropertyChanged
     {
         #region Public fields
 
@@ -57,6 +57,101 @@ namespace AlneRa
             conversionOptionsDoc = document;
         }
 
+        /// <summary>
+        /// Converts the active areas of the older simulator's scenery.cfg into outputPath\FSX World:
+        /// placements, airports and vectors (scenery), autogen annotations and the terrain textures
+        /// Flight lacks (scenery\World\texture), and the models the placements and the autogen
+        /// reference (model, texture). Vector shapes of terrain.cfg that no lclookup holds are
+        /// logged.
+        /// </summary>
+        public void ConvertFSXSceneryToFlight(string sceneryCfgPath, string terrainCfgPath, string outputPath,
+            HashSet<string> filesToSkip, HashSet<Guid> vegetationGroupings, List<Stream> lclookups, ILogger logger, IProgress<double> progress)
+        {
+            string fsxRootPath = Path.GetDirectoryName(sceneryCfgPath);
+            string outputRootPath = Path.Combine(outputPath, "FSX World");
+            string outputTexturePath = Path.Combine(outputRootPath, "scenery", "World", "texture");
+
+            HashSet<Guid> flightShapeIds = new HashSet<Guid>();
+            foreach (Stream lclookup in lclookups)
+            {
+                GetVectorShapeIdsFromLclookup(lclookup, flightShapeIds);
+            }
+            HashSet<Guid> fsxShapeIds = new HashSet<Guid>();
+            GetVectorShapeIdsFromTerrainCfg(terrainCfgPath, fsxShapeIds);
+            foreach (Guid shapeId in fsxShapeIds.Where(x => !flightShapeIds.Contains(x)))
+            {
+                logger.WriteLine(ILogger.Level.Warning, "Vector shape {0} has no counterpart in Flight", shapeId);
+            }
+
+            List<SceneryArea> areas = ReadSceneryAreas(sceneryCfgPath);
+            m_modelIdToBglPath = new Dictionary<Guid, string>();
+            foreach (SceneryArea area in areas.Where(x => Directory.Exists(x.sceneryPath)))
+            {
+                foreach (string bgl in Directory.GetFiles(area.sceneryPath, "*.bgl"))
+                {
+                    AddModelLibrary(bgl);
+                }
+            }
+
+            HashSet<Guid> modelReferences = new HashSet<Guid>();
+            HashSet<Guid> autogenReferences = new HashSet<Guid>();
+            for (int i = 0; i < areas.Count; i++)
+            {
+                SceneryArea area = areas[i];
+                logger.WriteLine(ILogger.Level.Verbose, "Converting scenery area {0}", area.sceneryPath);
+                if (Directory.Exists(area.sceneryPath))
+                {
+                    string outputSceneryPath = Path.Combine(outputRootPath, "scenery", Path.GetFileName(Path.GetDirectoryName(area.sceneryPath)));
+                    foreach (string bgl in Directory.GetFiles(area.sceneryPath, "*.bgl"))
+                    {
+                        string name = Path.GetFileName(bgl);
+                        if (name.StartsWith("OBX", StringComparison.OrdinalIgnoreCase) || name.StartsWith("APX", StringComparison.OrdinalIgnoreCase) || name.StartsWith("CVX", StringComparison.OrdinalIgnoreCase))
+                        {
+                            ConvertFSXBglToFlight(bgl, Path.Combine(outputSceneryPath, name));
+                            modelReferences.UnionWith(GetModelReferences(bgl));
+                        }
+                    }
+                }
+                if (Directory.Exists(area.texturePath))
+                {
+                    foreach (string file in Directory.GetFiles(area.texturePath))
+                    {
+                        string extension = Path.GetExtension(file);
+                        if (extension.Equals(".agn", StringComparison.OrdinalIgnoreCase))
+                        {
+                            ConvertFSXAutogenAnnotationToFlight(file, Path.Combine(outputTexturePath, Path.GetFileName(file)), autogenReferences);
+                        }
+                        else if (extension.Equals(".bmp", StringComparison.OrdinalIgnoreCase) && !filesToSkip.Contains(Path.GetFileNameWithoutExtension(file)))
+                        {
+                            ConvertTexture(file, Path.Combine(outputTexturePath, Path.GetFileNameWithoutExtension(file) + ".dds"));
+                        }
+                    }
+                }
+                progress.Report(0.8 * (i + 1) / areas.Count);
+            }
+
+            modelReferences.UnionWith(ConvertFSXAutogenReferencesToModelReferences(fsxRootPath, autogenReferences, new Dictionary<Guid, Guid>(), vegetationGroupings, logger));
+            ConvertModels(modelReferences, areas.Select(x => x.texturePath).ToArray(), outputRootPath, logger);
+            progress.Report(1.0);
+        }
+
+        /// <summary>
+        /// Adds the ids of the vector shapes terrain.cfg defines (its sections holding a Guid key).
+        /// </summary>
+        public static void GetVectorShapeIdsFromTerrainCfg(string terrainCfgPath, HashSet<Guid> shapeIds)
+        {
+            IniFile terrainCfg = new IniFile();
+            terrainCfg.Load(File.OpenRead(terrainCfgPath), false);
+            foreach (IniFile.IniSection section in terrainCfg.Sections)
+            {
+                IniFile.IniKey guid = section.Keys.FirstOrDefault(x => x.Name.Equals("Guid", StringComparison.OrdinalIgnoreCase));
+                if (guid != null)
+                {
+                    shapeIds.Add(Guid.Parse(guid.Value));
+                }
+            }
+        }
+
         #endregion
 
         #region Private fields
@@ -69,6 +164,29 @@ namespace AlneRa
         #region Private methods
 
         /// <summary>
+        /// The active [Area.N] sections of scenery.cfg, in file order; Local is a folder relative to
+        /// the install folder (written with \) holding scenery and texture.
+        /// </summary>
+        private static List<SceneryArea> ReadSceneryAreas(string sceneryCfgPath)
+        {
+            string fsxRootPath = Path.GetDirectoryName(sceneryCfgPath);
+            IniFile sceneryCfg = new IniFile();
+            sceneryCfg.Load(File.OpenRead(sceneryCfgPath), false);
+            List<SceneryArea> areas = new List<SceneryArea>();
+            foreach (IniFile.IniSection section in sceneryCfg.Sections.Where(x => x.Name.StartsWith("Area.", StringComparison.OrdinalIgnoreCase)))
+            {
+                string local = section.Keys.Where(x => x.Name.Equals("Local", StringComparison.OrdinalIgnoreCase)).Select(x => x.Value).FirstOrDefault();
+                string active = section.Keys.Where(x => x.Name.Equals("Active", StringComparison.OrdinalIgnoreCase)).Select(x => x.Value).FirstOrDefault();
+                if (local != null && "TRUE".Equals(active, StringComparison.OrdinalIgnoreCase))
+                {
+                    string areaPath = Path.Combine(new[] { fsxRootPath }.Concat(local.Split('\\')).ToArray());
+                    areas.Add(new SceneryArea { sceneryPath = Path.Combine(areaPath, "scenery"), texturePath = Path.Combine(areaPath, "texture") });
+                }
+            }
+            return areas;
+        }
+
+        /// <summary>
         /// Returns the model GUIDs that the given references stand for. The caller's set is only
         /// read, never modified.
         /// </summary>
@@ -79,7 +197,7 @@ namespace AlneRa
             HashSet<Guid> outputSet = new HashSet<Guid>();
             Dictionary<Guid, HashSet<Guid>> groupingsToModels = new Dictionary<Guid, HashSet<Guid>>();
             XmlDocument autogenDoc = new XmlDocument();
-            autogenDoc.Load(Path.Combine(fsxRootPath, "Autogen\\default.xml"));
+            autogenDoc.Load(Path.Combine(fsxRootPath, "Autogen", "default.xml"));
 
             foreach (XmlNode autogenChild in autogenDoc.SelectNodes("AUTOGEN/REGION"))
             {
@@ -105,7 +223,7 @@ namespace AlneRa
 
             SimProp.PropertySet autogenDescDoc = SimProp.PropertySet.Load(
                 SimProp.Symbols.Load(Path.Combine(fsxRootPath, "propdefs")),
-                Path.Combine(fsxRootPath, "Autogen\\AutogenDescriptions.spb"));
+                Path.Combine(fsxRootPath, "Autogen", "AutogenDescriptions.spb"));
 
 
             IEnumerable<SimProp.PropertySet> seasonalModelEntries = autogenDescDoc.GetChildSets("Autogen.SeasonalModels\\ModelEntry");
@@ -167,9 +285,10 @@ namespace AlneRa
                     }
                     else if (groupingsToModels.ContainsKey(reference))
                     {
+                        // A class may list other classes: they are expanded in the next round.
                         foreach (Guid modelGuid in groupingsToModels[reference])
                         {
-                            outputSet.Add(modelGuid);
+                            newAutogenReferences.Add(modelGuid);
                         }
                     }
                     else
