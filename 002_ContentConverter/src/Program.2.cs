@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
 using AlneRa;
+using AlneRa.DDSConverter;
 using AlneRa.SimProp;
 using Ionic.Zip;
 
@@ -633,11 +634,11 @@ namespace ContentConverter
 								HashSet<string> filesToSkip = new HashSet<string>();
 								// Terrain textures whose names already exist in these add-ons are
 								// collected so the converter can skip producing them.
-								FileLocator.Instance.EnumerateFiles(@"Core\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Temperate_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Gridded_Urban_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Universal_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Cold_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
+								FileLocator.Instance.EnumerateFiles(@"Core\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Temperate_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Gridded_Urban_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Universal_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Cold_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
 
 								List<Stream> lclookups = new List<Stream>();
 								lclookups.Add(FileLocator.Instance.OpenFile(@"Core\scenery\World\lclookup-Core.bgl"));
@@ -749,8 +750,8 @@ namespace ContentConverter
 							// variants are ignored.
 							if (Regex.IsMatch(x.VirtualPath, @"[0-9][0-9][0-9][a-z]2[a-z][a-z][0-9][.]dds", RegexOptions.IgnoreCase))
 							{
-								string a = Path.GetFileNameWithoutExtension(x.VirtualPath).Substring(0, 4).ToUpperInvariant();
-								string b = Path.GetFileNameWithoutExtension(x.VirtualPath).Substring(5, 2).ToUpperInvariant();
+								string a = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(0, 4).ToUpperInvariant();
+								string b = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(5, 2).ToUpperInvariant();
 								if (b != "LM")
 								{
 									if (!dlcTextures.ContainsKey(x.MappingVirtualPath))
