@@ -30,7 +30,8 @@ namespace AlneRa
     public enum OutputTextureFormat
     {
         Original,
-        PSD
+        PSD,
+        DDS
     }
 
     public enum Season
