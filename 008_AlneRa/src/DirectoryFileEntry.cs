@@ -12,9 +12,8 @@ namespace AlneRa
 
 		internal override Stream OpenFile()
 		{
-			// The stored relative path uses backslashes, so it combines directly with the folder's
-			// physical path.
-			return File.OpenRead(Path.Combine(((DirectoryFileMapping)parent).physicalPath, MappingRelativePath));
+			// The stored relative path uses backslashes, turned into this system's separators.
+			return File.OpenRead(Path.Combine(((DirectoryFileMapping)parent).physicalPath, MappingRelativePath.Replace('\\', Path.DirectorySeparatorChar)));
 		}
 	}
 }

@@ -18,9 +18,9 @@ namespace AlneRa
 			entries = new List<FileEntry>();
 			foreach (string file in Directory.GetFiles(physicalPath, "*", SearchOption.AllDirectories))
 			{
-				// Strips the folder prefix plus one backslash to get the path relative to the
-				// mapped folder, such as "textures\a.dds".
-				string relativePath = file.Replace(physicalPath + "\\", "");
+				// Strips the folder prefix plus one separator to get the path relative to the
+				// mapped folder, with the virtual backslashes, such as "textures\a.dds".
+				string relativePath = file.Replace(physicalPath + Path.DirectorySeparatorChar, "").Replace(Path.DirectorySeparatorChar, '\\');
 				DirectoryFileEntry entry = new DirectoryFileEntry(this, relativePath);
 				// A path already claimed by a mapping processed earlier is skipped, so earlier
 				// mappings in the list take priority.

@@ -86,7 +86,7 @@ namespace AlneRa
                 var factoryClasses = AppDomain
                     .CurrentDomain
                     .GetAssemblies()
-                    .SelectMany(a => a.GetTypes(), (a, t) => new {a, t})
+                    .SelectMany(a => LoadableTypes(a), (a, t) => new {a, t})
                     .Select(a => new {type = a.t, attributes = a.t.GetCustomAttributes(typeof(AssetFactoryAttribute), true)})
                     .Where(a => a.attributes != null && a.attributes.Length != 0)
                     .Select(a => new {type = a.type, attributes = a.attributes.Cast<AssetFactoryAttribute>()})
@@ -109,6 +109,22 @@ namespace AlneRa
             
         }
         
+        /// <summary>
+        /// The types of an assembly that load. Where some need an assembly that is missing (such as
+        /// WPF's under Mono), the others are still searched for factories.
+        /// </summary>
+        static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+
         /// <summary>
         /// Asynchronously initialize the AssetManager.
         /// </summary>

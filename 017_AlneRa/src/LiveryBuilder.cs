@@ -129,7 +129,7 @@ namespace AlneRa
             string mappingVirtualPath = FileLocator.Instance.FindFileEntry(relativeExistingLiveryPath).MappingVirtualPath;
             // The +1 also drops the separator after the mapping path, so a mapping path of 8
             // characters removes the first 9.
-            relativeExistingLiveryPath = relativeExistingLiveryPath.Substring(mappingVirtualPath.Length + 1);
+            relativeExistingLiveryPath = relativeExistingLiveryPath.Substring(mappingVirtualPath.Length + 1).Replace('\\', Path.DirectorySeparatorChar);
             // Remove asset specific filenames (e.g. aircraft.xml, livery.xml, etc)
             relativeExistingLiveryPath = Path.GetDirectoryName(relativeExistingLiveryPath);
             // Trim off any existing livery directory trees
@@ -171,7 +171,7 @@ namespace AlneRa
                 // Lop off anything before the containing VFS directory
                 // This is what makes it relative, as the VFS directories have no absolute paths.
                 string parentMappingVirtualPath = FileLocator.Instance.FindFileEntry(metadata.VirtualPath).MappingVirtualPath;
-                inContextAssetPath = inContextAssetPath.Substring(parentMappingVirtualPath.Length + 1);
+                inContextAssetPath = inContextAssetPath.Substring(parentMappingVirtualPath.Length + 1).Replace('\\', Path.DirectorySeparatorChar);
                 // Modify the directory to be the new livery
                 inContextAssetPath = Regex.Replace(inContextAssetPath, @"livery_[0-9]+", "Livery_" + liveryID, RegexOptions.IgnoreCase);
                 // We now have our "in context" asset path. We can join this onto any of the containing addon directories to update them to the new livery!
