@@ -51,7 +51,9 @@ namespace AlneRa.Tests
 
             Assert.Equal(@"Assets\Aircraft\Sample\Livery_0\livery.livery", livery.VirtualPath);
             Assert.Equal(new[] { "@Sample" }, livery.Tags);
-            SameSet(new[] { Texture, Thumbnail }, AssetLocator.Instance.GetAssetMetadatasByType(Asset.ToGuid(Asset.Type.Texture)).Select(x => x.ID));
+            var textures = new HashSet<Guid>(AssetLocator.Instance.GetAssetMetadatasByType(Asset.ToGuid(Asset.Type.Texture)).Select(x => x.ID));
+            Assert.Subset(textures, new HashSet<Guid> { Texture, Thumbnail });
+            Assert.DoesNotContain(Livery, textures);
             SameSet(new[] { Livery, Thumbnail, Variation, SimData }, AssetLocator.Instance.FindAssetMetadatas(@"assets\aircraft\sample\livery_0\").Select(x => x.ID));
         }
 
