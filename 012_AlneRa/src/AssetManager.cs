@@ -86,7 +86,7 @@ namespace AlneRa
                 var factoryClasses = AppDomain
                     .CurrentDomain
                     .GetAssemblies()
-                    .SelectMany(a => a.GetTypes(), (a, t) => new {a, t})
+                    .SelectMany(a => LoadableTypes(a), (a, t) => new {a, t})
                     .Select(a => new {type = a.t, attributes = a.t.GetCustomAttributes(typeof(AssetFactoryAttribute), true)})
                     .Where(a => a.attributes != null && a.attributes.Length != 0)
                     .Select(a => new {type = a.type, attributes = a.attributes.Cast<AssetFactoryAttribute>()})
@@ -110,6 +110,22 @@ namespace AlneRa
         }
         
         /// <summary>
+        /// The types of an assembly that load. Where some need an assembly that is missing (such as
+        /// WPF's under Mono), the others are still searched for factories.
+        /// </summary>
+        static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+
+        /// <summary>
         /// Asynchronously initialize the AssetManager.
         /// </summary>
         async Task InitializeAsync()
@@ -128,7 +144,7 @@ namespace AlneRa
             await tcs.Task;
         }
 
-        void RegisterFactory(Guid typeID, Type type, IAssetFactory factory)
+        internal void RegisterFactory(Guid typeID, Type type, IAssetFactory factory)
         {
             // Rejects any registration whose asset type does not implement IAsset; the exception
             // escapes Initialize, leaving the manager uninitialized.
@@ -198,15 +214,15 @@ namespace AlneRa
                 // If the metadata couldn't be found, it isn't a known asset ID
                 if (metadata == null)
                 {
-                    throw new MissingAssetReferenceException(id, AssetReference<T>.GetExpectedAssetTypeId());
+                    throw new MissingAssetReferenceException(id, typeof(T) == typeof(IAsset) ? Guid.Empty : AssetReference<T>.GetExpectedAssetTypeId());
                 }
                 
                 // The asset type ID from the metadata selects the factory; an unregistered type
                 // throws KeyNotFoundException.
                 Factory factory = factories[metadata.Type];
                 
-                // Ensure the asset type is either the type we're trying to load, or IAsset itself
-                if (factory.type == typeof(T) || typeof(T) == typeof(IAsset))
+                // Ensure the asset type is the type we're trying to load, one it derives from, or IAsset itself
+                if (typeof(T).IsAssignableFrom(factory.type))
                 {
                     // Start loading the asset
                     loadingAssets.Add(id, new List<Action<IAsset>> { (asset) => { action((T)asset); } });
