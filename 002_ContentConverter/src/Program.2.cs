@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
 using AlneRa;
+using AlneRa.DDSConverter;
 using AlneRa.SimProp;
 using Ionic.Zip;
 
@@ -124,7 +125,7 @@ namespace ContentConverter
 							var converter = new ModelConverter();
 							converter.SetConversionOptions(logger, conversionOptions);
 							converter.ConvertMDL(File.OpenRead(options.Input), options.Input, options.TextureSearchPaths, "", logger, options.PSDTextures ? OutputTextureFormat.PSD : OutputTextureFormat.DDS, false, options.ModelOnly);
-							using (var stream = File.OpenWrite(options.Output))
+							using (var stream = File.Create(options.Output))
 							{
 								// Only the first converted model is written out; with no models,
 								// model.Value throws.
@@ -148,7 +149,11 @@ namespace ContentConverter
 							ModelConverter converter = new ModelConverter();
 							// The output file must already exist; FileMode.Open does not create
 							// it.
-							converter.CopyCollisionGeometry(logger, File.OpenRead(options.Input), File.Open(options.Output, FileMode.Open));
+							using (var input = File.OpenRead(options.Input))
+							using (var output = File.Open(options.Output, FileMode.Open))
+							{
+								converter.CopyCollisionGeometry(logger, input, output);
+							}
 						}
 						else
 						{
@@ -175,7 +180,7 @@ namespace ContentConverter
 
 					case "landmark":
 					{
-						if (!string.IsNullOrWhiteSpace(options.Input) && !string.IsNullOrWhiteSpace(options.Output) && options.ModelSearchPaths.Length > 0 && options.TextureSearchPaths.Length > 0)
+						if (!string.IsNullOrWhiteSpace(options.Input) && !string.IsNullOrWhiteSpace(options.Output) && options.ModelSearchPaths?.Length > 0 && options.TextureSearchPaths?.Length > 0)
 						{
 							logger.WriteLine(ILogger.Level.Info, "Converting FSX scenery objects from '{0}' and outputing to '{1}'", options.Input, options.Output);
 							var converter = new SceneryConverter();
@@ -273,7 +278,7 @@ namespace ContentConverter
 							foreach (var f in allFiles)
 							{
 								var outputFileName = Path.Combine(options.Output, Path.GetFileName(f));
-								logger.WriteLine(ILogger.Level.Info, "Convert FSX vector data from '{0}' and outputing to '{1}'", options.Input, options.Output);
+								logger.WriteLine(ILogger.Level.Info, "Convert FSX vector data from '{0}' and outputing to '{1}'", f, outputFileName);
 								SceneryConverter.ConvertFSXBglToFlight(f, outputFileName);
 							}
 						}
@@ -320,7 +325,7 @@ namespace ContentConverter
 						if (!string.IsNullOrWhiteSpace(options.Input) && !string.IsNullOrWhiteSpace(options.Output))
 						{
 							using (var input = File.OpenRead(options.Input))
-							using (var output = File.OpenWrite(options.Output))
+							using (var output = File.Create(options.Output))
 							{
 								DDSConverter.FileType fileType = DDSConverter.FileType.Unknown;
 								int width = 0;
@@ -343,8 +348,8 @@ namespace ContentConverter
 						{
 							string flightOutputPath = Path.Combine(Path.GetDirectoryName(options.Output), "FlightAutogenList.csv");
 							using (var input = File.OpenRead(options.Input))
-							using (var output = File.OpenWrite(options.Output))
-							using (var flightOutput = File.OpenWrite(flightOutputPath))
+							using (var output = File.Create(options.Output))
+							using (var flightOutput = File.Create(flightOutputPath))
 							{
 								var doc = new XmlDocument();
 								// Disabling the resolver stops the XML load from fetching external
@@ -414,8 +419,7 @@ namespace ContentConverter
 
 								var outputWriter = new StreamWriter(output);
 								outputWriter.WriteLine("FSX Class Name,FSX Id,,Flight Id,Width,Height,,Possible Flight Id,Possible Flight Name");
-								var root = doc.SelectSingleNode("AUTOGEN/REGION");
-								foreach (XmlNode c in root.SelectNodes("CLASS"))
+								foreach (XmlNode c in doc.SelectNodes("AUTOGEN/REGION/CLASS"))
 								{
 									var name = c.SelectSingleNode("NAME");
 									var guid = c.SelectSingleNode("GUID");
@@ -580,18 +584,18 @@ namespace ContentConverter
 									if (bDeleteOBXBGLs || bDeleteCVXBGLs || bDeleteDEMBGLs || bDeleteAPXBGLs)
 									{
 										// Only numbered files such as obx123.bgl are matched; the
-										// backslash in each pattern anchors the prefix to the
+										// separator in each pattern anchors the prefix to the
 										// start of the file name.
 										DeleteFiles(Path.Combine(outputDirectory, "scenery"), s =>
-											bDeleteOBXBGLs && Regex.IsMatch(s, @"\\obx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
-											bDeleteCVXBGLs && Regex.IsMatch(s, @"\\cvx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
-											bDeleteDEMBGLs && Regex.IsMatch(s, @"\\dem[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
-											bDeleteAPXBGLs && Regex.IsMatch(s, @"\\apx[0-9]+\.bgl", RegexOptions.IgnoreCase));
+											bDeleteOBXBGLs && Regex.IsMatch(s, @"[\\/]obx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
+											bDeleteCVXBGLs && Regex.IsMatch(s, @"[\\/]cvx[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
+											bDeleteDEMBGLs && Regex.IsMatch(s, @"[\\/]dem[0-9]+\.bgl", RegexOptions.IgnoreCase) ||
+											bDeleteAPXBGLs && Regex.IsMatch(s, @"[\\/]apx[0-9]+\.bgl", RegexOptions.IgnoreCase));
 									}
 
 									if (bDeleteTerrainTextures || bDeleteAGN)
 									{
-										DeleteFiles(Path.Combine(outputDirectory, @"scenery\World\texture"), s =>
+										DeleteFiles(Path.Combine(outputDirectory, "scenery", "World", "texture"), s =>
 										{
 											string extension = Path.GetExtension(s);
 											return bDeleteTerrainTextures && extension.Equals(".dds", StringComparison.OrdinalIgnoreCase) ||
@@ -630,11 +634,11 @@ namespace ContentConverter
 								HashSet<string> filesToSkip = new HashSet<string>();
 								// Terrain textures whose names already exist in these add-ons are
 								// collected so the converter can skip producing them.
-								FileLocator.Instance.EnumerateFiles(@"Core\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Temperate_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Gridded_Urban_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Universal_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
-								FileLocator.Instance.EnumerateFiles(@"Cold_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath)));
+								FileLocator.Instance.EnumerateFiles(@"Core\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Temperate_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Gridded_Urban_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Universal_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
+								FileLocator.Instance.EnumerateFiles(@"Cold_Climate_Wilderness_LC\scenery\World\texture", x => filesToSkip.Add(Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/'))));
 
 								List<Stream> lclookups = new List<Stream>();
 								lclookups.Add(FileLocator.Instance.OpenFile(@"Core\scenery\World\lclookup-Core.bgl"));
@@ -746,8 +750,8 @@ namespace ContentConverter
 							// variants are ignored.
 							if (Regex.IsMatch(x.VirtualPath, @"[0-9][0-9][0-9][a-z]2[a-z][a-z][0-9][.]dds", RegexOptions.IgnoreCase))
 							{
-								string a = Path.GetFileNameWithoutExtension(x.VirtualPath).Substring(0, 4).ToUpperInvariant();
-								string b = Path.GetFileNameWithoutExtension(x.VirtualPath).Substring(5, 2).ToUpperInvariant();
+								string a = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(0, 4).ToUpperInvariant();
+								string b = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(5, 2).ToUpperInvariant();
 								if (b != "LM")
 								{
 									if (!dlcTextures.ContainsKey(x.MappingVirtualPath))
@@ -834,7 +838,7 @@ namespace ContentConverter
 					{
 						// A four-digit folder name in the path is taken as the area; paths
 						// containing nvx or atx files are excluded on the Flight side.
-						string pattern = @"\\(?<Area>[0-9][0-9][0-9][0-9])\\";
+						string pattern = @"[\\/](?<Area>[0-9][0-9][0-9][0-9])[\\/]";
 						var flightAreas = new HashSet<string>();
 						FileLocator.Instance.EnumerateFiles("", x =>
 						{
@@ -893,9 +897,9 @@ namespace ContentConverter
 						// folder. For apx the digit after the four area digits must be 0.
 						string[] patterns = new[]
 						{
-							@"\\apx(?<Area>[0-9][0-9][0-9][0-9])0",
-							@"\\cvx(?<Area>[0-9][0-9][0-9][0-9])",
-							@"\\obx(?<Area>[0-9][0-9][0-9][0-9])",
+							@"[\\/]apx(?<Area>[0-9][0-9][0-9][0-9])0",
+							@"[\\/]cvx(?<Area>[0-9][0-9][0-9][0-9])",
+							@"[\\/]obx(?<Area>[0-9][0-9][0-9][0-9])",
 						};
 						var flightAreas = new HashSet<string>();
 						FileLocator.Instance.EnumerateFiles("", x =>
