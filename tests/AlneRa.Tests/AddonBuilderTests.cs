@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Ionic.Zip;
@@ -11,7 +12,8 @@ namespace AlneRa.Tests
 {
     // The add-on builder's jobs below its windows: add-on projects in copies of the sample add-on
     // folder (SampleAddon/ beside the tests) on the sample install, through the singletons the
-    // program uses.
+    // program uses; with the connection manager's tests, whose fixture stops its loop at the end.
+    [Collection("ConnectionManager")]
     public class AddonBuilderTests : IDisposable
     {
         static readonly Guid SampleLivery = Guid.Parse("2E2AA879-8D0A-40E3-93FB-F25B680E4376");
@@ -89,6 +91,27 @@ namespace AlneRa.Tests
             Assert.NotNull(mission);
             Assert.Null(settingsFile);
             Assert.Equal(file, addon.LastExportedPath);
+        }
+
+        [Fact]
+        public async Task PreviewMapsTheFolderIntoTheSimulatorOnceAndTheMissionLoads()
+        {
+            var addon = NewAddon("Preview Project");
+            await addon.RefreshSourceContentAsync();
+            var manager = await ConnectionManager.GetInstanceAsync();
+            // Connected once the mappings it holds have been sent again.
+            for (int i = 0; i < 500 && !(manager.IsConnected && manager.Log.Contains("Files refreshed")); ++i)
+                Thread.Sleep(20);
+
+            var service = await PreviewService.GetInstanceAsync();
+            await service.PreviewAsync(addon.BaseSettings);
+            await service.PreviewAsync(addon.BaseSettings);
+            await manager.LoadMissionXmlAsync(((MissionAsset)addon.SourceContent.Single()).PropertySet.ToXML());
+
+            // Mapped once, then refreshed after the mapping and again on the second preview.
+            Assert.Single(Regex.Matches(manager.Log, Regex.Escape("Mapped Preview Project to " + addon.BaseSettings.Folder)));
+            Assert.Matches(@"Mapped Preview Project .*\n.*Files refreshed.*\n.*Files refreshed", manager.Log);
+            Assert.Contains("Mission loaded from XML", manager.Log);
         }
 
         [Fact]
