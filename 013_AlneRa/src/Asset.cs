@@ -43,8 +43,7 @@ namespace AlneRa
             Guid.Parse("{18FAB254-80D5-4EC0-B8CA-D14BE4A6B728}"),
             Guid.Parse("{B8B939B7-5A74-44BE-801E-1B78781B4616}"),
             Guid.Parse("{299DC5BE-D00F-4DD4-8C76-D7AF5D836C9A}"),
-            Guid.Parse("{B4079602-BE2F-4A15-8421-AF32CBADDBF4}"),
-            Guid.Parse("{048208CE-76BE-49DD-B140-F1D9BB2145F9}")
+            Guid.Parse("{B4079602-BE2F-4A15-8421-AF32CBADDBF4}")
         };
 
         public enum Type {
@@ -75,8 +74,7 @@ namespace AlneRa
             Visual,
             FDk,
             Manifest,
-            Autogen,
-            InputDataFormat
+            Autogen
         }
 
         /// <summary>
@@ -110,8 +108,7 @@ namespace AlneRa
             ".visual",
             ".fdk",
             ".manifest",
-            ".autogen",
-            ".inputDataFormat"
+            ".autogen"
         };
 
         public static string[] TypeNames =
@@ -143,13 +140,12 @@ namespace AlneRa
             "Visual",
             "FDk",
             "Manifest",
-            "Autogen",
-            "InputDataFormat"
+            "Autogen"
         };
 
         public static Guid ToGuid(this Type type)
         {
-            // A value outside 0..28 throws IndexOutOfRangeException.
+            // A value outside 0..27 throws IndexOutOfRangeException.
             return TypeIDs[(int)type];
         }
 

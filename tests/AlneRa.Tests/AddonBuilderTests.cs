@@ -100,8 +100,7 @@ namespace AlneRa.Tests
             await addon.RefreshSourceContentAsync();
             var manager = await ConnectionManager.GetInstanceAsync();
             // Connected once the mappings it holds have been sent again.
-            for (int i = 0; i < 500 && !(manager.IsConnected && manager.Log.Contains("Files refreshed")); ++i)
-                Thread.Sleep(20);
+            Assert.True(ConnectionManagerTests.WaitFor(() => manager.IsConnected && manager.Log.Contains("Files refreshed")));
 
             var service = await PreviewService.GetInstanceAsync();
             await service.PreviewAsync(addon.BaseSettings);

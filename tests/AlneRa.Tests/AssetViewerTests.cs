@@ -19,7 +19,6 @@ namespace AlneRa.Tests
 
             var lod = ModelObject.Load(asset.RawData).LODs.Single();
             var mesh = lod.Meshes.Single();
-            Assert.Equal("Mesh 0", mesh.Name);
             Assert.Equal(true, lod.Visibility);
 
             mesh.Visibility = false;

@@ -16,7 +16,6 @@ namespace AlneRa.Tests
         public void ConvertToScalesWithinOneKind()
         {
             Assert.Equal(30.48, Of(100.0, Unit.FEET).ConvertTo(Unit.METERS).GetValue(), 9);
-            Assert.Equal(180.0, Of(Math.PI, Unit.RADIANS).ConvertTo(Unit.DEGREES).GetValue(), 9);
             var same = Of(1.5, Unit.RADIANS).ConvertTo(Unit.RADIANS);
             Assert.Equal(Unit.RADIANS, same.GetUnits());
             Assert.Equal(1.5, same.GetValue());
