@@ -45,16 +45,18 @@ namespace AlneRa
 
             try
             {
-                // The install; a failed step undoes the FileLocator.config change and reports.
+                // The install; a failed step undoes the FileLocator.config change, if it was made, and reports.
+                var updated = false;
                 if (!(Run(CustomActions.DetermineFlightInstallLocation, "FLIGHTINSTALLFOLDER") &&
                       Run(CustomActions.DetermineFlightDLCLocation, "FLIGHTDLCFOLDER") &&
                       Run(CustomActions.BackupPlayerProfiles, Path.Combine(root, "LocalAppData", "Microsoft", "Flight", "Players_Backup", "Player1", "Profile.xml")) &&
                       Run(CustomActions.CreateDefaultAddonConfiguration, Path.Combine(session["FLIGHTDLCFOLDER"], "AddonConfiguration.xml")) &&
                       Run(CustomActions.RestoreOriginalAlaskaFileLocatorConfig, Path.Combine(alaska, "FileLocator.config")) &&
-                      Run(CustomActions.UpdateFileLocatorConfig, Path.Combine(flight, "FileLocator.config"), Path.Combine(session["FLIGHTDLCFOLDER"], "FileLocator.config")) &&
+                      (updated = true) && Run(CustomActions.UpdateFileLocatorConfig, Path.Combine(flight, "FileLocator.config"), Path.Combine(session["FLIGHTDLCFOLDER"], "FileLocator.config")) &&
                       Run(CustomActions.ConfigureAlneRa)))
                 {
-                    Run(CustomActions.RestoreFileLocatorConfig, Path.Combine(flight, "FileLocator.config"));
+                    if (updated)
+                        Run(CustomActions.RestoreFileLocatorConfig, Path.Combine(flight, "FileLocator.config"));
                     Run(CustomActions.ReportInstallError);
                 }
             }

@@ -14,7 +14,7 @@ namespace AlneRa
     }
 
     /// <summary>
-    /// Where Flight is installed and where its DLC lives, read from the registry values the
+    /// Where the simulator is installed and where its DLC lives, read from the registry values the
     /// installer reads (see CustomActions.DetermineFlightInstallLocation and
     /// DetermineFlightDLCLocation).
     /// </summary>

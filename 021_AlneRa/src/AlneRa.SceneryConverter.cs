@@ -60,7 +60,7 @@ namespace AlneRa
         /// <summary>
         /// Converts the active areas of the older simulator's scenery.cfg into outputPath\FSX World:
         /// placements, airports and vectors (scenery), autogen annotations and the terrain textures
-        /// Flight lacks (scenery\World\texture), and the models the placements and the autogen
+        /// the simulator lacks (scenery\World\texture), and the models the placements and the autogen
         /// reference (model, texture). Vector shapes of terrain.cfg that no lclookup holds are
         /// logged.
         /// </summary>

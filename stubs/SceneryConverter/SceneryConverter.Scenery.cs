@@ -3,7 +3,7 @@
 // placeholders in a line form of their own, one record per line:
 //   object {model id} <lat> <lon>    a placement of a library model (OBX)
 //   airport <ICAO> <lat> <lon>       an airport (APX)
-//   vector {shape id}                a vector shape (CVX, and lclookup-*.bgl in Flight)
+//   vector {shape id}                a vector shape (CVX, and lclookup-*.bgl in the simulator)
 //   autogen {class id}               an autogen annotation (.agn)
 //   model {model id} <name>          a library model: its MDL text follows, up to a line "end"
 // A converted file keeps the placements, airports, vectors and annotations and drops the models,

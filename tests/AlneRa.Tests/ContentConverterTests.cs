@@ -139,7 +139,7 @@ namespace AlneRa.Tests
             Assert.False(File.Exists(staleBgl) || File.Exists(staleAgn));
             // The shed is reached only through a class nested in another.
             Assert.True(File.Exists(Path.Combine(world, "model", "{11111111-0000-0000-0000-000000000003}.model")));
-            // 101b2su1 is in Flight already, 102b2su1 not.
+            // 101b2su1 is in the simulator already, 102b2su1 not.
             Assert.Equal(new[] { "102b2su1.dds" }, Directory.GetFiles(Path.Combine(world, "scenery", "World", "texture"), "*.dds").Select(Path.GetFileName));
             using (var zip = ZipFile.Read(Path.Combine(output, "FSXWorld.flightAddon")))
                 Assert.Contains("Content/FSXWorldModel0.pak", zip.EntryFileNames);
