@@ -59,7 +59,7 @@ namespace AlneRa
                 float Altitude, bool AltIsAGL, float Pitch, float Bank, float Heading, string SearchKeyword, float POIDistance, float ActivationDistance,
                 string NearestAirport, string AssociatedContentId, int XPGranted)
             {
-                return (AerocacheRow)Rows.Add(AerocacheId, Name, Hint, OtherDataLocation, PreviewImageFilename, PreviewImageCRC,
+                return (AerocacheRow)Rows.Add(AerocacheId, Name, Hint ?? "", OtherDataLocation, PreviewImageFilename, PreviewImageCRC,
                     ThumbnailImageFilename, ThumbnailImageCRC, Difficulty, HiddenTimestamp, ExpiryTimestamp, Latitude, Longitude,
                     Altitude, AltIsAGL, Pitch, Bank, Heading, SearchKeyword, POIDistance, ActivationDistance,
                     NearestAirport, AssociatedContentId, XPGranted);
@@ -186,7 +186,7 @@ namespace AlneRa.FlightLiveDataSetTableAdapters
             {
                 cmd.Parameters.AddWithValue("@Message", Message);
                 cmd.Parameters.AddWithValue("@Title", Title);
-                cmd.Parameters.AddWithValue("@LinkURL", LinkURL);
+                cmd.Parameters.AddWithValue("@LinkURL", LinkURL ?? "");
                 cmd.Parameters.AddWithValue("@Priority", Priority);
                 cmd.Parameters.AddWithValue("@OfferId", OfferId);
                 cmd.Parameters.AddWithValue("@OtherDataLocation", OtherDataLocation);

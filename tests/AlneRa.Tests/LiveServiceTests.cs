@@ -83,11 +83,11 @@ namespace AlneRa.Tests
         }
 
         // Inserts as AddPendingAerocache does after its uploads.
-        static string AddAerocache(string database, string user)
+        static string AddAerocache(string database, string user, string hint = "hint")
         {
             var id = "{" + Guid.NewGuid() + "}";
             var records = new FlightLiveDataSet();
-            records.Aerocache.AddAerocacheRow(id, "Crater", "hint", "http://127.0.0.1:8021/FlightLiveCDN/Aerocache", "p.jpg", 1, "t.jpg", uint.MaxValue,
+            records.Aerocache.AddAerocacheRow(id, "Crater", hint, "http://127.0.0.1:8021/FlightLiveCDN/Aerocache", "p.jpg", 1, "t.jpg", uint.MaxValue,
                 4, new DateTime(2026, 1, 1), new DateTime(2027, 1, 1), 19.5, -155.5, 120, true, 0, 0, 270, "volcano", 1000, 100, "PHTO",
                 new ContentID(Guid.NewGuid()).ToString(), 500);
             using (var db = Open(database, user))
@@ -112,13 +112,13 @@ namespace AlneRa.Tests
                 new object[] { pending.NearestAirport, pending.Difficulty, pending.AltIsAGL, pending.XPGranted, pending.ExpiryTimestamp, pending.Longitude });
         }
 
-        static void AddMessage(string database, string user, string title)
+        static void AddMessage(string database, string user, string title, string link = "http://example.invalid/")
         {
             using (var db = Open(database, user))
             using (var ta = new MessageOfTheDayTableAdapter())
             {
                 ta.Connection = db;
-                ta.Insert("contents", title, "http://example.invalid/", 200, ulong.MaxValue, "http://127.0.0.1:8021/FlightLiveCDN", "news.jpg", uint.MaxValue);
+                ta.Insert("contents", title, link, 200, ulong.MaxValue, "http://127.0.0.1:8021/FlightLiveCDN", "news.jpg", uint.MaxValue);
             }
         }
 
@@ -133,6 +133,17 @@ namespace AlneRa.Tests
             Assert.Equal(new object[] { (byte)200, ulong.MaxValue, uint.MaxValue }, new object[] { row.Priority, row.OfferId, row.PictureCRC });
             Assert.DoesNotContain(LiveService.Instance.GetMessagesOfTheDay(), x => x.Title == pending);
             Assert.Contains(LiveService.Instance.GetUnapprovedMessagesOfTheDay(), x => x.Title == pending);
+        }
+
+        [Fact]
+        public void AHintAndALinkLeftOutAreStoredEmpty()
+        {
+            var id = AddAerocache("flightlive", "DB_USERNAME_PENDING", null);
+            string title = "no link " + Guid.NewGuid();
+            AddMessage("flightlive", "DB_USERNAME_PENDING", title, null);
+
+            Assert.Equal("", LiveService.Instance.GetPendingAerocaches().Single(x => x.AerocacheId == id).Hint);
+            Assert.Equal("", LiveService.Instance.GetUnapprovedMessagesOfTheDay().Single(x => x.Title == title).LinkURL);
         }
 
         [Fact]
