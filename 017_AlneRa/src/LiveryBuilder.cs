@@ -41,6 +41,8 @@ namespace AlneRa
                 // .xml/.commonbin Asset Metadata
                 if (metadata.Type == Asset.ToGuid(Asset.Type.Aircraft) ||
                     metadata.Type == Asset.ToGuid(Asset.Type.Livery) ||
+                    metadata.Type == Asset.ToGuid(Asset.Type.Material) ||
+                    metadata.Type == Asset.ToGuid(Asset.Type.MaterialVariation) ||
                     metadata.Type == Asset.ToGuid(Asset.Type.Model) ||
                     metadata.Type == Asset.ToGuid(Asset.Type.Paint) ||
                     metadata.Type == Asset.ToGuid(Asset.Type.Submodel) ||

@@ -72,7 +72,7 @@ namespace AlneRa.Tests
         [Fact]
         public async Task LoadsEachAssetTypeThroughItsFactory()
         {
-            Assert.StartsWith("MDL", Encoding.ASCII.GetString((await Load<ModelAsset>(Model)).RawData));
+            Assert.StartsWith("<?xml", Encoding.ASCII.GetString((await Load<ModelAsset>(Model)).RawData));
             Assert.StartsWith("RIFF", Encoding.ASCII.GetString((await Load<SoundAsset>(Sound)).RawData));
             Assert.Equal(144, (await Load<TextureAsset>(Texture)).RawData.Length);
             SameSet(new[] { Sound }, (await Load<ConfigAsset>(Camera)).DirectDependencies);
@@ -133,24 +133,31 @@ namespace AlneRa.Tests
             Assert.Same(variation, material.Parents.Single());
         }
 
-        // The selected material variation and sim data are of types the builder doesn't load as
-        // documents: they are copied as they are.
+        // The add-on has a Livery_0 already. Camera and shader pipeline are not selected: the
+        // copies keep referring to the originals.
         [Fact]
         public async Task CreatesANewLiveryFromTheSampleOne()
         {
             var root = Path.Combine(SampleInstall.Folder, "NewLivery");
+            var folder = Path.Combine(root, "SimObjects", "Aircraft", "Sample");
+            Directory.CreateDirectory(Path.Combine(folder, "Livery_0"));
             var name = new Dictionary<CultureInfo, string> { { new CultureInfo("en-US"), "Copy" } };
-            await LiveryBuilder.CreateFromExistingAsync(root, "SimObjects", Livery, name, new HashSet<Guid> { Livery, Thumbnail, Variation, SimData }, OutputTextureFormat.Original, p => { });
+            await LiveryBuilder.CreateFromExistingAsync(root, "SimObjects", Livery, name, new HashSet<Guid> { Livery, Thumbnail, Variation, SimData, Model, Material, Texture }, OutputTextureFormat.Original, p => { });
 
-            var folder = Path.Combine(root, "SimObjects", "Aircraft", "Sample", "Livery_0");
-            var livery = PropertySet.Load(null, Path.Combine(folder, "livery.livery"));
-            var variation = new AssetMetadata();
-            using (var stream = File.OpenRead(Path.Combine(folder, "body.materialVar.meta")))
-                variation.Load(stream, @"Livery_0\body.materialVar");
+            Func<string, PropertySet> read = file => PropertySet.Load(null, Path.Combine(folder, file));
+            Func<string, Guid> copy = file => Guid.Parse(read(file + ".meta").GetChildProperty(@"Metadata\id").String);
+            var livery = read("Livery_1/livery.livery");
+            var variation = read("Livery_1/body.materialVar");
+            var material = read("body.material");
             Assert.Equal("Copy", livery.GetChildProperty(@"Livery\UI\VariationName").String);
-            Assert.NotEqual(Variation, variation.ID);
-            Assert.Equal(variation.ID, livery.GetChildProperty(@"Livery\Visuals\ExteriorMaterialVariationID").Guid);
-            Assert.True(File.Exists(Path.Combine(folder, "thumbnail.png")) && File.Exists(Path.Combine(folder, "static.xml")));
+            Assert.NotEqual(Variation, copy("Livery_1/body.materialVar"));
+            Assert.Equal(copy("Livery_1/body.materialVar"), livery.GetChildProperty(@"Livery\Visuals\ExteriorMaterialVariationID").Guid);
+            Assert.Equal(copy("Livery_1/thumbnail.png"), livery.GetChildProperty(@"Livery\UI\ThumbnailID").Guid);
+            Assert.Equal(copy("Livery_1/static.xml"), livery.GetChildProperty(@"Livery\UI\StaticPropertiesID").Guid);
+            Assert.Equal(copy("plane.model"), variation.GetChildProperty(@"MaterialVariation\ModelReference").Guid);
+            Assert.Equal(copy("body.material"), variation.GetChildProperty(@"MaterialVariation\MaterialMap\MaterialID").Guid);
+            Assert.Equal(copy("body.dds"), material.GetChildProperty(@"Material\Properties\DiffuseTexture").Guid);
+            Assert.Equal(new[] { Camera, Pipeline }, new[] { livery.GetChildProperty(@"Livery\CameraID").Guid, material.GetChildProperty(@"Material\ShaderPipeline").Guid });
         }
 
         [Fact]
