@@ -24,6 +24,7 @@ namespace AlneRa.Tests
         static readonly Guid Livery = Guid.Parse("2E2AA879-8D0A-40E3-93FB-F25B680E4376");
         static readonly Guid Thumbnail = Guid.Parse("1536C2AE-66E6-4CB3-907C-02C46615065D");
         static readonly Guid Variation = Guid.Parse("AF8AE6B3-C3AE-4F43-8D08-4A7AB3F6158A");
+        static readonly Guid WinterVariation = Guid.Parse("9D1E4A77-3B2C-4F5D-8E6A-7B8C9D0E1F2A");
         static readonly Guid SimData = Guid.Parse("0F440B97-3573-4AB4-8988-E9867660E60B");
         static readonly Guid Pipeline = Guid.Parse("0D56889C-A82F-4CFA-A7F2-0128031EA8D5");
         static readonly Guid Seasonal = Guid.Parse("0E5473B7-1655-45B8-9B18-994B526F69D6");
@@ -93,6 +94,7 @@ namespace AlneRa.Tests
             var variation = await Load<MaterialVariationAsset>(Variation);
             Assert.Equal(Material, (Guid)variation.MaterialMaps.Single().MaterialID);
             SameSet(new[] { Model, Material }, variation.DirectDependencies);
+            Assert.Equal(Variation, (Guid)(await Load<MaterialVariationAsset>(WinterVariation)).BaseMaterialVariationReference);
 
             var seasonal = await Load<SeasonalVariationAsset>(Seasonal);
             Assert.Equal(Variation, seasonal.GetAssetForSeason(Season.Summer));
