@@ -81,6 +81,9 @@ namespace AlneRa
                 loadedAssets = new Dictionary<Guid, WeakReference>();
                 loadingAssets = new Dictionary<Guid, List<Action<IAsset>>>();
                 factories = new Dictionary<Guid, Factory>();
+                // A refresh of the file locator may have changed any asset's file, so assets are
+                // loaded from their files again after it.
+                FileLocator.Instance.Refreshed += (sender, args) => { lock (thisLock) loadedAssets.Clear(); };
                 
                 // Find and register all available factory types
                 var factoryClasses = AppDomain

@@ -65,10 +65,15 @@ namespace AlneRa.Tests
             Assert.Null(loaded.SourceContent);
 
             await loaded.RefreshSourceContentAsync();
-            // Each test's copy of the sample folder holds the same mission; the asset manager keeps
-            // the one loaded first, so its path is read from the index.
             var mission = Assert.IsType<MissionAsset>(Assert.Single(loaded.SourceContent));
-            Assert.Equal(@"My Plane\Missions\flight.mission", AssetLocator.Instance.GetAssetMetadata(mission.MetaData.ID).VirtualPath);
+            Assert.Equal(@"My Plane\Missions\flight.mission", mission.MetaData.VirtualPath);
+
+            // The next refresh loads the mission from its edited file.
+            var file = Path.Combine(loaded.BaseSettings.Folder, "Missions", "flight.mission");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("Sample add-on flight", "Edited flight"));
+            await loaded.RefreshSourceContentAsync();
+            var edited = (MissionAsset)loaded.SourceContent.Single();
+            Assert.Equal("Edited flight", edited.PropertySet.GetChildProperty(@"Mission\Title").String);
         }
 
         [Fact]
