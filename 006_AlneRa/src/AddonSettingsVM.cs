@@ -74,7 +74,15 @@ namespace AlneRa
             var assets = new List<IAsset>();
             foreach (var metadata in found)
             {
-                assets.Add(await AssetManager.GetAssetAsync<IAsset>(metadata.ID));
+                // An asset whose type has no factory (such as an aircraft) does not load and is
+                // left out.
+                try
+                {
+                    assets.Add(await AssetManager.GetAssetAsync<IAsset>(metadata.ID));
+                }
+                catch (KeyNotFoundException)
+                {
+                }
             }
             settings.SourceContent = new ObservableCollection<IAsset>(assets);
             NotifyPropertyChanged("SourceContent");

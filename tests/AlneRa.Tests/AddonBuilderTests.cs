@@ -65,6 +65,7 @@ namespace AlneRa.Tests
             Assert.Null(loaded.SourceContent);
 
             await loaded.RefreshSourceContentAsync();
+            // The aircraft asset beside the mission has no factory and is left out.
             var mission = Assert.IsType<MissionAsset>(Assert.Single(loaded.SourceContent));
             Assert.Equal(@"My Plane\Missions\flight.mission", mission.MetaData.VirtualPath);
 
