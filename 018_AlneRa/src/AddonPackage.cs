@@ -504,7 +504,12 @@ namespace AlneRa
                                  currentProgress += progressPerFile;
                          };
 
-                        fileStore.Save(addonFileStream);
+                        // A saved ZipFile reads its entries back from the stream it was saved
+                        // to, so it is saved into memory it keeps and the temp file gets a copy;
+                        // a later export saves the whole pak again from there.
+                        var pakStream = new MemoryStream();
+                        fileStore.Save(pakStream);
+                        pakStream.WriteTo(addonFileStream);
                    }
 
                    // Left open for the caller; the temp file is deleted afterwards, so this stream

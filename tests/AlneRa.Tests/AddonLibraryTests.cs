@@ -107,14 +107,26 @@ namespace AlneRa.Tests
         }
 
         [Fact]
-        public void ExportsAFlightAddonAndSavesIntoTheAddonFolder()
+        public void ExportsAFlightAddonTwiceAndSavesIntoTheAddonFolder()
         {
-            var file = Path.Combine(SampleInstall.Folder, "Exported.flightAddon");
-            NewPackage("Exported Addon", Guid.NewGuid()).Export(file, "", new Progress<double>(), CancellationToken.None);
-            using (var zip = ZipFile.Read(file))
-                Assert.Equal(new[] { "Content/AddonDescription.xml", "Content/ExportedAddon.pak", "Content/FileLocator.config" }, zip.EntryFileNames.OrderBy(x => x));
+            // Each export of one package writes the whole package again, its pak too.
+            var exported = NewPackage("Exported Addon", Guid.NewGuid());
+            foreach (var file in new[] { "Exported.flightAddon", "Exported2.flightAddon" }.Select(x => Path.Combine(SampleInstall.Folder, x)))
+            {
+                exported.Export(file, "", new Progress<double>(), CancellationToken.None);
+                var pak = new MemoryStream();
+                using (var zip = ZipFile.Read(file))
+                {
+                    Assert.Equal(new[] { "Content/AddonDescription.xml", "Content/ExportedAddon.pak", "Content/FileLocator.config" }, zip.EntryFileNames.OrderBy(x => x));
+                    zip["Content/ExportedAddon.pak"].Extract(pak);
+                }
+                pak.Position = 0;
+                using (var zip = ZipFile.Read(pak))
+                    Assert.Equal(new[] { "Sample/Hello.xml" }, zip.EntryFileNames);
+            }
 
             var saved = NewPackage("Saved Addon", Guid.NewGuid());
+            saved.Export(Path.Combine(SampleInstall.Folder, "Saved.flightAddon"), "", new Progress<double>(), CancellationToken.None);
             saved.SaveToDLC(Path.Combine(SampleInstall.Folder, "temp"), new Progress<double>(), CancellationToken.None);
             var loaded = new AddonPackage(Path.Combine(AddonFolderOf(saved), "Content", "AddonDescription.xml"));
             var pakSaved = File.Exists(Path.Combine(AddonFolderOf(saved), "Content", "SavedAddon.pak"));
