@@ -149,7 +149,7 @@ namespace AlneRa
 
 					// Relative package paths resolve against the add-on's config folder. Archives
 					// that don't exist are skipped.
-					physicalPath = Path.Combine(addon.AddonPackage.ConfigPath, physicalPath);
+					physicalPath = Path.Combine(addon.AddonPackage.ConfigPath, physicalPath.Replace('\\', Path.DirectorySeparatorChar));
 
 					if (File.Exists(physicalPath))
 					{

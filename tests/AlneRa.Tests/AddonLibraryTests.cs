@@ -141,7 +141,8 @@ namespace AlneRa.Tests
         {
             var listed = new List<string>();
             FileLocator.Instance.EnumerateFiles(@"Core\Sample", f => listed.Add(f.VirtualPath));
-            Assert.Equal(new[] { @"Core\Sample\Farewell.xml", @"Core\Sample\Greeting.xml" }, listed.OrderBy(x => x));
+            // Welcome.xml is in the add-on's localized pak, Languages\Core.[LocaleName].pak.
+            Assert.Equal(new[] { @"Core\Sample\Farewell.xml", @"Core\Sample\Greeting.xml", @"Core\Sample\Welcome.xml" }, listed.OrderBy(x => x));
 
             using (var reader = new StreamReader(FileLocator.Instance.OpenFile(@"Core\Sample\Greeting.xml")))
                 Assert.Contains("From=\"Sample Addon\"", reader.ReadToEnd());
