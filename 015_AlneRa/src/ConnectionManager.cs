@@ -24,6 +24,7 @@ namespace AlneRa
         private int nextMessageId;
         private string logText;
         private StreamWriter swLog;
+        private readonly object logLock = new object();
 
         private ConnectionManager()
         {
@@ -195,12 +196,15 @@ namespace AlneRa
             var sLogFormat = string.Format("[{0}] {1}", DateTime.Now.ToString("T"), sErrMsg);
             // The whole session accumulates in memory, and every append raises PropertyChanged.
             // CRLF goes only between entries, e.g. "[14:03:22] Connected" with the culture's long
-            // time pattern.
-            Log += ((Log == null) ? "" : "\r\n") + sLogFormat;
-            if (swLog != null)
+            // time pattern. Entries come from several threads: one appends at a time.
+            lock (logLock)
             {
-                this.swLog.WriteLine(sLogFormat);
-                this.swLog.Flush();
+                Log += ((Log == null) ? "" : "\r\n") + sLogFormat;
+                if (swLog != null)
+                {
+                    this.swLog.WriteLine(sLogFormat);
+                    this.swLog.Flush();
+                }
             }
         }
 
