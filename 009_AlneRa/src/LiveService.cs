@@ -112,7 +112,7 @@ namespace AlneRa
                     if (dbType == DatabaseType.ApprovedWriteable)
                     {
                         if (username.Contains(";") || username.Contains("=") || password.Contains(";") || password.Contains("="))
-                            return null;
+                            throw new ArgumentException("Invalid username/password");
                         db = new DBInfo() { address = databases[0].address, database = databases[0].database, username = username, password = password };
                     }
                     else

@@ -197,6 +197,7 @@ namespace AlneRa.Tests
 
             Assert.Throws<MySqlException>(() => LiveService.Instance.ApproveMessageOfTheDay(id, "DB_USERNAME_PENDING", "DB_PASSWORD"));
             Assert.Throws<MySqlException>(() => LiveService.Instance.ApproveMessageOfTheDay(id, "DB_USERNAME_APPROVED", "DB_PASSWORD"));
+            Assert.Throws<ArgumentException>(() => LiveService.Instance.ApproveMessageOfTheDay(id, "DB_USERNAME_ADMIN", "pass=word"));
             LiveService.Instance.ApproveMessageOfTheDay(id, "DB_USERNAME_ADMIN", "DB_PASSWORD");
 
             Assert.Contains(LiveService.Instance.GetMessagesOfTheDay(), x => x.Title == title);
