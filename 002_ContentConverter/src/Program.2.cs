@@ -124,7 +124,10 @@ namespace ContentConverter
 							logger.WriteLine(ILogger.Level.Info, "Converting MDL '{0}' and outputing to '{1}'", options.Input, options.Output);
 							var converter = new ModelConverter();
 							converter.SetConversionOptions(logger, conversionOptions);
-							converter.ConvertMDL(File.OpenRead(options.Input), options.Input, options.TextureSearchPaths, "", logger, options.PSDTextures ? OutputTextureFormat.PSD : OutputTextureFormat.DDS, false, options.ModelOnly);
+							using (var input = File.OpenRead(options.Input))
+							{
+								converter.ConvertMDL(input, options.Input, options.TextureSearchPaths, "", logger, options.PSDTextures ? OutputTextureFormat.PSD : OutputTextureFormat.DDS, false, options.ModelOnly);
+							}
 							using (var stream = File.Create(options.Output))
 							{
 								// Only the first converted model is written out; with no models,

@@ -49,6 +49,7 @@ namespace AlneRa.Tests
         [Fact]
         public void ConvertsAModelNamingItsTexturesByTheOutputFormat()
         {
+            File.WriteAllText(Path.Combine(output, "sample.model"), new string('x', 1000));
             Run("model", "/i:" + Sample("SimObjects/Airplanes/Sample/model/sample.mdl"), "/s:" + Sample("SimObjects/Airplanes/Sample/texture"), "/o:" + Path.Combine(output, "sample.model"));
             Assert.Equal(File.ReadAllText(Sample("SimObjects/Airplanes/Sample/model/sample.mdl")).Replace("sample_t.bmp", "sample_t.dds"), File.ReadAllText(Path.Combine(output, "sample.model")));
         }
@@ -116,6 +117,7 @@ namespace AlneRa.Tests
         public void ListsTheAutogenClassesOfEveryRegionAgainstFlights()
         {
             string list = Path.Combine(output, "autogen.csv");
+            File.WriteAllText(list, new string('x', 1000));
             Run("listfsxautogen2", "/i:" + Sample("Autogen/default.xml"), "/o:" + list);
             Assert.Equal(new[]
             {
