@@ -251,10 +251,14 @@ namespace AlneRa
                m_container.Source = null;
 
                // The back buffer is detached under Lock and Unlock so WPF stops referencing the
-               // native surface before the device goes away.
-               m_d3dImage.Lock();
-               m_d3dImage.SetBackBuffer(System.Windows.Interop.D3DResourceType.IDirect3DSurface9, IntPtr.Zero);
-               m_d3dImage.Unlock();
+               // native surface before the device goes away. There is no image before
+               // initialization finished, nor after an earlier disposal.
+               if (m_d3dImage != null)
+               {
+                   m_d3dImage.Lock();
+                   m_d3dImage.SetBackBuffer(System.Windows.Interop.D3DResourceType.IDirect3DSurface9, IntPtr.Zero);
+                   m_d3dImage.Unlock();
+               }
                m_d3dImage = null;
            }
        }
@@ -355,6 +359,8 @@ namespace AlneRa
                // CreateAsync instead of faulting the returned task.
                if (InputDataFormatDB.GetInstance() < 0)
                {
+                   NativeRenderer.Destroy(renderer.m_pNativeRenderer);
+                   renderer.m_pNativeRenderer = null;
                    throw new Exception("Failed to initialize InputDataFormatDB");
                }
 
