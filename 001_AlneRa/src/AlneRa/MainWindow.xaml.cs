@@ -209,12 +209,11 @@ namespace AlneRa
             {
                 case Asset.Type.Model:
                     {
-#pragma warning disable
-                        var modelAsset = await AssetManager.GetAssetAsync<ModelAsset>(assetId);
-#pragma warning restore
-
                         try
                         {
+#pragma warning disable
+                            var modelAsset = await AssetManager.GetAssetAsync<ModelAsset>(assetId);
+#pragma warning restore
                             await Renderer.PreviewModelAsync(modelAsset);
                         }
                         catch (Exception exc)
@@ -236,12 +235,11 @@ namespace AlneRa
 
                 case Asset.Type.Material:
                     {
-#pragma warning disable
-                        var materialAsset = await AssetManager.GetAssetAsync<MaterialAsset>(assetId);
-#pragma warning restore
-
                         try
                         {
+#pragma warning disable
+                            var materialAsset = await AssetManager.GetAssetAsync<MaterialAsset>(assetId);
+#pragma warning restore
                             await Renderer.PreviewMaterialAsync(materialAsset);
                         }
                         catch (Exception exc)
