@@ -2039,7 +2039,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe MSF.ModelData* ModelDataPtrDeref(std.alq* e)
 	{
-		return ModelDataConstruct(*ModelDataPtrGet((std.aml*)e));
+		return *ModelDataPtrGet((std.aml*)e);
 	}
 
 	/// <summary>
@@ -3565,7 +3565,7 @@ internal unsafe partial class Module1
 						{
 							// This second attempt asks for a much smaller block when the doubling
 							// request itself failed.
-							global::System.IntPtr grown = global::System.Runtime.InteropServices.Marshal.ReAllocHGlobal(new global::System.IntPtr(begin), new global::System.IntPtr((int)(*__pexit_list_size * 4u + 8u)));
+							global::System.IntPtr grown = global::System.Runtime.InteropServices.Marshal.ReAllocHGlobal(new global::System.IntPtr(begin), new global::System.IntPtr((int)(*__pexit_list_size * 4u + 16u)));
 							end = (delegate*<void>*)((byte*)grown.ToPointer() + usedBytes);
 							begin = (delegate*<void>*)grown.ToPointer();
 							*__pexit_list_size = *__pexit_list_size + 4u;
