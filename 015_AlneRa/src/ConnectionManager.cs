@@ -132,6 +132,19 @@ namespace AlneRa
                 interop.Disconnected += () =>
                 {
                     ErrorLog("Disconnected");
+                    // The replies to requests still pending never come, so those requests fail.
+                    foreach (var messageId in pendingMessages.Keys)
+                    {
+                        object pending;
+                        if (pendingMessages.TryRemove(messageId, out pending))
+                        {
+                            var failure = new NotConnectedException();
+                            (pending as PendingMessage)?.taskCompletionSource.TrySetException(failure);
+                            (pending as PendingMessage<bool>)?.taskCompletionSource.TrySetException(failure);
+                            (pending as PendingMessage<double>)?.taskCompletionSource.TrySetException(failure);
+                            (pending as PendingMessage<IList<double>>)?.taskCompletionSource.TrySetException(failure);
+                        }
+                    }
                     NotifyPropertyChanged("IsConnected");
                 };
                 // Replies are matched to requests by message id. The response object is cast to
@@ -271,7 +284,7 @@ namespace AlneRa
         }
         /// <summary>
         /// Values are PendingMessage or PendingMessage&lt;T&gt;, stored as object because the types
-        /// differ. Entries are removed only by the Response handler.
+        /// differ. Entries are removed by the Response handler, or failed when the link drops.
         /// </summary>
         ConcurrentDictionary<int, object> pendingMessages = new ConcurrentDictionary<int, object>();
         /// <summary>

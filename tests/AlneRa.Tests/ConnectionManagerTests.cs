@@ -158,6 +158,26 @@ namespace AlneRa.Tests
         }
 
         [Fact]
+        public void RequestAwaitingItsReplyFailsWhenTheLinkDrops()
+        {
+            var manager = Connected();
+            var interop = link.GetValue(manager);
+            var response = interop.GetType().GetField("Response", BindingFlags.NonPublic | BindingFlags.Instance);
+            var handler = response.GetValue(interop);
+            // The simulator takes the request, and its reply is lost with the link (as are the
+            // replay's, which none awaits).
+            var lost = new ManualResetEventSlim();
+            response.SetValue(interop, (Action<int, object>)((id, payload) => { if (id != -1) lost.Set(); }));
+            var unlock = manager.FileUnlockAsync();
+            Assert.True(lost.Wait(10000));
+            response.SetValue(interop, handler);
+            interop.GetType().GetMethod("Disconnect").Invoke(interop, null);
+            ((Action)interop.GetType().GetField("Disconnected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(interop))();
+            var failure = Assert.Throws<AggregateException>(() => unlock.Wait(10000));
+            Assert.IsType<NotConnectedException>(failure.InnerException);
+        }
+
+        [Fact]
         public void MappingAddedDuringReplayDoesNotEndIt()
         {
             var manager = Connected();
