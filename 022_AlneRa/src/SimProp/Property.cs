@@ -212,9 +212,9 @@ namespace AlneRa.SimProp {
 				break;
 			case Type.Enum:
 				int symbolIdx = ((int[])data)[0];
-				// The stored int is used as an index into the enum's declared names, so it must be
-				// within range.
-				text = Enum.GetNames(def.SystemType)[symbolIdx];
+				// The stored int is the enum value that ReadXML parsed, so its name is looked up by
+				// value.
+				text = Enum.GetName(def.SystemType, symbolIdx);
 				break;
 			case Type.Long:
 			case Type.Long2:
@@ -331,11 +331,12 @@ namespace AlneRa.SimProp {
 
 				if(lla == null) {
 					List<Regex> regExs = new List<Regex>();
-					// Patterns are tried in order and the first match wins: decimal degrees, then
-					// degrees and decimal minutes, then degrees, minutes and seconds.
-					regExs.Add(new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+[.]?\d+)[Dd°]?\s*,\s*(?<lonsign>[NnSs+-]?)[\s]*(?<londegrees>\d+[.]?\d+)[Dd°]?(?:\s*,\s*(?<altitude>[+-]?\d+[.]?\d+))?"));
-					regExs.Add(new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+[.]?\d+)[Mm']\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+[.]?\d+)[Mm']?(?:\s*,\s*(?<altitude>[+-]?\d+[.]?\d+))?"));
-					regExs.Add(new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+)[Mm' ]\s*(?<latseconds>\d+[.]?\d+)[Ss""]?\s*,\s*(?<lonsign>[EeWw+-]?)\s*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+)[Mm' ]\s*(?<lonseconds>\d+[.]?\d+)[Ss""]?(?:\s*,\s*(?<altitude>[+-]?\d+[.]?\d+))?"));
+					// Patterns are tried in order, each from the start of the text, and the first match
+					// wins: decimal degrees, then degrees and decimal minutes, then degrees, minutes
+					// and seconds.
+					regExs.Add(new Regex(@"^\s*(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+(?:[.]\d+)?)[Dd°]?\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+(?:[.]\d+)?)[Dd°]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"));
+					regExs.Add(new Regex(@"^\s*(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+(?:[.]\d+)?)[Mm']\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+(?:[.]\d+)?)[Mm']?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"));
+					regExs.Add(new Regex(@"^\s*(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+)[Mm' ]\s*(?<latseconds>\d+(?:[.]\d+)?)[Ss""]?\s*,\s*(?<lonsign>[EeWw+-]?)\s*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+)[Mm' ]\s*(?<lonseconds>\d+(?:[.]\d+)?)[Ss""]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"));
 
 					// Lower-casing lets the sign checks below test only 's', 'w' and '-'.
 					var s = text.ToLowerInvariant();
@@ -354,15 +355,15 @@ namespace AlneRa.SimProp {
 
 					latsign = ((match.Groups["latsign"].Value.Contains('s') || match.Groups["latsign"].Value.Contains('-')) ? -1 : 1);
 					// Groups absent from the matched pattern give empty strings, so TryParse
-					// leaves those parts at zero.
-					double.TryParse(match.Groups["latdegrees"].Value, out latdegrees);
-					double.TryParse(match.Groups["latminutes"].Value, out latminutes);
-					double.TryParse(match.Groups["latseconds"].Value, out latseconds);
+					// leaves those parts at zero. The patterns take '.' decimals in any culture.
+					double.TryParse(match.Groups["latdegrees"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out latdegrees);
+					double.TryParse(match.Groups["latminutes"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out latminutes);
+					double.TryParse(match.Groups["latseconds"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out latseconds);
 					lonsign = ((match.Groups["lonsign"].Value.Contains('w') || match.Groups["lonsign"].Value.Contains('-')) ? -1 : 1);
-					double.TryParse(match.Groups["londegrees"].Value, out londegrees);
-					double.TryParse(match.Groups["lonminutes"].Value, out lonminutes);
-					double.TryParse(match.Groups["lonseconds"].Value, out lonseconds);
-					double.TryParse(match.Groups["altitude"].Value, out altitude);
+					double.TryParse(match.Groups["londegrees"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out londegrees);
+					double.TryParse(match.Groups["lonminutes"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out lonminutes);
+					double.TryParse(match.Groups["lonseconds"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out lonseconds);
+					double.TryParse(match.Groups["altitude"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out altitude);
 
 					lla = new double[3];
 					// Minutes and seconds fold into decimal degrees: 12°30'36" becomes 12 + (30 +

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows;
@@ -114,16 +115,16 @@ namespace SimDataEditor
 
         private void OnPastePosition(object sender, RoutedEventArgs e)
         {
-            // Patterns are tried in this order, and the first that matches is used. Altitude is
-            // optional in all three.
+            // Patterns are tried in this order, each from the start of the text, and the first that
+            // matches is used. Altitude is optional in all three.
             var patterns = new List<Regex>
             {
                 // Decimal degrees
-                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+(?:[.]\d+)?)[Dd°]?\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+(?:[.]\d+)?)[Dd°]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
+                new Regex(@"^\s*(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+(?:[.]\d+)?)[Dd°]?\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+(?:[.]\d+)?)[Dd°]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
                 // Degrees and decimal minutes
-                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+(?:[.]\d+)?)[Mm']\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+(?:[.]\d+)?)[Mm']?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
+                new Regex(@"^\s*(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+(?:[.]\d+)?)[Mm']\s*,\s*(?<lonsign>[EeWw+-]?)[\s]*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+(?:[.]\d+)?)[Mm']?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
                 // Degrees, minutes and decimal seconds
-                new Regex(@"(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+)[Mm' ]\s*(?<latseconds>\d+(?:[.]\d+)?)[Ss""]?\s*,\s*(?<lonsign>[EeWw+-]?)\s*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+)[Mm' ]\s*(?<lonseconds>\d+(?:[.]\d+)?)[Ss""]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
+                new Regex(@"^\s*(?<latsign>[NnSs+-]?)\s*(?<latdegrees>\d+)[Dd° ]\s*(?<latminutes>\d+)[Mm' ]\s*(?<latseconds>\d+(?:[.]\d+)?)[Ss""]?\s*,\s*(?<lonsign>[EeWw+-]?)\s*(?<londegrees>\d+)[Dd° ]\s*(?<lonminutes>\d+)[Mm' ]\s*(?<lonseconds>\d+(?:[.]\d+)?)[Ss""]?(?:\s*,\s*(?<altitude>[+-]?\d+(?:[.]\d+)?))?"),
             };
 
             // Lowercasing means the sign checks below only need to look for 's', 'w' and '-'.
@@ -174,12 +175,12 @@ namespace SimDataEditor
 
         /// <summary>
         /// Returns 0 when the group is absent or not a number, because TryParse sets its out value
-        /// to 0 on failure.
+        /// to 0 on failure. The patterns take '.' decimals, so the invariant culture reads them.
         /// </summary>
         private static double ParseGroup(Match match, string groupName)
         {
             double value;
-            double.TryParse(match.Groups[groupName].Value, out value);
+            double.TryParse(match.Groups[groupName].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
             return value;
         }
     }
