@@ -116,9 +116,6 @@ namespace AlneRa.SimProp
 
         public override void SetValue(object component, object value)
         {
-            // Change listeners are notified before the value is written, so a handler reading the
-            // property then sees the old value.
-            OnValueChanged(component, EventArgs.Empty);
             switch (_property.Type)
             {
                 case Type.Bool:
@@ -153,9 +150,9 @@ namespace AlneRa.SimProp
                 case Type.Enum:
                 case Type.Long:
                 case Type.ULong:
-                    // The value is unboxed as int, so it must arrive boxed as Int32; a boxed enum
-                    // or UInt32 fails the cast.
-                    _property.Int[0] = (int)value;
+                    // The value may arrive as Int32, UInt32 or the enum type; a UInt32 above
+                    // Int32.MaxValue keeps its bits, as ReadXML stores it.
+                    _property.Int[0] = (int)Convert.ToInt64(value);
                     break;
                 case Type.Long2:
                 case Type.Long3:
@@ -168,6 +165,9 @@ namespace AlneRa.SimProp
                 default:
                     throw new Exception("Invalid property type");
             }
+            // Change listeners are notified after the value is written, so a handler reading the
+            // property sees the new value.
+            OnValueChanged(component, EventArgs.Empty);
         }
     }
 }

@@ -598,11 +598,10 @@ namespace AlneRa.SimProp
                     }
 
                     // An override of Single, or no override with a Single symbol, permits one
-                    // instance. The duplicate test compares against the full path segment, which
-                    // may still carry its namespace prefix.
+                    // instance. The duplicate test compares the name without its namespace prefix.
                     if (this.def.propertyCardinalityOverrides[index] == Cardinality.Single || (this.def.propertyCardinalityOverrides[index] == Cardinality.Unknown && propertyDef.Cardinality == Cardinality.Single))
                     {
-                        if (childProperties.FirstOrDefault(x => x.Name.Equals(names[nameIndex], StringComparison.OrdinalIgnoreCase)) != null)
+                        if (childProperties.FirstOrDefault(x => x.Name.Equals(propertyName, StringComparison.OrdinalIgnoreCase)) != null)
                         {
                             throw new InvalidOperationException("Property '" + propertyName + "'already exists in set '" + this.Name + "'");
                         }

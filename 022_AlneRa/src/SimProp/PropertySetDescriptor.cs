@@ -81,14 +81,14 @@ namespace AlneRa.SimProp
             return _propertySet;
         }
         /// <summary>
-        /// The change notification is raised before the wrapped reference is replaced. The parent's
+        /// The change notification is raised after the wrapped reference is replaced. The parent's
         /// childSets list is not changed.
         /// </summary>
         public override void SetValue(object component, object value)
         {
-            OnValueChanged(component, EventArgs.Empty);
-
             _propertySet = (PropertySet)value;
+
+            OnValueChanged(component, EventArgs.Empty);
         }
     }
 }

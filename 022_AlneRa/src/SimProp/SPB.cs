@@ -13,10 +13,10 @@ namespace AlneRa.SimProp
         Boolean IsSPBFormat(Stream inputStream)
         {
             Format requestedFormat;
-            Boolean isSPB = ReadSPBHeader(inputStream, out requestedFormat);
+            Boolean isSPB = inputStream.Length >= sizeof(UInt16) && ReadSPBHeader(inputStream, out requestedFormat);
 
-            // Rewinds to the start so the caller can read the stream again from the beginning; the
-            // stream must be seekable.
+            // A stream too short for the magic value is not SPB. Rewinds to the start so the caller
+            // can read the stream again from the beginning; the stream must be seekable.
             inputStream.Seek(0, SeekOrigin.Begin);
 
             return isSPB;

@@ -62,6 +62,15 @@ namespace AlneRa.SimProp
             return nameToNamespaceDefs[name];
         }
 
+        /// <summary>
+        /// The first namespace, in dictionary order, that knows a set of that name, or null.
+        /// </summary>
+        internal
+        NamespaceDef GetNamespaceDefOfSet(String name)
+        {
+            return nameToNamespaceDefs.Values.FirstOrDefault(x => x.LookupSetDefByName(name) != null);
+        }
+
         internal
         void GetNamespaceAndName(String name, out NamespaceDef newNamespace, out String newName)
         {
@@ -172,10 +181,11 @@ namespace AlneRa.SimProp
         {
             if (filenameToNamespaceDef.ContainsKey(filename))
             {
-                // A file can be marked loaded only at the end of this method, so an include cycle
-                // comes back here and throws.
+                // A file is recorded, without its namespace, while its includes load, so an
+                // include cycle comes back here and throws.
                 throw new Exception("Trying to parse a file that has already been loaded: " + filename);
             }
+            filenameToNamespaceDef.Add(filename, null);
 
             XDocument symbolSet;
             using (Stream symbolFileStream = symbolIncludeFunctor(filename))
@@ -195,7 +205,7 @@ namespace AlneRa.SimProp
 
             foreach (String includedFileName in includeFiles)
             {
-                if (!filenameToNamespaceDef.ContainsKey(includedFileName))
+                if (!filenameToNamespaceDef.ContainsKey(includedFileName) || filenameToNamespaceDef[includedFileName] == null)
                 {
                     try
                     {
@@ -216,8 +226,9 @@ namespace AlneRa.SimProp
             }
 
             nameToNamespaceDefs.Add(namespaceDef.Name, namespaceDef);
-            // The file is recorded only after its whole include tree loaded and validated.
-            filenameToNamespaceDef.Add(filename, namespaceDef);
+            // The file's namespace is recorded only after its whole include tree loaded and
+            // validated.
+            filenameToNamespaceDef[filename] = namespaceDef;
         }
 
         private delegate

@@ -35,11 +35,11 @@ namespace AlneRa.SimProp
                         }
                         else
                         {
+                            // A bare root name resolves in the namespace that defines the set.
+                            symbolNamespaceDef = symbols.GetNamespaceDefOfSet(symbolNames[0]);
                             symbolName = symbolNames[0];
                         }
 
-                        // A bare root name has no namespace to resolve against, so
-                        // symbolNamespaceDef is still null here and this throws.
                         SymbolDef symbolDef = symbolNamespaceDef.GetSymbolDef(symbolName);
                         // Only the first element is read; the property set reads the rest of the
                         // document.
