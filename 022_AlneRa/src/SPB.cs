@@ -41,12 +41,12 @@ namespace AlneRa
 
         /// <summary>
         /// Rewinds to the start afterwards so the caller can read the stream from the beginning
-        /// whether or not the header matched.
+        /// whether or not the header matched. A stream too short for the magic value is not SPB.
         /// </summary>
         internal static Boolean IsSPBFormat(Stream inputStream)
         {
             Version technicalVersion;
-            Boolean success = ReadSPBHeader(inputStream, out technicalVersion);
+            Boolean success = inputStream.Length >= sizeof(UInt16) && ReadSPBHeader(inputStream, out technicalVersion);
             inputStream.Seek(0, SeekOrigin.Begin);
             return success;
         }

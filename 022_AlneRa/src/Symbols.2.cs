@@ -14,12 +14,12 @@ namespace AlneRa
 
     class SetDef : SymbolDef
     {
-        internal SetDef()
+        internal SetDef(Symbols symbols, NamespaceDef namespaceDef, System.Xml.Linq.XElement def)
+            : base(namespaceDef, def, Cardinality.Multiple)
         {
-            cardinality = Cardinality.Multiple;
             // The type is looked up by name each time a SetDef is built, so it reflects whatever
             // Symbols holds for "SET" at that moment.
-            type = Symbols.LookupTypeDefByName("SET");
+            Type = symbols.LookupTypeDefByName("SET");
             // All four lists start empty rather than null, so members can be appended straight
             // away.
             properties = new List<Guid>();

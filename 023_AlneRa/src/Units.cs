@@ -236,7 +236,7 @@ namespace AlneRa
 
             UnitNames[(int)Unit.HERTZ] = "Hz";
             UnitNames[(int)Unit.KILOHERTZ] = "kHz";
-            UnitNames[(int)Unit.MEGAHERTZ] = "mHz";
+            UnitNames[(int)Unit.MEGAHERTZ] = "MHz";
             UnitNames[(int)Unit.FREQUENCY_BCD32] = "FREQUENCY_BCD32";
             UnitNames[(int)Unit.FREQUENCY_BCD16] = "FREQUENCY_BCD16";
             UnitNames[(int)Unit.FREQUENCY_ADF_BCD32] = "FREQUENCY_ADF_BCD32";
