@@ -86,8 +86,16 @@ namespace AlneRa
 			// when it finishes.
 			Task.Run(() =>
 			{
-				Initialize();
-				tcs.SetResult(true);
+				try
+				{
+					Initialize();
+					tcs.SetResult(true);
+				}
+				catch (Exception e)
+				{
+					// The awaiting caller gets the failure instead of waiting forever.
+					tcs.SetException(e);
+				}
 			});
 			await tcs.Task;
 		}

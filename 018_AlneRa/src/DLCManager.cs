@@ -96,8 +96,16 @@ namespace AlneRa
             await Configurator.GetInstanceAsync();
             Task.Run(() =>
             {
-                Initialize();
-                tcs.SetResult(true);
+                try
+                {
+                    Initialize();
+                    tcs.SetResult(true);
+                }
+                catch (Exception e)
+                {
+                    // The awaiting caller gets the failure instead of waiting forever.
+                    tcs.SetException(e);
+                }
             });
             await tcs.Task;
         }

@@ -150,6 +150,37 @@ namespace AlneRa.Tests
             Assert.Equal("Microsoft Flight Core Content", FileLocator.Instance.GetAddonPackageForFile(@"Core\Sample\Farewell.xml").Name);
         }
 
+        // The singletons load once per domain, so each first load runs in a new one, over the
+        // sample install with one file unreadable: DLCManager's configuration, then a pak.
+        [Fact]
+        public void AFailedFirstLoadEndsTheWaitWithTheError()
+        {
+            Assert.True(FirstLoadFails(Path.Combine(SampleInstall.AddonFolder, "AddonConfiguration.xml")));
+            Assert.True(FirstLoadFails(Path.Combine(SampleInstall.AddonFolder, SampleAddonID, "Content", "SampleAddon.pak")));
+        }
+
+        static bool FirstLoadFails(string unreadable)
+        {
+            File.Move(unreadable, unreadable + ".kept");
+            File.WriteAllText(unreadable, "<");
+            var domain = AppDomain.CreateDomain("First load", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(() =>
+                {
+                    var load = FileLocator.GetInstanceAsync();
+                    AppDomain.CurrentDomain.SetData("failed", ((IAsyncResult)load).AsyncWaitHandle.WaitOne(10000) && load.IsFaulted);
+                });
+                return (bool)domain.GetData("failed");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(unreadable);
+                File.Move(unreadable + ".kept", unreadable);
+            }
+        }
+
         [Fact]
         public void VirtualPathsMatchWholeNamesOnly()
         {
