@@ -58,16 +58,23 @@ namespace AlneRa
 				}
 
 				// Both a replaced collection and changes inside it trigger a full rebuild of the
-				// index.
-				DLCManager.Instance.PropertyChanged += (object sender, PropertyChangedEventArgs e) =>
-				{
-					if (e.PropertyName.Equals("InstalledAddons"))
-						Refresh(CancellationToken.None);
-				};
-				DLCManager.Instance.InstalledAddons.CollectionChanged += (object sender, NotifyCollectionChangedEventArgs e) =>
+				// index; the collection handler moves to each new collection.
+				var addons = DLCManager.Instance.InstalledAddons;
+				NotifyCollectionChangedEventHandler onAddonsChanged = (object sender, NotifyCollectionChangedEventArgs e) =>
 				{
 					Refresh(CancellationToken.None);
 				};
+				DLCManager.Instance.PropertyChanged += (object sender, PropertyChangedEventArgs e) =>
+				{
+					if (e.PropertyName.Equals("InstalledAddons"))
+					{
+						addons.CollectionChanged -= onAddonsChanged;
+						addons = DLCManager.Instance.InstalledAddons;
+						addons.CollectionChanged += onAddonsChanged;
+						Refresh(CancellationToken.None);
+					}
+				};
+				addons.CollectionChanged += onAddonsChanged;
 
 				// The first build happens before the initialized flag is set, so callers never see
 				// a null mapping list.
@@ -116,15 +123,9 @@ namespace AlneRa
 		{
 			var addonList = DLCManager.Instance.InstalledAddons;
 
-			// The previous index's paks are closed, so an uninstalled add-on's folder can be
-			// deleted.
-			if (fileMappings != null)
-				foreach (var pak in fileMappings.OfType<PakFileMapping>())
-					pak.file.Dispose();
-
-			// The new list is assigned to the field at once. Concurrent readers can therefore see
-			// a partly built list.
-			fileMappings = new List<FileMapping>();
+			// The new list is built apart and takes the field's place only when complete, so
+			// concurrent readers see the previous index or the new one whole.
+			var newMappings = new List<FileMapping>();
 			Dictionary<string, string> textReplacements = new Dictionary<string, string>();
 			textReplacements.Add("[LocaleName]", "en-US");
 
@@ -140,8 +141,7 @@ namespace AlneRa
 					string physicalPath = fileMapping.Key;
 					string virtualPath = fileMapping.Value;
 
-					// If cancelled here, the method returns early and fileMappings is left partly
-					// filled.
+					// If cancelled here, the method returns early and the previous index stays.
 					if (cancelToken.IsCancellationRequested)
 					{
 						return;
@@ -161,7 +161,7 @@ namespace AlneRa
 
 					if (File.Exists(physicalPath))
 					{
-						fileMappings.Add(new PakFileMapping(addon.AddonPackage, physicalPath, virtualPath));
+						newMappings.Add(new PakFileMapping(addon.AddonPackage, physicalPath, virtualPath));
 					}
 				}
 			}
@@ -170,11 +170,11 @@ namespace AlneRa
 			// over every package.
 			foreach (Tuple<string, string> directoryMapping in directoryMappings)
 			{
-				fileMappings.Add(new DirectoryFileMapping(directoryMapping.Item1, directoryMapping.Item2));
+				newMappings.Add(new DirectoryFileMapping(directoryMapping.Item1, directoryMapping.Item2));
 			}
 
 			// The latest fileMappings must take priority
-			fileMappings.Reverse();
+			newMappings.Reverse();
 
 			if (cancelToken.IsCancellationRequested)
 			{
@@ -183,10 +183,17 @@ namespace AlneRa
 
 			// Virtual paths already claimed by a higher-priority mapping
 			HashSet<String> existingEntries = new HashSet<String>();
-			foreach (FileMapping fileMapping in fileMappings)
+			foreach (FileMapping fileMapping in newMappings)
 			{
 				fileMapping.RefreshFileEntries(existingEntries);
 			}
+
+			// The previous index's paks are closed, so an uninstalled add-on's folder can be
+			// deleted.
+			var previous = Interlocked.Exchange(ref fileMappings, newMappings);
+			if (previous != null)
+				foreach (var pak in previous.OfType<PakFileMapping>())
+					pak.file.Dispose();
 
 			if (Refreshed != null) Refreshed(this, EventArgs.Empty);
 		}

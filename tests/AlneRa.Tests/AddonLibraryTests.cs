@@ -150,6 +150,24 @@ namespace AlneRa.Tests
             Assert.Equal("Microsoft Flight Core Content", FileLocator.Instance.GetAddonPackageForFile(@"Core\Sample\Farewell.xml").Name);
         }
 
+        [Fact]
+        public async Task ReadersDuringRefreshesSeeTheWholeIndex()
+        {
+            var refreshes = Task.Run(() =>
+            {
+                for (var i = 0; i < 50; i++)
+                    FileLocator.Instance.Refresh(CancellationToken.None);
+            });
+            while (!refreshes.IsCompleted)
+            {
+                var listed = 0;
+                FileLocator.Instance.EnumerateFiles(@"Core\Sample", f => listed++);
+                Assert.Equal(3, listed);
+                Assert.NotNull(FileLocator.Instance.FindFileEntry(@"Core\Sample\Greeting.xml"));
+            }
+            await refreshes;
+        }
+
         // The singletons load once per domain, so each first load runs in a new one, over the
         // sample install with one file unreadable: DLCManager's configuration, then a pak.
         [Fact]
