@@ -351,8 +351,15 @@ namespace AlneRa
                     var client = new WebClient();
                     client.DownloadProgressChanged += (sender, e) =>
                     {
-                        addonInstallTasks[id].progress = e.ProgressPercentage / 100.0;
-                        AddonInstallProgressChanged(id, addonInstallTasks[id].progress);
+                        // A dependency download started by the enable handler has no entry, nor
+                        // has a download that reports before InstallAddonAsync registers it.
+                        InstallTask installTask;
+                        lock (this)
+                        {
+                            if (addonInstallTasks.TryGetValue(id, out installTask))
+                                installTask.progress = e.ProgressPercentage / 100.0;
+                        }
+                        AddonInstallProgressChanged?.Invoke(id, e.ProgressPercentage / 100.0);
                     };
                     await client.DownloadFileTaskAsync(uri, tempFilename);
                 }
@@ -716,7 +723,7 @@ namespace AlneRa
         }
 
 
-        private void OnAvailableAddonPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private async void OnAvailableAddonPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if(ignoreAddonEnableChanges)
                 return;
@@ -746,8 +753,11 @@ namespace AlneRa
                         tasks.Add(InstallAddonFromWebAsync(new Uri(dep.URL), dep.ID));
                     }
 
-                    //Wait for them all to install and then enable this addon.
-                    Task.WaitAll(tasks.ToArray());
+                    //Wait for them all to install and then enable this addon. The wait does not
+                    //block this thread, which an install needs to show a readme. Refresh has
+                    //replaced the addon objects meanwhile, so the current one is enabled.
+                    await Task.WhenAll(tasks);
+                    addon = GetAddon(addon.AddonPackage.ID);
                     addon.Enabled = true;
                 }
 
