@@ -226,9 +226,10 @@ namespace AlneRa
                 if (!path.ToLower().Contains("\\" + ID.ToString().ToLower() + "\\"))
                     throw new Exception("DLC/Addon Path is missing ContentID string.");
 
-                // FirstOrDefault yields null for an ID not in OfficialDLCs, so the Name comparison
-                // below throws for an unknown ContentID.
+                // FirstOrDefault yields null for an ID not in OfficialDLCs.
                 var official = OfficialDLCs.FirstOrDefault(x => x.ID == ID);           
+                if (official == null)
+                    throw new Exception("Unknown ContentID in official DLC.");
                 GetPrivateProfileString("All", "DefaultDisplayName", "", sb, sb.Capacity, path);
                 // The display name must match the table entry exactly, case included.
                 if (official.Name != sb.ToString())
@@ -311,8 +312,8 @@ namespace AlneRa
 
         public static AddonPackage Import(string path, out ZipFile addonPackageContents, out PakPathFormat pathFormat)
         {
-            using (var stream = File.OpenRead(path))
-                return Import(stream, out addonPackageContents, out pathFormat);
+            // The stream stays open: the returned archive reads its entries from it.
+            return Import(File.OpenRead(path), out addonPackageContents, out pathFormat);
         }
 
         public enum PakPathFormat
@@ -355,8 +356,11 @@ namespace AlneRa
             }
 
             // Matches the first entry whose name contains AddonDescription.xml anywhere in its
-            // path; an archive without one makes FirstOrDefault return null and OpenReader throw.
-            using (var s = addonPackageContents.Entries.FirstOrDefault(x => x.FileName.Contains("AddonDescription.xml")).OpenReader())
+            // path.
+            var description = addonPackageContents.Entries.FirstOrDefault(x => x.FileName.Contains("AddonDescription.xml"));
+            if (description == null)
+                throw new Exception("Addon package has no AddonDescription.xml.");
+            using (var s = description.OpenReader())
                 return new AddonPackage(s);
         }
 

@@ -124,6 +124,11 @@ namespace AlneRa.Tests
                 using (var zip = ZipFile.Read(pak))
                     Assert.Equal(new[] { "Sample/Hello.xml" }, zip.EntryFileNames);
             }
+            // Imported from its path, the package's archive still reads its entries.
+            ZipFile contents;
+            AddonPackage.PakPathFormat format;
+            Assert.Equal("Exported Addon", AddonPackage.Import(Path.Combine(SampleInstall.Folder, "Exported2.flightAddon"), out contents, out format).Name);
+            contents["Content/ExportedAddon.pak"].Extract(new MemoryStream());
 
             var saved = NewPackage("Saved Addon", Guid.NewGuid());
             saved.Export(Path.Combine(SampleInstall.Folder, "Saved.flightAddon"), "", new Progress<double>(), CancellationToken.None);
