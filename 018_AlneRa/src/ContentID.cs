@@ -34,8 +34,10 @@ namespace AlneRa
             if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
                 return false;
 
-            // Compares over a's length, so IDs of unequal length may throw or compare only the
-            // prefix.
+            // IDs of unequal length differ; equal ones are compared byte by byte.
+            if (a.id.Length != b.id.Length)
+                return false;
+
             for (int i = 0; i < a.id.Length; i++)
             {
                 if (a.id[i] != b.id[i])
@@ -51,44 +53,48 @@ namespace AlneRa
 
         public override bool Equals(object objB)
         {
-            return this == (ContentID) objB;
+            return this == objB as ContentID;
         }
 
         public static bool Equals(object objA, object objB)
         {
-            return (ContentID) objA == (ContentID) objB;
+            return object.Equals(objA, objB);
         }
 
         /// <summary>
-        /// Byte-wise lexicographic order, the same order as the hex strings.
+        /// Byte-wise lexicographic order, the same order as the hex strings; a prefix sorts
+        /// before the longer ID.
         /// </summary>
         public static bool operator <(ContentID a, ContentID b)
         {
-            for (int i = 0; i < a.id.Length; ++i)
+            for (int i = 0; i < a.id.Length && i < b.id.Length; ++i)
             {
                 if (a.id[i] < b.id[i])
                     return true;
                 else if (a.id[i] != b.id[i])
                     return false;
             }
-            return false;
+            return a.id.Length < b.id.Length;
         }
 
         public static bool operator >(ContentID a, ContentID b)
         {
-            for (int i = 0; i < a.id.Length; ++i)
+            for (int i = 0; i < a.id.Length && i < b.id.Length; ++i)
             {
                 if (a.id[i] > b.id[i])
                     return true;
                 else if (a.id[i] != b.id[i])
                     return false;
             }
-            return false;
+            return a.id.Length > b.id.Length;
         }
 
         public override int GetHashCode()
         {
-            // Uses only the last eight bytes, which hold the tail of a Guid-based ID.
+            // Uses only bytes 12 to 19, which hold the tail of a Guid-based ID; a shorter ID
+            // hashes its hex string.
+            if (id.Length < 20)
+                return ToString().GetHashCode();
             return BitConverter.ToInt32(id, 16) ^ BitConverter.ToInt32(id, 12);
         }
 
