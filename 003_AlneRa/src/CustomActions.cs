@@ -94,6 +94,7 @@ namespace AlneRa
                         {
                             // Rewind the file to the beginning
                             file.BaseStream.Seek(0, SeekOrigin.Begin);
+                            file.DiscardBufferedData();
                             
                             while (!file.EndOfStream)
                             {
@@ -175,7 +176,7 @@ namespace AlneRa
                     flightVersion.FileBuildPart != 1 ||
                     flightVersion.FilePrivatePart != 33063)
                 {
-                    var message = String.Format("Flight.exe was found, but it was the incorrect version.  Version found was {0}, but 1.1.1.33063 is required", flightVersion);
+                    var message = String.Format("Flight.exe was found, but it was the incorrect version.  Version found was {0}, but 1.1.1.33063 is required", flightVersion.FileVersion);
                     session.Message(InstallMessage.Error, new Record() { FormatString = message });
                     session.Log(message);
 
@@ -602,7 +603,7 @@ namespace AlneRa
 
             ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(installFolder, "Configurator.exe"));
 
-            Process p = new Process() { StartInfo = psi };
+            using Process p = new Process() { StartInfo = psi };
 
             // The installer blocks until the configurator exits. Any nonzero exit code fails the
             // install.
