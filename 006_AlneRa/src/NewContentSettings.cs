@@ -9,7 +9,7 @@ namespace AlneRa
     internal class NewContentSettings : ApplicationSettingsBase
     {
         [UserScopedSetting()]
-        [DefaultSettingValue("")]
+        [DefaultSettingValue("Original")]
         public OutputTextureFormat OutputTextureFormat
         {
             get

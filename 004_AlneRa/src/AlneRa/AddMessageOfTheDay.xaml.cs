@@ -92,9 +92,9 @@ namespace AlneRa
                 LiveService.Instance.AddMessageOfTheDay(MOTD.Title, MOTD.Message, MOTD.LinkURL, MOTD.PicturePath, (byte)MOTD.Priority, MOTD.OfferId);
                 Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "Error adding Message of the Day", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
     }

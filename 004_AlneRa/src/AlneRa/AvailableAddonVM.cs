@@ -5,16 +5,18 @@ namespace AlneRa
 {
     /// <summary>
     /// Wraps an AddonPackage for the addon list and relays DLCManager and Configurator changes as
-    /// PropertyChanged events on itself.
+    /// PropertyChanged events on itself. The singletons' events hold it until it is disposed, so
+    /// the list that drops it disposes it.
     /// </summary>
-    public class AvailableAddonVM : INotifyPropertyChanged
+    public class AvailableAddonVM : INotifyPropertyChanged, System.IDisposable
     {
         private AddonPackage addonPackage;
 
-        ~AvailableAddonVM()
+        public void Dispose()
         {
             DLCManager.Instance.PropertyChanged -= OnPropertyChanged;
             DLCManager.Instance.AddonInstallProgressChanged -= OnAddonInstallProgressChanged;
+            Configurator.Instance.PropertyChanged -= OnPropertyChanged;
         }
 
         /// <summary>
