@@ -124,6 +124,11 @@ namespace AlneRa.Tests
                 using (var zip = ZipFile.Read(pak))
                     Assert.Equal(new[] { "Sample/Hello.xml" }, zip.EntryFileNames);
             }
+            // Imported from its path, the package's archive still reads its entries.
+            ZipFile contents;
+            AddonPackage.PakPathFormat format;
+            Assert.Equal("Exported Addon", AddonPackage.Import(Path.Combine(SampleInstall.Folder, "Exported2.flightAddon"), out contents, out format).Name);
+            contents["Content/ExportedAddon.pak"].Extract(new MemoryStream());
 
             var saved = NewPackage("Saved Addon", Guid.NewGuid());
             saved.Export(Path.Combine(SampleInstall.Folder, "Saved.flightAddon"), "", new Progress<double>(), CancellationToken.None);
@@ -148,6 +153,55 @@ namespace AlneRa.Tests
                 Assert.Contains("From=\"Sample Addon\"", reader.ReadToEnd());
             Assert.Equal(SampleAddonID, FileLocator.Instance.GetAddonPackageForFile(@"Core\Sample\Greeting.xml").ID.ToString());
             Assert.Equal("Microsoft Flight Core Content", FileLocator.Instance.GetAddonPackageForFile(@"Core\Sample\Farewell.xml").Name);
+        }
+
+        [Fact]
+        public async Task ReadersDuringRefreshesSeeTheWholeIndex()
+        {
+            var refreshes = Task.Run(() =>
+            {
+                for (var i = 0; i < 50; i++)
+                    FileLocator.Instance.Refresh(CancellationToken.None);
+            });
+            while (!refreshes.IsCompleted)
+            {
+                var listed = 0;
+                FileLocator.Instance.EnumerateFiles(@"Core\Sample", f => listed++);
+                Assert.Equal(3, listed);
+                Assert.NotNull(FileLocator.Instance.FindFileEntry(@"Core\Sample\Greeting.xml"));
+            }
+            await refreshes;
+        }
+
+        // The singletons load once per domain, so each first load runs in a new one, over the
+        // sample install with one file unreadable: DLCManager's configuration, then a pak.
+        [Fact]
+        public void AFailedFirstLoadEndsTheWaitWithTheError()
+        {
+            Assert.True(FirstLoadFails(Path.Combine(SampleInstall.AddonFolder, "AddonConfiguration.xml")));
+            Assert.True(FirstLoadFails(Path.Combine(SampleInstall.AddonFolder, SampleAddonID, "Content", "SampleAddon.pak")));
+        }
+
+        static bool FirstLoadFails(string unreadable)
+        {
+            File.Move(unreadable, unreadable + ".kept");
+            File.WriteAllText(unreadable, "<");
+            var domain = AppDomain.CreateDomain("First load", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(() =>
+                {
+                    var load = FileLocator.GetInstanceAsync();
+                    AppDomain.CurrentDomain.SetData("failed", ((IAsyncResult)load).AsyncWaitHandle.WaitOne(10000) && load.IsFaulted);
+                });
+                return (bool)domain.GetData("failed");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(unreadable);
+                File.Move(unreadable + ".kept", unreadable);
+            }
         }
 
         [Fact]
