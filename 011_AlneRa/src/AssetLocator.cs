@@ -62,8 +62,8 @@ namespace AlneRa
             // FileLocator must be ready before Initialize calls FileLocator.Instance.
             await FileLocator.GetInstanceAsync();
             // Initialize runs on a worker thread so the blocking lock and file scan stay off the
-            // caller's thread.
-            Task.Run(() => { Initialize(); tcs.SetResult(true); });
+            // caller's thread; its failure faults the awaited task.
+            Task.Run(() => { try { Initialize(); tcs.SetResult(true); } catch (Exception e) { tcs.SetException(e); } });
             await tcs.Task;
         }
 
@@ -166,8 +166,9 @@ namespace AlneRa
         {
             lock (this)
             {
+                // A detached list, read under the lock, so a later refresh cannot change it.
                 if (typeToMetdataIDList.ContainsKey(typeID))
-                    return typeToMetdataIDList[typeID].Select(x => idToMetadata[x]);
+                    return typeToMetdataIDList[typeID].Select(x => idToMetadata[x]).ToList();
                 return new List<IAssetMetadata>();
             }
         }

@@ -58,6 +58,32 @@ namespace AlneRa.Tests
             SameSet(new[] { Livery, Thumbnail, Variation, SimData }, AssetLocator.Instance.FindAssetMetadatas(@"assets\aircraft\sample\livery_0\").Select(x => x.ID));
         }
 
+        // The first index is built in a domain of its own; an unreadable meta file fails it.
+        [Fact]
+        public void AFailedFirstIndexFailsItsAwaitingCaller()
+        {
+            var folder = Path.Combine(SampleInstall.Folder, "Unreadable");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "bad.model.meta"), "not a meta file");
+            var domain = AppDomain.CreateDomain("FirstIndex", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("folder", folder);
+                domain.DoCallBack(() =>
+                {
+                    FileLocator.Instance.AddDirectoryMapping((string)AppDomain.CurrentDomain.GetData("folder"), "Unreadable");
+                    FileLocator.Instance.Refresh(CancellationToken.None);
+                    var index = AssetLocator.GetInstanceAsync();
+                    AppDomain.CurrentDomain.SetData("faulted", Task.WaitAny(new Task[] { index }, 10000) == 0 && index.IsFaulted);
+                });
+                Assert.True((bool)domain.GetData("faulted"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         [Fact]
         public void WritesAMetaFileThatReadsBack()
         {
@@ -204,15 +230,19 @@ namespace AlneRa.Tests
 
             FileLocator.Instance.AddDirectoryMapping(folder, "Loose");
             FileLocator.Instance.Refresh(CancellationToken.None);
+            IEnumerable<IAssetMetadata> models;
             try
             {
                 Assert.Equal("MDL loose", Encoding.ASCII.GetString((await Load<ModelAsset>(id)).RawData));
+                models = AssetLocator.Instance.GetAssetMetadatasByType(Asset.ToGuid(Asset.Type.Model));
             }
             finally
             {
                 FileLocator.Instance.ClearDirectoryMappings();
                 FileLocator.Instance.Refresh(CancellationToken.None);
             }
+            // A list taken before the refresh that dropped the folder still holds its model.
+            Assert.Contains(id, models.Select(x => x.ID));
         }
 
         // A DDS header naming a DXGI format.
