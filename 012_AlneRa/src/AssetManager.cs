@@ -138,10 +138,17 @@ namespace AlneRa
             // The locator is initialized first because GetAsset later reads AssetLocator.Instance.
             await AssetLocator.GetInstanceAsync();
             // Reflection over every loaded assembly runs on the thread pool so the awaiting caller
-            // is not blocked.
+            // is not blocked; its failure faults the awaited task.
             Task.Run(() => {
-                Initialize();
-                tcs.SetResult(true);
+                try
+                {
+                    Initialize();
+                    tcs.SetResult(true);
+                }
+                catch (Exception e)
+                {
+                    tcs.SetException(e);
+                }
             });
             
             await tcs.Task;
@@ -188,26 +195,18 @@ namespace AlneRa
             {
                 // If the asset has already been loaded, return it.
                 WeakReference weakRef;
+                object target = null;
                 // A cached entry whose target has been collected falls through and the asset is
-                // loaded again.
-                if (loadedAssets.TryGetValue(id, out weakRef) && weakRef != null && weakRef.Target != null)
+                // loaded again. The target is read once, so a collection cannot null it later on.
+                if (loadedAssets.TryGetValue(id, out weakRef) && weakRef != null && (target = weakRef.Target) != null)
                 {
-                    if (!(weakRef.Target is T))
+                    if (!(target is T))
                     {
                         throw new InvalidAssetReferenceException(id,
                                                                  AssetReference<T>.GetExpectedAssetTypeId(),
-                                                                 (weakRef.Target as IAsset).MetaData.Type);
+                                                                 (target as IAsset).MetaData.Type);
                     }
-                    action((T)weakRef.Target);
-                    return;
-                }
-                
-                // If an asset is currently being loaded, add the passed action to the loading list, to be executed once the asset is loaded.
-                if (loadingAssets.ContainsKey(id))
-                {
-                    // Joining callbacks are not type-checked here; a mismatched T fails with an
-                    // InvalidCastException only when the load completes.
-                    loadingAssets[id].Add((asset) => { action((T)asset); });
+                    action((T)target);
                     return;
                 }
                 
@@ -227,27 +226,45 @@ namespace AlneRa
                 // Ensure the asset type is the type we're trying to load, one it derives from, or IAsset itself
                 if (typeof(T).IsAssignableFrom(factory.type))
                 {
+                    // If an asset is currently being loaded, add the passed action to the loading list, to be executed once the asset is loaded.
+                    // Joined only after the type check, so a request of a mismatched T is refused like
+                    // a new one.
+                    if (loadingAssets.ContainsKey(id))
+                    {
+                        loadingAssets[id].Add((asset) => { action((T)asset); });
+                        return;
+                    }
                     // Start loading the asset
                     loadingAssets.Add(id, new List<Action<IAsset>> { (asset) => { action((T)asset); } });
                     // The factory may call back synchronously or later; the callback takes
                     // thisLock, which is reentrant on the same thread, so both work.
-                    factory.factory.Create(id, (asset) =>
+                    try
                     {
-                        lock (this.thisLock)
+                        factory.factory.Create(id, (asset) =>
                         {
-                            // Only a weak reference is kept, so callers must hold the asset
-                            // themselves to keep it cached.
-                            loadedAssets[id] = new WeakReference(asset);
-                            foreach (var item in loadingAssets[id])
+                            lock (this.thisLock)
                             {
-                                item(asset);
+                                // Only a weak reference is kept, so callers must hold the asset
+                                // themselves to keep it cached.
+                                loadedAssets[id] = new WeakReference(asset);
+                                var callbacks = loadingAssets[id];
+                                // Removed before the callbacks run, so one that throws leaves no
+                                // entry for later requests to join; removal happens under the
+                                // same lock.
+                                loadingAssets.Remove(id);
+                                foreach (var item in callbacks)
+                                {
+                                    item(asset);
+                                }
                             }
-                            // Removed after all callbacks run, so requests arriving during the
-                            // callbacks join the list being enumerated and would throw; removal
-                            // happens under the same lock.
-                            loadingAssets.Remove(id);
-                        }
-                    });
+                        });
+                    }
+                    catch
+                    {
+                        // A factory that throws leaves no entry for later requests to join.
+                        loadingAssets.Remove(id);
+                        throw;
+                    }
                 }
                 else
                 {

@@ -233,7 +233,17 @@ namespace AlneRa.Tests
             IEnumerable<IAssetMetadata> models;
             try
             {
-                Assert.Equal("MDL loose", Encoding.ASCII.GetString((await Load<ModelAsset>(id)).RawData));
+                // Asked for as another type while it loads (the locator's lock holds the load
+                // back), it is refused, and the load goes on.
+                Task<ModelAsset> model;
+                Task<TextureAsset> texture;
+                lock (AssetLocator.Instance)
+                {
+                    model = Load<ModelAsset>(id);
+                    texture = Load<TextureAsset>(id);
+                }
+                Assert.IsType<InvalidAssetReferenceException>(texture.Exception?.InnerException);
+                Assert.Equal("MDL loose", Encoding.ASCII.GetString((await model).RawData));
                 models = AssetLocator.Instance.GetAssetMetadatasByType(Asset.ToGuid(Asset.Type.Model));
             }
             finally
