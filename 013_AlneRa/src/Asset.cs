@@ -156,9 +156,8 @@ namespace AlneRa
 
         public static Type ToAssetType(this Guid type)
         {
-            // An unlisted ID makes FindIndex return -1, which casts to an unnamed Type value
-            // rather than Unknown. Guid.Empty gives Unknown.
-            return (Type)TypeIDs.ToList().FindIndex(x => x == type);
+            // An unlisted ID makes FindIndex return -1, which is taken as Unknown, as Guid.Empty is.
+            return (Type)Math.Max(0, TypeIDs.ToList().FindIndex(x => x == type));
         }
     }
 }

@@ -56,6 +56,7 @@ namespace AlneRa.Tests
             Assert.Subset(textures, new HashSet<Guid> { Texture, Thumbnail });
             Assert.DoesNotContain(Livery, textures);
             SameSet(new[] { Livery, Thumbnail, Variation, SimData }, AssetLocator.Instance.FindAssetMetadatas(@"assets\aircraft\sample\livery_0\").Select(x => x.ID));
+            Assert.Equal(Asset.Type.Unknown, Guid.NewGuid().ToAssetType());
         }
 
         // The first index is built in a domain of its own; an unreadable meta file fails it.
