@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Media;
 
 namespace AlneRa
@@ -22,15 +23,19 @@ namespace AlneRa
         {
             lock(thisLock)
             {
-                if (uncompressedSource == null || uncompressedSource.Target == null)
+                // The image is read once, so a collection between check and use cannot null it.
+                var cached = uncompressedSource?.Target as ImageSource;
+                if (cached == null)
                 {
                     System.Threading.ThreadPool.QueueUserWorkItem((state) =>
                     {
+                        ImageSource image;
                         lock(thisLock)
                         {
                             // Checked again under the lock because another queued decode may have
                             // filled the cache between the outer check and this work item running.
-                            if (uncompressedSource == null || uncompressedSource.Target == null)
+                            image = uncompressedSource?.Target as ImageSource;
+                            if (image == null)
                             {
                                 var source = DDSConverter.DDSConverter.Convert(RawData);
                                 // Freezing makes the image usable from threads other than the pool
@@ -39,16 +44,17 @@ namespace AlneRa
                                 // Held only weakly, so the decoded image can be collected under
                                 // memory pressure and is rebuilt on the next request.
                                 uncompressedSource = new WeakReference(source);
+                                image = source;
                             }
                         }
-                        // Reads the field outside the lock, so if RawData is set or the image is
-                        // collected in between, the action can receive null.
-                        action(uncompressedSource.Target as ImageSource);
+                        // The image taken under the lock is passed, so setting RawData or a
+                        // collection in between cannot take it from the action.
+                        action(image);
                     });
                 }
                 else
                 {
-                    action(uncompressedSource.Target as ImageSource);
+                    action(cached);
                 }
             }
         }
@@ -96,9 +102,10 @@ namespace AlneRa
                     using (Stream stream = FileLocator.Instance.OpenFile(MetaData.VirtualPath))
                     {
                         rawData = new byte[stream.Length];
-                        // Relies on a single Read filling the whole buffer, and the cast limits
-                        // the file to Int32.MaxValue bytes.
-                        stream.Read(rawData, 0, (Int32)stream.Length);
+                        // Reads until the buffer is full, as one Read may return fewer bytes.
+                        int length = 0, read;
+                        while (length < rawData.Length && (read = stream.Read(rawData, length, rawData.Length - length)) > 0)
+                            length += read;
                     }
                 }
                 return rawData;
@@ -367,8 +374,8 @@ namespace AlneRa
                     requestedFileType,
                     requestedFormat,
                     mipMaps,
-                    -1, // width
-                    -1, // height
+                    targetWidth,
+                    targetHeight,
                     ref nativeFileType,
                     ref nativeFormat,
                     ref nativeWidth,
@@ -405,10 +412,10 @@ namespace AlneRa
 
             // strip format postfix from filename
             var postfix = GetFormatPostfix(requestedFileType, requestedFormat);
-            // Removes the suffix only where it sits just before a dot, so "roof_DXT1.psd" becomes
-            // "roof.psd"; an alternate suffix such as _F is not the canonical one and is left in
-            // the name.
-            filename = filename.Replace(postfix + ".", ".");
+            // Removes the suffix only where it sits just before a dot, in any case as it is
+            // recognised, so "roof_DXT1.psd" and "roof_dxt1.psd" become "roof.psd"; an alternate
+            // suffix such as _F is not the canonical one and is left in the name.
+            filename = Regex.Replace(filename, Regex.Escape(postfix + "."), ".", RegexOptions.IgnoreCase);
 
             filename = System.IO.Path.ChangeExtension(filename, requestedFileType == DDSConverter.DDSConverter.FileType.DDS ? ".dds" : ".png");
             DDSConverter.DDSConverter.ConvertTo(input, 0, requestedFileType, requestedFormat, requestedMipMaps, -1, -1, ref nativeFileType, ref nativeFormat, ref nativeWidth, output);
