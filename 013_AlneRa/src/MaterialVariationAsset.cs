@@ -116,10 +116,10 @@ namespace AlneRa
             public override object GetValue(object component) => materialMap.MaterialID;
             public override void SetValue(object component, object value)
             {
-                // Handlers run before the new ID is stored, so they still see the old value.
-                OnValueChanged(component, EventArgs.Empty);
                 // This throws if the map came from an asset loaded from disk.
                 materialMap.MaterialID = (AssetReference<MaterialAsset>)value;
+                // Handlers run after the new ID is stored, so they see the new value.
+                OnValueChanged(component, EventArgs.Empty);
             }
         }
         /// <summary>
