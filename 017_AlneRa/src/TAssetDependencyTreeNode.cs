@@ -67,6 +67,7 @@ namespace AlneRa
                     // Blocks until the load callback sets the event; if it never fires, this
                     // thread waits forever.
                     complete.WaitOne();
+                    complete.Dispose();
                     // Registered before recursing so a cycle back to this asset finds it and
                     // reuses it instead of recursing again.
                     nodes.Add(ret);
