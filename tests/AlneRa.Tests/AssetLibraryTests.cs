@@ -56,6 +56,33 @@ namespace AlneRa.Tests
             Assert.Subset(textures, new HashSet<Guid> { Texture, Thumbnail });
             Assert.DoesNotContain(Livery, textures);
             SameSet(new[] { Livery, Thumbnail, Variation, SimData }, AssetLocator.Instance.FindAssetMetadatas(@"assets\aircraft\sample\livery_0\").Select(x => x.ID));
+            Assert.Equal(Asset.Type.Unknown, Guid.NewGuid().ToAssetType());
+        }
+
+        // The first index is built in a domain of its own; an unreadable meta file fails it.
+        [Fact]
+        public void AFailedFirstIndexFailsItsAwaitingCaller()
+        {
+            var folder = Path.Combine(SampleInstall.Folder, "Unreadable");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "bad.model.meta"), "not a meta file");
+            var domain = AppDomain.CreateDomain("FirstIndex", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("folder", folder);
+                domain.DoCallBack(() =>
+                {
+                    FileLocator.Instance.AddDirectoryMapping((string)AppDomain.CurrentDomain.GetData("folder"), "Unreadable");
+                    FileLocator.Instance.Refresh(CancellationToken.None);
+                    var index = AssetLocator.GetInstanceAsync();
+                    AppDomain.CurrentDomain.SetData("faulted", Task.WaitAny(new Task[] { index }, 10000) == 0 && index.IsFaulted);
+                });
+                Assert.True((bool)domain.GetData("faulted"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]
@@ -204,15 +231,29 @@ namespace AlneRa.Tests
 
             FileLocator.Instance.AddDirectoryMapping(folder, "Loose");
             FileLocator.Instance.Refresh(CancellationToken.None);
+            IEnumerable<IAssetMetadata> models;
             try
             {
-                Assert.Equal("MDL loose", Encoding.ASCII.GetString((await Load<ModelAsset>(id)).RawData));
+                // Asked for as another type while it loads (the locator's lock holds the load
+                // back), it is refused, and the load goes on.
+                Task<ModelAsset> model;
+                Task<TextureAsset> texture;
+                lock (AssetLocator.Instance)
+                {
+                    model = Load<ModelAsset>(id);
+                    texture = Load<TextureAsset>(id);
+                }
+                Assert.IsType<InvalidAssetReferenceException>(texture.Exception?.InnerException);
+                Assert.Equal("MDL loose", Encoding.ASCII.GetString((await model).RawData));
+                models = AssetLocator.Instance.GetAssetMetadatasByType(Asset.ToGuid(Asset.Type.Model));
             }
             finally
             {
                 FileLocator.Instance.ClearDirectoryMappings();
                 FileLocator.Instance.Refresh(CancellationToken.None);
             }
+            // A list taken before the refresh that dropped the folder still holds its model.
+            Assert.Contains(id, models.Select(x => x.ID));
         }
 
         // A DDS header naming a DXGI format.
