@@ -12,7 +12,7 @@ using Xunit;
 
 namespace AlneRa.Tests
 {
-    // Runs against the servers that 009_AlneRa/start-servers.sh starts on 127.0.0.1 (.ci/run calls it).
+    // Runs against the servers that AlneRa/start-servers.sh starts on 127.0.0.1 (.ci/run calls it).
     // JpegBitmapDecoder and MessageBox (WPF) don't load under Mono: the paths stop at them.
     public class LiveServiceTests
     {

@@ -9,7 +9,7 @@ namespace AlneRa
 {
     /// <summary>
     /// Typed dataset of the live service's two tables, Aerocache and MessageOfTheDay, which both
-    /// databases (approved and pending) hold with the same columns (009_AlneRa/sql/schema.sql).
+    /// databases (approved and pending) hold with the same columns (AlneRa/sql/schema.sql).
     /// </summary>
     public class FlightLiveDataSet : DataSet
     {
