@@ -1,4 +1,4 @@
-// Stand-in for the native Direct3D renderer that AssetViewer's Renderer (024) drives: NativeRenderer,
+// Stand-in for the native Direct3D renderer that AssetViewer's Renderer drives: NativeRenderer,
 // Camera, ShaderVariant, InputDataFormatDB, Model, MSF.InputActionInfo and the window handle type.
 // It is not a renderer. It has no Direct3D device and draws nothing: it keeps the state the managed
 // side sets and reads back (camera, shader variant, loaded pipelines and input formats, the previewed

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace AlneRa.Tests
 {
-    // FlightObjectBrowser (005): what the object browser dialog lists for a usage.
+    // FlightObjectBrowser: what the object browser dialog lists for a usage.
     public class ObjectBrowserTests
     {
         [Fact]
