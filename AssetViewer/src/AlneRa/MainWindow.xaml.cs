@@ -64,7 +64,7 @@ namespace AlneRa
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Help, new ExecutedRoutedEventHandler(Click_About)));
             CommandBindings.Add(new CommandBinding(AppCommands.Exit, new ExecutedRoutedEventHandler(Click_Exit)));
 
-            cameraModeCombo.ItemsSource = (CameraMode[])Enum.GetValues(typeof(CameraMode));
+            cameraModeCombo.ItemsSource = Enum.GetValues(typeof(CameraMode));
             // Queued through the dispatcher so the window finishes constructing first. Until it
             // completes Renderer is null, which IsPreviewLoaded checks.
             Dispatcher.InvokeAsync(async () => { await InitializeRendererAsync(); });
@@ -199,7 +199,7 @@ namespace AlneRa
             {
                 await Dispatcher.InvokeAsync(() =>
                 {
-                    LastError = String.Format("Could not find asset with id {0}", assetId.ToString());
+                    LastError = String.Format("Could not find asset with id {0}", assetId);
                     NotifyPropertyChanged("LastError");
                 });
                 return;
@@ -211,9 +211,7 @@ namespace AlneRa
                     {
                         try
                         {
-#pragma warning disable
                             var modelAsset = await AssetManager.GetAssetAsync<ModelAsset>(assetId);
-#pragma warning restore
                             await Renderer.PreviewModelAsync(modelAsset);
                         }
                         catch (Exception exc)
@@ -237,9 +235,7 @@ namespace AlneRa
                     {
                         try
                         {
-#pragma warning disable
                             var materialAsset = await AssetManager.GetAssetAsync<MaterialAsset>(assetId);
-#pragma warning restore
                             await Renderer.PreviewMaterialAsync(materialAsset);
                         }
                         catch (Exception exc)
@@ -289,11 +285,9 @@ namespace AlneRa
 
                         try
                         {
-#pragma warning disable
                             // The load sits inside the try here, so a failure to fetch the
                             // seasonal asset is also reported through LastError.
                             var svAsset = await AssetManager.GetAssetAsync<SeasonalVariationAsset>(assetId);
-#pragma warning restore
                             // The seasonal asset yields the id of the variation to show, which is
                             // then previewed like a plain material variation.
                             var id = svAsset.GetAssetForSeason(null);
