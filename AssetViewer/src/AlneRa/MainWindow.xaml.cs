@@ -115,10 +115,10 @@ namespace AlneRa
                 else
                 {
                     // Not a model or file, see if it is a guid pointing to an asset
-                    Guid testGuid;
-                    if (Guid.TryParse(args[1], out testGuid))
+                    Guid assetId;
+                    if (Guid.TryParse(args[1], out assetId))
                     {
-                        await PreviewAssetAsync(testGuid);
+                        await PreviewAssetAsync(assetId);
                     }
                     else
                     {
