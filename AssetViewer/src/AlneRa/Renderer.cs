@@ -57,12 +57,12 @@ namespace AlneRa
        {
            get
            {
-               return (ShaderVariant)m_pNativeRenderer->GetActiveShaderVariant();
+               return m_pNativeRenderer->GetActiveShaderVariant();
            }
 
            set
            {
-               m_pNativeRenderer->SetActiveShaderVariant((global::ShaderVariant)value);
+               m_pNativeRenderer->SetActiveShaderVariant(value);
            }
        }
 
@@ -386,12 +386,10 @@ namespace AlneRa
                // run.
                var assetLocator = AssetLocator.GetInstanceAsync().Result;
 
-               var genericSimPropMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.GenericSimprop));
-               this.genericSimPropMetasTask = genericSimPropMetasTask;
+               genericSimPropMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.GenericSimprop));
                metadataTasks.Add(genericSimPropMetasTask);
 
-               var shaderPipelineMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.ShaderPipeline));
-               this.shaderPipelineMetasTask = shaderPipelineMetasTask;
+               shaderPipelineMetasTask = AssetLocator.GetAssetMetadatasByTypeAsync(Asset.ToGuid(Asset.Type.ShaderPipeline));
                metadataTasks.Add(shaderPipelineMetasTask);
 
                Task.WaitAll(metadataTasks.ToArray());
@@ -470,8 +468,7 @@ namespace AlneRa
                // exist.
                System.Windows.Application.Current.Dispatcher.Invoke(renderer.CreateD3DImageAndRegisterForEvents);
 
-               var now = DateTime.Now;
-               renderer.m_lastUpdate = now;
+               renderer.m_lastUpdate = DateTime.Now;
            }
 
            private Renderer renderer;
