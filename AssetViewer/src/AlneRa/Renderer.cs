@@ -136,12 +136,12 @@ namespace AlneRa
            return task;
        }
 
-       protected virtual void raise_PropertyChanged(object value0, System.ComponentModel.PropertyChangedEventArgs value1)
+       protected virtual void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
        {
            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
            if (handler != null)
            {
-               handler(value0, value1);
+               handler(sender, e);
            }
        }
 
@@ -279,13 +279,13 @@ namespace AlneRa
 
        private void NotifyPreviewObjectChanged()
        {
-           raise_PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("PreviewObjects"));
-           raise_PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("IsPreviewLoaded"));
+           OnPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("PreviewObjects"));
+           OnPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("IsPreviewLoaded"));
        }
 
        private void NotifyPreviewLoadingChanged()
        {
-           raise_PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("IsPreviewLoading"));
+           OnPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("IsPreviewLoading"));
        }
 
        private void SetPreviewObject(object previewObject)
@@ -438,9 +438,9 @@ namespace AlneRa
                foreach (var metadata in shaderPipelineMetasTask.Result)
                {
                    var assetManager = AssetManager.Instance;
-                   var shaderPiplineAssetTask = AssetManager.GetAssetAsync<ShaderPipelineAsset>(metadata.ID);
-                   shaderPipelineTasks.Add(shaderPiplineAssetTask);
-                   loadTasks.Add(shaderPiplineAssetTask);
+                   var shaderPipelineTask = AssetManager.GetAssetAsync<ShaderPipelineAsset>(metadata.ID);
+                   shaderPipelineTasks.Add(shaderPipelineTask);
+                   loadTasks.Add(shaderPipelineTask);
                }
 
                Task.WaitAll(loadTasks.ToArray());
