@@ -1456,7 +1456,7 @@ internal unsafe partial class Module1
 		{
 			// Fails only when there was something to copy and no copy came back. Copying a null
 			// string gives null without error.
-			ctp(-2147024882);
+			AtlThrow(-2147024882);
 		}
 		return e;
 	}
@@ -1488,7 +1488,7 @@ internal unsafe partial class Module1
 		{
 			*(short*)e = 10;
 			*(int*)((byte*)e + 8) = hr;
-			ctp(hr);
+			AtlThrow(hr);
 		}
 		return e;
 	}
@@ -1507,7 +1507,7 @@ internal unsafe partial class Module1
 		{
 			*(short*)e = 10;
 			*(int*)((byte*)e + 8) = hr;
-			ctp(hr);
+			AtlThrow(hr);
 		}
 	}
 
@@ -1717,7 +1717,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static unsafe void* DeleteInputDataFormatInfo(InputDataFormatDB.InputDataFormatInfo* e, uint A_0)
 	{
-		cvr(e);
+		InputDataFormatInfoDestroy(e);
 		if ((A_0 & 1u) != 0u)
 		{
 			delete((void*)e, 100u);
@@ -1817,7 +1817,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe InputDataFormatDB* GetInputDataFormatDB()
 	{
-		return bhr;
+		return InputDataFormatDBInstance;
 	}
 
 	/// <summary>
@@ -2032,8 +2032,8 @@ internal unsafe partial class Module1
 
 	internal static unsafe DebugLine* DebugLineConstruct(DebugLine* e)
 	{
-		din((DebugVertex*)e);
-		din((DebugVertex*)((byte*)e + 36));
+		DebugVertexConstruct((DebugVertex*)e);
+		DebugVertexConstruct((DebugVertex*)((byte*)e + 36));
 		return e;
 	}
 
@@ -2054,7 +2054,7 @@ internal unsafe partial class Module1
 			ModelDataPtrDeleter((std.aml*)e);
 			if (ptr != null)
 			{
-				dhr(ptr);
+				ModelDataDestroy(ptr);
 				delete((void*)ptr, 72u);
 			}
 		}
@@ -2113,7 +2113,7 @@ internal unsafe partial class Module1
 		if (ptr != null)
 		{
 			ModelDataPtrDeleter((std.aml*)e);
-			dhr(ptr);
+			ModelDataDestroy(ptr);
 			delete((void*)ptr, 72u);
 		}
 	}
@@ -2146,7 +2146,7 @@ internal unsafe partial class Module1
 	{
 		if (_Ptr != null)
 		{
-			dhr(_Ptr);
+			ModelDataDestroy(_Ptr);
 			delete((void*)_Ptr, 72u);
 		}
 	}
@@ -2159,7 +2159,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* DeleteModelData(MSF.ModelData* e, uint A_0)
 	{
-		dhr(e);
+		ModelDataDestroy(e);
 		if ((A_0 & 1u) != 0u)
 		{
 			delete((void*)e, 72u);
@@ -2209,7 +2209,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* DeleteMesh(Model.Mesh* e, uint A_0)
 	{
-		dib(e);
+		MeshDestroy(e);
 		if ((A_0 & 1u) != 0u)
 		{
 			delete((void*)e, 36u);
@@ -2593,7 +2593,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* DeleteRenderer(NativeRenderer* e, uint A_0)
 	{
-		dnj(e);
+		RendererDestroy(e);
 		if ((A_0 & 1u) != 0u)
 		{
 			delete((void*)e, 204u);
@@ -2854,15 +2854,15 @@ internal unsafe partial class Module1
 
 	internal static unsafe void CreatePipeline(ShaderPipeline* e, IDirect3DDevice9Ex* pDevice, _GUID* vertexFormatId, _GUID* instanceFormatId)
 	{
-		InputDataFormatDB* formatDB = bhr;
+		InputDataFormatDB* formatDB = InputDataFormatDBInstance;
 		// Both format GUIDs are resolved through the shared format database before the pipeline is
 		// built. Both must be known there.
-		dxa(e, pDevice, cvn(formatDB, vertexFormatId), cvn(formatDB, instanceFormatId));
+		CreatePipelineForFormats(e, pDevice, FindInputDataFormat(formatDB, vertexFormatId), FindInputDataFormat(formatDB, instanceFormatId));
 	}
 
 	internal static unsafe void DisposeShaderSetEntry(std.mn* e)
 	{
-		dxj((ShaderPipeline.Shaders*)((byte*)e + 4));
+		ShadersDestroy((ShaderPipeline.Shaders*)((byte*)e + 4));
 	}
 
 	internal static unsafe void DisposeConstantTableMap(std.asx* e)
@@ -3029,7 +3029,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* DeleteShaderSetEntry(std.mn* e, uint A_0)
 	{
-		dxj((ShaderPipeline.Shaders*)((byte*)e + 4));
+		ShadersDestroy((ShaderPipeline.Shaders*)((byte*)e + 4));
 		if ((A_0 & 1u) != 0u)
 		{
 			delete((void*)e, 44u);
@@ -3042,7 +3042,7 @@ internal unsafe partial class Module1
 		*(int*)e = *(int*)A_0;
 		// The key int is copied as is and the shader set through its own copy routine, so owned
 		// shader objects are not just bit-copied.
-		eou((ShaderPipeline.Shaders*)((byte*)e + 4), (ShaderPipeline.Shaders*)((byte*)A_0 + 4));
+		ShadersCopy((ShaderPipeline.Shaders*)((byte*)e + 4), (ShaderPipeline.Shaders*)((byte*)A_0 + 4));
 		return e;
 	}
 
@@ -3198,7 +3198,7 @@ internal unsafe partial class Module1
 	{
 		// The stage text is set before the work, so a failure here reports this stage.
 		SetHandleString((azx*)e, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		ebi();
+		InitializeDefaultAppDomainCore();
 	}
 
 	[global::System.Security.SecurityCritical]
@@ -3220,15 +3220,15 @@ internal unsafe partial class Module1
 	internal static unsafe int UninitializeDefaultDomain(void* cookie)
 	{
 		// Order matters here. Managed exit callbacks run first. The native runtime is torn down
-		// only if this module started it (css), and the startup state is reset so a later load can
-		// start again.
+		// only if this module started it (StartedNativeRuntime), and the startup state is reset so
+		// a later load can start again.
 		_exit_callback();
 		cso = false;
-		if (css)
+		if (StartedNativeRuntime)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-			css = false;
+			StartedNativeRuntime = false;
 		}
 		csv = false;
 		return 0;
@@ -3244,14 +3244,14 @@ internal unsafe partial class Module1
 		// several arrive or arrive on several threads.
 		if (LoadDepth != 0 && global::System.Threading.Interlocked.Exchange(ref LoadGuardFlag, 1) == 0)
 		{
-			// csp counts loaded modules sharing this runtime state. Only the caller that takes it
-			// to zero runs the final shutdown step.
-			bool lastModule = global::System.Threading.Interlocked.Decrement(ref csp) == 0;
+			// LoadedModuleCount counts loaded modules sharing this runtime state. Only the caller
+			// that takes it to zero runs the final shutdown step.
+			bool lastModule = global::System.Threading.Interlocked.Decrement(ref LoadedModuleCount) == 0;
 			// The per-domain exit callbacks run for every module, before the last-module teardown.
 			RunAppDomainExitCallbacks();
 			if (lastModule)
 			{
-				ebz();
+				RunFinalShutdown();
 			}
 		}
 	}
@@ -3266,11 +3266,11 @@ internal unsafe partial class Module1
 		// replacing it.
 		try
 		{
-			bool lastModule = global::System.Threading.Interlocked.Decrement(ref csp) == 0;
+			bool lastModule = global::System.Threading.Interlocked.Decrement(ref LoadedModuleCount) == 0;
 			RunAppDomainExitCallbacks();
 			if (lastModule)
 			{
-				ebz();
+				RunFinalShutdown();
 			}
 		}
 		catch (global::System.Exception nestedException)
@@ -3309,18 +3309,18 @@ internal unsafe partial class Module1
 			// have a message to throw.
 			SetHandleString((azx*)e, "The C++ module failed to load.\n");
 			// The increment sits in a finally of an empty try inside a constrained region. A
-			// thread abort therefore cannot land between bumping csp and setting incremented, and
-			// Cleanup undoes exactly the increments that happened.
+			// thread abort therefore cannot land between bumping LoadedModuleCount and setting
+			// incremented, and Cleanup undoes exactly the increments that happened.
 			global::System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 			}
 			finally
 			{
-				global::System.Threading.Interlocked.Increment(ref csp);
+				global::System.Threading.Interlocked.Increment(ref LoadedModuleCount);
 				incremented = true;
 			}
-			ebw(e);
+			InitializeCore(e);
 		}
 		catch (global::System.Exception innerException)
 		{
@@ -3416,7 +3416,7 @@ internal unsafe partial class Module1
 		// The old token is cleared before the new object is stored, so GetLockHandle never returns
 		// a handle to an object that was replaced.
 		ManagedHandleToken = null;
-		ecm(value);
+		StoreLockObject(value);
 	}
 
 	[global::System.Diagnostics.DebuggerStepThrough]
@@ -3424,7 +3424,7 @@ internal unsafe partial class Module1
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static bool IsLockInitialized()
 	{
-		return ecn() != null;
+		return GetLockObject() != null;
 	}
 
 	[global::System.Diagnostics.DebuggerStepThrough]
@@ -3450,7 +3450,7 @@ internal unsafe partial class Module1
 		NativeStartupCount = NativeStartupCount - 1;
 		if (NativeStartupCount == 0)
 		{
-			eco();
+			DropLockObject();
 		}
 	}
 
@@ -3458,14 +3458,14 @@ internal unsafe partial class Module1
 	[global::System.Security.SecurityCritical]
 	internal static void EnterLock()
 	{
-		global::System.Threading.Monitor.Enter(ecn());
+		global::System.Threading.Monitor.Enter(GetLockObject());
 	}
 
 	[global::System.Security.SecurityCritical]
 	[global::System.Diagnostics.DebuggerStepThrough]
 	internal static void ExitLock()
 	{
-		global::System.Threading.Monitor.Exit(ecn());
+		global::System.Threading.Monitor.Exit(GetLockObject());
 	}
 
 	/// <summary>
@@ -3610,9 +3610,9 @@ internal unsafe partial class Module1
 		if (InitializeLock())
 		{
 			global::System.IntPtr mallocRes = global::System.Runtime.InteropServices.Marshal.AllocHGlobal(32 * 4);
-			ctf = (delegate*<void>*)EncodePointer(mallocRes.ToPointer());
-			ctj = ctf;
-			ctg = 32u;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(mallocRes.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size_m = 32u;
 			result = 1;
 		}
 		return result;
