@@ -1450,9 +1450,9 @@ internal unsafe partial class Module1
 	{
 		// BstrCopy returns null both for a null source and for a failed allocation. Only the
 		// second case is an error, hence the check on the source below.
-		char* pathString = BstrCopy(src);
-		*(char**)e = pathString;
-		if (*(char**)src != null && pathString == null)
+		char* copy = BstrCopy(src);
+		*(char**)e = copy;
+		if (*(char**)src != null && copy == null)
 		{
 			// Fails only when there was something to copy and no copy came back. Copying a null
 			// string gives null without error.
@@ -1711,14 +1711,14 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// The deleting-destructor pattern: the object is always destroyed, and bit 0 of A_0 also frees
+	/// The deleting-destructor pattern: the object is always destroyed, and bit 0 of flags also frees
 	/// its memory with the object's size (100 bytes here). Callers pass 0 for in-place objects and
 	/// 1 for heap ones.
 	/// </summary>
-	internal static unsafe void* DeleteInputDataFormatInfo(InputDataFormatDB.InputDataFormatInfo* e, uint A_0)
+	internal static unsafe void* DeleteInputDataFormatInfo(InputDataFormatDB.InputDataFormatInfo* e, uint flags)
 	{
 		InputDataFormatInfoDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 100u);
 		}
@@ -1798,12 +1798,12 @@ internal unsafe partial class Module1
 		DestroyPropertyTree((std.pi*)e);
 	}
 
-	internal static unsafe void* DeletePropertyNode(std.na* e, uint A_0)
+	internal static unsafe void* DeletePropertyNode(std.na* e, uint flags)
 	{
 		// The property value lives 16 bytes into the node. Only that part owns resources, and the
 		// whole node is 84 bytes when freed.
 		DisposePropertyValue((PropertyValue*)((byte*)e + 16));
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 84u);
 		}
@@ -1898,10 +1898,10 @@ internal unsafe partial class Module1
 		DestroyMaterialTree((std.yw*)e);
 	}
 
-	internal static unsafe void* DeleteMaterialPtr(wp* e, uint A_0)
+	internal static unsafe void* DeleteMaterialPtr(wp* e, uint flags)
 	{
 		MaterialPtrDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 4u);
 		}
@@ -1947,10 +1947,10 @@ internal unsafe partial class Module1
 		DestroyContainerD((std.afm*)e);
 	}
 
-	internal static unsafe void* DeleteInstanceDataGroup(MaterialVariation.InstanceDataGroup* e, uint A_0)
+	internal static unsafe void* DeleteInstanceDataGroup(MaterialVariation.InstanceDataGroup* e, uint flags)
 	{
 		InstanceDataGroupListDestroy((std.ais*)e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 12u);
 		}
@@ -1962,10 +1962,10 @@ internal unsafe partial class Module1
 		InstanceDataGroupListDestroy((std.ais*)e);
 	}
 
-	internal static unsafe void* DeleteInstanceDataProperty(MaterialVariation.InstanceDataGroup.InstanceDataProperty* e, uint A_0)
+	internal static unsafe void* DeleteInstanceDataProperty(MaterialVariation.InstanceDataGroup.InstanceDataProperty* e, uint flags)
 	{
 		InstanceDataValueDestroy((InstanceDataValue*)((byte*)e + 8));
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 20u);
 		}
@@ -2068,9 +2068,9 @@ internal unsafe partial class Module1
 	{
 		if (e != _Right)
 		{
-			MSF.ModelData* ptr2 = *ModelDataPtrGet((std.aml*)_Right);
+			MSF.ModelData* moved = *ModelDataPtrGet((std.aml*)_Right);
 			*ModelDataPtrSlot((std.aml*)_Right) = null;
-			ModelDataPtrReset(e, ptr2);
+			ModelDataPtrReset(e, moved);
 			ModelDataDeleterCopy(ModelDataPtrDeleter((std.aml*)_Right));
 			ModelDataPtrDeleter((std.aml*)e);
 		}
@@ -2157,10 +2157,10 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe void* DeleteModelData(MSF.ModelData* e, uint A_0)
+	internal static unsafe void* DeleteModelData(MSF.ModelData* e, uint flags)
 	{
 		ModelDataDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 72u);
 		}
@@ -2187,30 +2187,30 @@ internal unsafe partial class Module1
 		return ModelDataPtrSlot((std.aml*)e);
 	}
 
-	internal static unsafe void* DeleteString(std.NativeValueBlock* e, uint A_0)
+	internal static unsafe void* DeleteString(std.NativeValueBlock* e, uint flags)
 	{
 		StringDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 24u);
 		}
 		return (void*)e;
 	}
 
-	internal static unsafe void* DeleteLod(Model.LOD* e, uint A_0)
+	internal static unsafe void* DeleteLod(Model.LOD* e, uint flags)
 	{
 		MeshListDestroy((std.wd*)e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 16u);
 		}
 		return (void*)e;
 	}
 
-	internal static unsafe void* DeleteMesh(Model.Mesh* e, uint A_0)
+	internal static unsafe void* DeleteMesh(Model.Mesh* e, uint flags)
 	{
 		MeshDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 36u);
 		}
@@ -2419,20 +2419,20 @@ internal unsafe partial class Module1
 		return *(IDirect3D9Ex**)e == pT;
 	}
 
-	internal static unsafe void* DeleteShaderSourceNode(std.aoc* e, uint A_0)
+	internal static unsafe void* DeleteShaderSourceNode(std.aoc* e, uint flags)
 	{
 		StringDestroy((std.NativeValueBlock*)e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 40u);
 		}
 		return (void*)e;
 	}
 
-	internal static unsafe void* DeletePipelineEntry(std.anr* e, uint A_0)
+	internal static unsafe void* DeletePipelineEntry(std.anr* e, uint flags)
 	{
 		PipelinePtrDestroy((nd*)((byte*)e + 16));
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 20u);
 		}
@@ -2453,10 +2453,10 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe void* DeletePropertyValue(PropertyValue* e, uint A_0)
+	internal static unsafe void* DeletePropertyValue(PropertyValue* e, uint flags)
 	{
 		DisposePropertyValue(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 68u);
 		}
@@ -2548,63 +2548,63 @@ internal unsafe partial class Module1
 	{
 		// The target stream has exactly src.Length bytes of room. A source that yields more bytes
 		// than its reported length makes CopyTo throw rather than overrun dst.
-		using (global::System.IO.UnmanagedMemoryStream dstueStream = new global::System.IO.UnmanagedMemoryStream(dst, src.Length, src.Length, global::System.IO.FileAccess.Write))
+		using (global::System.IO.UnmanagedMemoryStream dstStream = new global::System.IO.UnmanagedMemoryStream(dst, src.Length, src.Length, global::System.IO.FileAccess.Write))
 		{
-			src.CopyTo(dstueStream);
+			src.CopyTo(dstStream);
 		}
 	}
 
 	internal static unsafe void CopyNativePtrToStream(void* src, uint srcSize, global::System.IO.Stream dst)
 	{
-		long num = srcSize;
+		long length = srcSize;
 		// srcSize is widened to long before use, so sizes near the uint limit are not read as
 		// negative.
-		using (global::System.IO.UnmanagedMemoryStream srcueStream = new global::System.IO.UnmanagedMemoryStream((byte*)src, num, num, global::System.IO.FileAccess.Read))
+		using (global::System.IO.UnmanagedMemoryStream srcStream = new global::System.IO.UnmanagedMemoryStream((byte*)src, length, length, global::System.IO.FileAccess.Read))
 		{
-			srcueStream.CopyTo(dst);
+			srcStream.CopyTo(dst);
 		}
 	}
 
 	/// <summary>
-	/// Reads a virtual path through the file locator into rvedData. Returns a failure result when
+	/// Reads a virtual path through the file locator into fileData. Returns a failure result when
 	/// the file is not found and 0 on success. The buffer is sized from Stream.Length, so the
 	/// stream must report its length.
 	/// </summary>
-	internal static unsafe int LoadFile(AlneRa.FileLoadFunctor* e, sbyte* pszVirtualPath, std.agi* rvedData)
+	internal static unsafe int LoadFile(AlneRa.FileLoadFunctor* e, sbyte* pszVirtualPath, std.agi* fileData)
 	{
-		AlneRa.using_ptr<global::System.IO.Stream> srcm = null;
-		AlneRa.UsingPointer.New(ref srcm, AlneRa.FileLocator.Instance.OpenFile(new string(pszVirtualPath)));
+		AlneRa.using_ptr<global::System.IO.Stream> stream = null;
+		AlneRa.UsingPointer.New(ref stream, AlneRa.FileLocator.Instance.OpenFile(new string(pszVirtualPath)));
 		try
 		{
-			if (srcm.op_Implicit() == null)
+			if (stream.op_Implicit() == null)
 			{
 				return -2147467259;
 			}
-			ByteBufferResize(rvedData, (uint)srcm.op_MemberSelection().Length);
-			CopyStreamToNativePtr(srcm.op_Implicit(), ByteBufferData(rvedData));
+			ByteBufferResize(fileData, (uint)stream.op_MemberSelection().Length);
+			CopyStreamToNativePtr(stream.op_Implicit(), ByteBufferData(fileData));
 			return 0;
 		}
 		finally
 		{
 			// The stream is disposed on every path, including the not-found return.
-			srcm.Dispose();
+			stream.Dispose();
 		}
 	}
 
-	internal static unsafe void* DeleteRenderer(NativeRenderer* e, uint A_0)
+	internal static unsafe void* DeleteRenderer(NativeRenderer* e, uint flags)
 	{
 		RendererDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 204u);
 		}
 		return (void*)e;
 	}
 
-	internal static unsafe void* DeleteLoader(std.arr* e, uint A_0)
+	internal static unsafe void* DeleteLoader(std.arr* e, uint flags)
 	{
 		LoaderDestroy(e);
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 8u);
 		}
@@ -3027,22 +3027,22 @@ internal unsafe partial class Module1
 		DestroyContainerO((std.avx*)e);
 	}
 
-	internal static unsafe void* DeleteShaderSetEntry(std.mn* e, uint A_0)
+	internal static unsafe void* DeleteShaderSetEntry(std.mn* e, uint flags)
 	{
 		ShadersDestroy((ShaderPipeline.Shaders*)((byte*)e + 4));
-		if ((A_0 & 1u) != 0u)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)e, 44u);
 		}
 		return (void*)e;
 	}
 
-	internal static unsafe std.mn* ShaderSetEntryCopy(std.mn* e, std.mn* A_0)
+	internal static unsafe std.mn* ShaderSetEntryCopy(std.mn* e, std.mn* other)
 	{
-		*(int*)e = *(int*)A_0;
+		*(int*)e = *(int*)other;
 		// The key int is copied as is and the shader set through its own copy routine, so owned
 		// shader objects are not just bit-copied.
-		ShadersCopy((ShaderPipeline.Shaders*)((byte*)e + 4), (ShaderPipeline.Shaders*)((byte*)A_0 + 4));
+		ShadersCopy((ShaderPipeline.Shaders*)((byte*)e + 4), (ShaderPipeline.Shaders*)((byte*)other + 4));
 		return e;
 	}
 
@@ -3061,9 +3061,9 @@ internal unsafe partial class Module1
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	internal static unsafe D3DXFLOAT16* Float16Assign(D3DXFLOAT16* e, D3DXFLOAT16* A_0)
+	internal static unsafe D3DXFLOAT16* Float16Assign(D3DXFLOAT16* e, D3DXFLOAT16* other)
 	{
-		*(ushort*)e = *(ushort*)A_0;
+		*(ushort*)e = *(ushort*)other;
 		return e;
 	}
 
@@ -3237,7 +3237,7 @@ internal unsafe partial class Module1
 	[global::System.Security.SecurityCritical]
 	[global::System.Runtime.ConstrainedExecution.PrePrepareMethod]
 	[global::System.Runtime.ConstrainedExecution.ReliabilityContract(global::System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, global::System.Runtime.ConstrainedExecution.Cer.Success)]
-	internal static void DomainUnload(object A_0, global::System.EventArgs A_1)
+	internal static void DomainUnload(object sender, global::System.EventArgs e)
 	{
 		// Runs the exit work only for a module that got past loading (LoadDepth non-zero).
 		// Interlocked.Exchange on LoadGuardFlag lets just the first unload event through, even if
