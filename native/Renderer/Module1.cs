@@ -1720,9 +1720,9 @@ internal unsafe partial class Module1
 		InputDataFormatInfoDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 100u);
+			delete(e, 100u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	/// <summary>
@@ -1805,9 +1805,9 @@ internal unsafe partial class Module1
 		DisposePropertyValue((PropertyValue*)((byte*)e + 16));
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 84u);
+			delete(e, 84u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void DisposePropertyNode(std.na* e)
@@ -1903,9 +1903,9 @@ internal unsafe partial class Module1
 		MaterialPtrDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 4u);
+			delete(e, 4u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void DisposeMaterialMap(std.vv* e)
@@ -1952,9 +1952,9 @@ internal unsafe partial class Module1
 		InstanceDataGroupListDestroy((std.ais*)e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 12u);
+			delete(e, 12u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void DisposeInstanceDataGroup(MaterialVariation.InstanceDataGroup* e)
@@ -1967,9 +1967,9 @@ internal unsafe partial class Module1
 		InstanceDataValueDestroy((InstanceDataValue*)((byte*)e + 8));
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 20u);
+			delete(e, 20u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void DisposeInstanceDataProperty(MaterialVariation.InstanceDataGroup.InstanceDataProperty* e)
@@ -2055,7 +2055,7 @@ internal unsafe partial class Module1
 			if (ptr != null)
 			{
 				ModelDataDestroy(ptr);
-				delete((void*)ptr, 72u);
+				delete(ptr, 72u);
 			}
 		}
 	}
@@ -2114,7 +2114,7 @@ internal unsafe partial class Module1
 		{
 			ModelDataPtrDeleter((std.aml*)e);
 			ModelDataDestroy(ptr);
-			delete((void*)ptr, 72u);
+			delete(ptr, 72u);
 		}
 	}
 
@@ -2147,7 +2147,7 @@ internal unsafe partial class Module1
 		if (_Ptr != null)
 		{
 			ModelDataDestroy(_Ptr);
-			delete((void*)_Ptr, 72u);
+			delete(_Ptr, 72u);
 		}
 	}
 
@@ -2162,9 +2162,9 @@ internal unsafe partial class Module1
 		ModelDataDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 72u);
+			delete(e, 72u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void DisposeContainerG(std.yr* e)
@@ -2192,9 +2192,9 @@ internal unsafe partial class Module1
 		StringDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 24u);
+			delete(e, 24u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void* DeleteLod(Model.LOD* e, uint flags)
@@ -2202,9 +2202,9 @@ internal unsafe partial class Module1
 		MeshListDestroy((std.wd*)e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 16u);
+			delete(e, 16u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void* DeleteMesh(Model.Mesh* e, uint flags)
@@ -2212,9 +2212,9 @@ internal unsafe partial class Module1
 		MeshDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 36u);
+			delete(e, 36u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void SwapVertexBuffer(ATL.wm* e, ATL.wm* other)
@@ -2424,9 +2424,9 @@ internal unsafe partial class Module1
 		StringDestroy((std.NativeValueBlock*)e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 40u);
+			delete(e, 40u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void* DeletePipelineEntry(std.anr* e, uint flags)
@@ -2434,9 +2434,9 @@ internal unsafe partial class Module1
 		PipelinePtrDestroy((nd*)((byte*)e + 16));
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 20u);
+			delete(e, 20u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void DisposeShaderSourceNode(std.aoc* e)
@@ -2458,9 +2458,9 @@ internal unsafe partial class Module1
 		DisposePropertyValue(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 68u);
+			delete(e, 68u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	/// <summary>
@@ -2596,9 +2596,9 @@ internal unsafe partial class Module1
 		RendererDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 204u);
+			delete(e, 204u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe void* DeleteLoader(std.arr* e, uint flags)
@@ -2606,9 +2606,9 @@ internal unsafe partial class Module1
 		LoaderDestroy(e);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 8u);
+			delete(e, 8u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe StringFromGuid* StringFromGuidConstruct(StringFromGuid* e, _GUID* rguid)
@@ -3032,9 +3032,9 @@ internal unsafe partial class Module1
 		ShadersDestroy((ShaderPipeline.Shaders*)((byte*)e + 4));
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)e, 44u);
+			delete(e, 44u);
 		}
-		return (void*)e;
+		return e;
 	}
 
 	internal static unsafe std.mn* ShaderSetEntryCopy(std.mn* e, std.mn* other)
@@ -3124,8 +3124,7 @@ internal unsafe partial class Module1
 		// The first three fields are read as native-endian integers and the last 8 bytes one at a
 		// time. This matches the field layout of System.Guid, so the value comes out the same.
 		byte* bytes = (byte*)guid;
-		global::System.Guid result = new global::System.Guid(*(uint*)guid, *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
-		return result;
+		return new global::System.Guid(*(uint*)guid, *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
