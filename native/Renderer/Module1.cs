@@ -301,19 +301,19 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ShaderPipeline* PipelinePtrGet(nd* P_0);
+	internal static extern unsafe ShaderPipeline* PipelinePtrGet(PipelinePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe nd* PipelinePtrAssign(nd* P_0, ShaderPipeline* P_1);
+	internal static extern unsafe PipelinePtr* PipelinePtrAssign(PipelinePtr* P_0, ShaderPipeline* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void PipelinePtrDestroy(nd* P_0);
+	internal static extern unsafe void PipelinePtrDestroy(PipelinePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe nd* PipelinePtrConstruct(nd* P_0, ShaderPipeline* P_1);
+	internal static extern unsafe PipelinePtr* PipelinePtrConstruct(PipelinePtr* P_0, ShaderPipeline* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -397,7 +397,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wp* MaterialPtrListAt(std.wo* P_0, uint P_1);
+	internal static extern unsafe MaterialPtr* MaterialPtrListAt(std.wo* P_0, uint P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -417,19 +417,19 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Model* ModelPtrGet(wq* P_0);
+	internal static extern unsafe Model* ModelPtrGet(ModelPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wq* ModelPtrAssign(wq* P_0, Model* P_1);
+	internal static extern unsafe ModelPtr* ModelPtrAssign(ModelPtr* P_0, Model* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ModelPtrDestroy(wq* P_0);
+	internal static extern unsafe void ModelPtrDestroy(ModelPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wq* ModelPtrConstruct(wq* P_0, Model* P_1);
+	internal static extern unsafe ModelPtr* ModelPtrConstruct(ModelPtr* P_0, Model* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -437,15 +437,15 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wp* MaterialMapAt(std.vv* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe MaterialPtr* MaterialMapAt(std.vv* P_0, std.NativeValueBlock* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Material* MaterialPtrGet(wp* P_0);
+	internal static extern unsafe Material* MaterialPtrGet(MaterialPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wp* MaterialPtrCopy(wp* P_0, wp* P_1);
+	internal static extern unsafe MaterialPtr* MaterialPtrCopy(MaterialPtr* P_0, MaterialPtr* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -453,11 +453,11 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wp* MaterialPtrConstruct(wp* P_0);
+	internal static extern unsafe MaterialPtr* MaterialPtrConstruct(MaterialPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void MaterialPtrDestroy(wp* P_0);
+	internal static extern unsafe void MaterialPtrDestroy(MaterialPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -559,27 +559,27 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe MaterialVariation* VariationPtrGet(aif* P_0);
+	internal static extern unsafe MaterialVariation* VariationPtrGet(VariationPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe MaterialVariation* VariationPtrRelease(aif* P_0);
+	internal static extern unsafe MaterialVariation* VariationPtrRelease(VariationPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void VariationPtrDestroy(aif* P_0);
+	internal static extern unsafe void VariationPtrDestroy(VariationPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe aif* VariationPtrConstruct(aif* P_0, MaterialVariation* P_1);
+	internal static extern unsafe VariationPtr* VariationPtrConstruct(VariationPtr* P_0, MaterialVariation* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Model** ModelPtrAddress(wq* P_0);
+	internal static extern unsafe Model** ModelPtrAddress(ModelPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Model* ModelPtrRelease(wq* P_0);
+	internal static extern unsafe Model* ModelPtrRelease(ModelPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -587,7 +587,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Material** MaterialPtrAddress(wp* P_0);
+	internal static extern unsafe Material** MaterialPtrAddress(MaterialPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -826,23 +826,23 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe aif* VariationPtrAssign(aif* P_0, MaterialVariation* P_1);
+	internal static extern unsafe VariationPtr* VariationPtrAssign(VariationPtr* P_0, MaterialVariation* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Texture* TexturePtrGet(mw* P_0);
+	internal static extern unsafe Texture* TexturePtrGet(TexturePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe mw* TexturePtrAssign(mw* P_0, Texture* P_1);
+	internal static extern unsafe TexturePtr* TexturePtrAssign(TexturePtr* P_0, Texture* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void TexturePtrDestroy(mw* P_0);
+	internal static extern unsafe void TexturePtrDestroy(TexturePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe mw* TexturePtrConstruct(mw* P_0, Texture* P_1);
+	internal static extern unsafe TexturePtr* TexturePtrConstruct(TexturePtr* P_0, Texture* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -850,7 +850,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe nd* PipelineCacheAt(std.anp* P_0, _GUID* P_1);
+	internal static extern unsafe PipelinePtr* PipelineCacheAt(std.anp* P_0, _GUID* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -858,7 +858,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ShaderPipeline* PipelinePtrRelease(nd* P_0);
+	internal static extern unsafe ShaderPipeline* PipelinePtrRelease(PipelinePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -894,11 +894,11 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe nd* PipelinePtrInit(nd* P_0);
+	internal static extern unsafe PipelinePtr* PipelinePtrInit(PipelinePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.anr* PipelineEntryConstruct(std.anr* P_0, _GUID* P_1, nd* P_2);
+	internal static extern unsafe std.anr* PipelineEntryConstruct(std.anr* P_0, _GUID* P_1, PipelinePtr* P_2);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -906,7 +906,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe nd* PipelinePtrConstruct(nd* P_0, nd* P_1);
+	internal static extern unsafe PipelinePtr* PipelinePtrConstruct(PipelinePtr* P_0, PipelinePtr* P_1);
 
 	[global::System.Runtime.InteropServices.DllImport("USER32.dll", EntryPoint = "CreateWindowExW", SetLastError = true, CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall)]
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -1016,27 +1016,27 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Material* MaterialPtrRelease(wp* P_0);
+	internal static extern unsafe Material* MaterialPtrRelease(MaterialPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe wp* MaterialPtrInit(wp* P_0, Material* P_1);
+	internal static extern unsafe MaterialPtr* MaterialPtrInit(MaterialPtr* P_0, Material* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Model* ModelPtrTarget(wq* P_0);
+	internal static extern unsafe Model* ModelPtrTarget(ModelPtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Texture* TexturePtrRelease(mw* P_0);
+	internal static extern unsafe Texture* TexturePtrRelease(TexturePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Texture** TexturePtrAddress(mw* P_0);
+	internal static extern unsafe Texture** TexturePtrAddress(TexturePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe Texture* TexturePtrTarget(mw* P_0);
+	internal static extern unsafe Texture* TexturePtrTarget(TexturePtr* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -1546,7 +1546,7 @@ internal unsafe partial class Module1
 		BindingMapDestroy((std.cd*)e);
 	}
 
-	internal static unsafe IDirect3DVertexDeclaration9** VertexDeclarationAddress(ATL.bz* e)
+	internal static unsafe IDirect3DVertexDeclaration9** VertexDeclarationAddress(ATL.VertexDeclarationPtr* e)
 	{
 		return (IDirect3DVertexDeclaration9**)e;
 	}
@@ -1575,7 +1575,7 @@ internal unsafe partial class Module1
 		StringBufferDestroy((std.cn._Bxty*)e);
 	}
 
-	internal static unsafe ATL.bz* InitVertexDeclarationPtr(ATL.bz* e)
+	internal static unsafe ATL.VertexDeclarationPtr* InitVertexDeclarationPtr(ATL.VertexDeclarationPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
@@ -1729,7 +1729,7 @@ internal unsafe partial class Module1
 	/// Swaps the raw pointers without AddRef or Release, so each side keeps exactly the reference
 	/// it owned before.
 	/// </summary>
-	internal static unsafe void SwapVertexDeclaration(ATL.bz* e, ATL.bz* other)
+	internal static unsafe void SwapVertexDeclaration(ATL.VertexDeclarationPtr* e, ATL.VertexDeclarationPtr* other)
 	{
 		IDirect3DVertexDeclaration9* ptr = *(IDirect3DVertexDeclaration9**)e;
 		*(IDirect3DVertexDeclaration9**)e = *(IDirect3DVertexDeclaration9**)other;
@@ -1788,7 +1788,7 @@ internal unsafe partial class Module1
 		return 0;
 	}
 
-	internal static unsafe IDirect3DDevice9Ex* GetDevicePointer(ATL.my* e)
+	internal static unsafe IDirect3DDevice9Ex* GetDevicePointer(ATL.DevicePtr* e)
 	{
 		return *(IDirect3DDevice9Ex**)e;
 	}
@@ -1863,20 +1863,20 @@ internal unsafe partial class Module1
 	{
 		// The detail-level count comes from the model the variation points to, so the variation
 		// must hold a model.
-		return LodListSize((std.wc*)((byte*)ModelPtrGet((wq*)((byte*)e + 8)) + 28));
+		return LodListSize((std.wc*)((byte*)ModelPtrGet((ModelPtr*)((byte*)e + 8)) + 28));
 	}
 
-	internal static unsafe ATL.wn* VertexBufferArrow(ATL.wm* e)
+	internal static unsafe ATL.wn* VertexBufferArrow(ATL.VertexBufferPtr* e)
 	{
 		return *(ATL.wn**)e;
 	}
 
-	internal static unsafe IDirect3DVertexBuffer9** VertexBufferAddress(ATL.wm* e)
+	internal static unsafe IDirect3DVertexBuffer9** VertexBufferAddress(ATL.VertexBufferPtr* e)
 	{
 		return (IDirect3DVertexBuffer9**)e;
 	}
 
-	internal static unsafe IDirect3DVertexBuffer9* VertexBufferGet(ATL.wm* e)
+	internal static unsafe IDirect3DVertexBuffer9* VertexBufferGet(ATL.VertexBufferPtr* e)
 	{
 		return *(IDirect3DVertexBuffer9**)e;
 	}
@@ -1887,7 +1887,7 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.wm* InitVertexBufferPtr(ATL.wm* e)
+	internal static unsafe ATL.VertexBufferPtr* InitVertexBufferPtr(ATL.VertexBufferPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
@@ -1898,7 +1898,7 @@ internal unsafe partial class Module1
 		DestroyMaterialTree((std.yw*)e);
 	}
 
-	internal static unsafe void* DeleteMaterialPtr(wp* e, uint flags)
+	internal static unsafe void* DeleteMaterialPtr(MaterialPtr* e, uint flags)
 	{
 		MaterialPtrDestroy(e);
 		if ((flags & 1u) != 0u)
@@ -2077,17 +2077,17 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.alu* IndexBufferArrow(ATL.alt* e)
+	internal static unsafe ATL.alu* IndexBufferArrow(ATL.IndexBufferPtr* e)
 	{
 		return *(ATL.alu**)e;
 	}
 
-	internal static unsafe IDirect3DIndexBuffer9** IndexBufferAddress(ATL.alt* e)
+	internal static unsafe IDirect3DIndexBuffer9** IndexBufferAddress(ATL.IndexBufferPtr* e)
 	{
 		return (IDirect3DIndexBuffer9**)e;
 	}
 
-	internal static unsafe IDirect3DIndexBuffer9* IndexBufferGet(ATL.alt* e)
+	internal static unsafe IDirect3DIndexBuffer9* IndexBufferGet(ATL.IndexBufferPtr* e)
 	{
 		return *(IDirect3DIndexBuffer9**)e;
 	}
@@ -2151,7 +2151,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static unsafe ATL.alt* InitIndexBufferPtr(ATL.alt* e)
+	internal static unsafe ATL.IndexBufferPtr* InitIndexBufferPtr(ATL.IndexBufferPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
@@ -2217,14 +2217,14 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe void SwapVertexBuffer(ATL.wm* e, ATL.wm* other)
+	internal static unsafe void SwapVertexBuffer(ATL.VertexBufferPtr* e, ATL.VertexBufferPtr* other)
 	{
 		IDirect3DVertexBuffer9* ptr = *(IDirect3DVertexBuffer9**)e;
 		*(IDirect3DVertexBuffer9**)e = *(IDirect3DVertexBuffer9**)other;
 		*(IDirect3DVertexBuffer9**)other = ptr;
 	}
 
-	internal static unsafe void SwapIndexBuffer(ATL.alt* e, ATL.alt* other)
+	internal static unsafe void SwapIndexBuffer(ATL.IndexBufferPtr* e, ATL.IndexBufferPtr* other)
 	{
 		IDirect3DIndexBuffer9* ptr = *(IDirect3DIndexBuffer9**)e;
 		*(IDirect3DIndexBuffer9**)e = *(IDirect3DIndexBuffer9**)other;
@@ -2262,7 +2262,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void DisposePipelineEntry(std.anr* e)
 	{
-		PipelinePtrDestroy((nd*)((byte*)e + 16));
+		PipelinePtrDestroy((PipelinePtr*)((byte*)e + 16));
 	}
 
 	/// <summary>
@@ -2271,22 +2271,22 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static unsafe void ApplyPipeline(NativeRenderer* e, ShaderVariant eVariant, int dataFormatIndex)
 	{
-		PipelineApply(PipelinePtrGet((nd*)((byte*)e + 116)), e, eVariant, dataFormatIndex, *(int*)((byte*)e + 108), null);
+		PipelineApply(PipelinePtrGet((PipelinePtr*)((byte*)e + 116)), e, eVariant, dataFormatIndex, *(int*)((byte*)e + 108), null);
 	}
 
 	internal static unsafe void SetModel(NativeRenderer* e, Model* pModel)
 	{
 		// dnq runs on the renderer before the model pointer at offset 120 is replaced.
 		dnq(e);
-		ModelPtrAssign((wq*)((byte*)e + 120), pModel);
+		ModelPtrAssign((ModelPtr*)((byte*)e + 120), pModel);
 	}
 
-	internal static unsafe IDirect3DSurface9** SurfaceAddress(ATL.mx* e)
+	internal static unsafe IDirect3DSurface9** SurfaceAddress(ATL.SurfacePtr* e)
 	{
 		return (IDirect3DSurface9**)e;
 	}
 
-	internal static unsafe IDirect3DSurface9* SurfaceGet(ATL.mx* e)
+	internal static unsafe IDirect3DSurface9* SurfaceGet(ATL.SurfacePtr* e)
 	{
 		return *(IDirect3DSurface9**)e;
 	}
@@ -2297,12 +2297,12 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.anv* DeviceArrow(ATL.my* e)
+	internal static unsafe ATL.anv* DeviceArrow(ATL.DevicePtr* e)
 	{
 		return *(ATL.anv**)e;
 	}
 
-	internal static unsafe IDirect3DDevice9Ex** DeviceAddress(ATL.my* e)
+	internal static unsafe IDirect3DDevice9Ex** DeviceAddress(ATL.DevicePtr* e)
 	{
 		return (IDirect3DDevice9Ex**)e;
 	}
@@ -2313,12 +2313,12 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.anx* Direct3DArrow(ATL.anw* e)
+	internal static unsafe ATL.anx* Direct3DArrow(ATL.Direct3DPtr* e)
 	{
 		return *(ATL.anx**)e;
 	}
 
-	internal static unsafe IDirect3D9Ex** Direct3DAddress(ATL.anw* e)
+	internal static unsafe IDirect3D9Ex** Direct3DAddress(ATL.Direct3DPtr* e)
 	{
 		return (IDirect3D9Ex**)e;
 	}
@@ -2330,62 +2330,62 @@ internal unsafe partial class Module1
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool SurfaceNotEquals(ATL.mx* e, IDirect3DSurface9* pT)
+	internal static unsafe bool SurfaceNotEquals(ATL.SurfacePtr* e, IDirect3DSurface9* pT)
 	{
 		return *(IDirect3DSurface9**)e != pT;
 	}
 
-	internal static unsafe void SwapSurface(ATL.mx* e, ATL.mx* other)
+	internal static unsafe void SwapSurface(ATL.SurfacePtr* e, ATL.SurfacePtr* other)
 	{
 		IDirect3DSurface9* ptr = *(IDirect3DSurface9**)e;
 		*(IDirect3DSurface9**)e = *(IDirect3DSurface9**)other;
 		*(IDirect3DSurface9**)other = ptr;
 	}
 
-	internal static unsafe ATL.mx* InitSurfacePtr(ATL.mx* e)
+	internal static unsafe ATL.SurfacePtr* InitSurfacePtr(ATL.SurfacePtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool DeviceNotEquals(ATL.my* e, IDirect3DDevice9Ex* pT)
+	internal static unsafe bool DeviceNotEquals(ATL.DevicePtr* e, IDirect3DDevice9Ex* pT)
 	{
 		return *(IDirect3DDevice9Ex**)e != pT;
 	}
 
-	internal static unsafe void SwapDevice(ATL.my* e, ATL.my* other)
+	internal static unsafe void SwapDevice(ATL.DevicePtr* e, ATL.DevicePtr* other)
 	{
 		IDirect3DDevice9Ex* ptr = *(IDirect3DDevice9Ex**)e;
 		*(IDirect3DDevice9Ex**)e = *(IDirect3DDevice9Ex**)other;
 		*(IDirect3DDevice9Ex**)other = ptr;
 	}
 
-	internal static unsafe ATL.my* InitDevicePtr(ATL.my* e)
+	internal static unsafe ATL.DevicePtr* InitDevicePtr(ATL.DevicePtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool Direct3DNotEquals(ATL.anw* e, IDirect3D9Ex* pT)
+	internal static unsafe bool Direct3DNotEquals(ATL.Direct3DPtr* e, IDirect3D9Ex* pT)
 	{
 		return *(IDirect3D9Ex**)e != pT;
 	}
 
-	internal static unsafe IDirect3D9Ex* Direct3DGet(ATL.anw* e)
+	internal static unsafe IDirect3D9Ex* Direct3DGet(ATL.Direct3DPtr* e)
 	{
 		return *(IDirect3D9Ex**)e;
 	}
 
-	internal static unsafe void SwapDirect3D(ATL.anw* e, ATL.anw* other)
+	internal static unsafe void SwapDirect3D(ATL.Direct3DPtr* e, ATL.Direct3DPtr* other)
 	{
 		IDirect3D9Ex* ptr = *(IDirect3D9Ex**)e;
 		*(IDirect3D9Ex**)e = *(IDirect3D9Ex**)other;
 		*(IDirect3D9Ex**)other = ptr;
 	}
 
-	internal static unsafe ATL.anw* InitDirect3DPtr(ATL.anw* e)
+	internal static unsafe ATL.Direct3DPtr* InitDirect3DPtr(ATL.Direct3DPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
@@ -2402,19 +2402,19 @@ internal unsafe partial class Module1
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool SurfaceEquals(ATL.mx* e, IDirect3DSurface9* pT)
+	internal static unsafe bool SurfaceEquals(ATL.SurfacePtr* e, IDirect3DSurface9* pT)
 	{
 		return *(IDirect3DSurface9**)e == pT;
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool DeviceEquals(ATL.my* e, IDirect3DDevice9Ex* pT)
+	internal static unsafe bool DeviceEquals(ATL.DevicePtr* e, IDirect3DDevice9Ex* pT)
 	{
 		return *(IDirect3DDevice9Ex**)e == pT;
 	}
 
 	[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool Direct3DEquals(ATL.anw* e, IDirect3D9Ex* pT)
+	internal static unsafe bool Direct3DEquals(ATL.Direct3DPtr* e, IDirect3D9Ex* pT)
 	{
 		return *(IDirect3D9Ex**)e == pT;
 	}
@@ -2431,7 +2431,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* DeletePipelineEntry(std.anr* e, uint flags)
 	{
-		PipelinePtrDestroy((nd*)((byte*)e + 16));
+		PipelinePtrDestroy((PipelinePtr*)((byte*)e + 16));
 		if ((flags & 1u) != 0u)
 		{
 			delete(e, 20u);
@@ -2870,12 +2870,12 @@ internal unsafe partial class Module1
 		DestroyContainerK((std.aty*)e);
 	}
 
-	internal static unsafe ATL.atf* BlobArrow(ATL.ate* e)
+	internal static unsafe ATL.atf* BlobArrow(ATL.BlobPtr* e)
 	{
 		return *(ATL.atf**)e;
 	}
 
-	internal static unsafe ID3D10Blob** BlobAddress(ATL.ate* e)
+	internal static unsafe ID3D10Blob** BlobAddress(ATL.BlobPtr* e)
 	{
 		return (ID3D10Blob**)e;
 	}
@@ -2886,7 +2886,7 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ID3DXBuffer** EffectBufferAddress(ATL.ath* e)
+	internal static unsafe ID3DXBuffer** EffectBufferAddress(ATL.EffectBufferPtr* e)
 	{
 		return (ID3DXBuffer**)e;
 	}
@@ -2897,12 +2897,12 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.atj* EffectArrow(ATL.ati* e)
+	internal static unsafe ATL.atj* EffectArrow(ATL.EffectPtr* e)
 	{
 		return *(ATL.atj**)e;
 	}
 
-	internal static unsafe ID3DXEffect** EffectAddress(ATL.ati* e)
+	internal static unsafe ID3DXEffect** EffectAddress(ATL.EffectPtr* e)
 	{
 		return (ID3DXEffect**)e;
 	}
@@ -2913,12 +2913,12 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.atl* ConstantTableArrow(ATL.atk* e)
+	internal static unsafe ATL.atl* ConstantTableArrow(ATL.ConstantTablePtr* e)
 	{
 		return *(ATL.atl**)e;
 	}
 
-	internal static unsafe ID3DXConstantTable** ConstantTableAddress(ATL.atk* e)
+	internal static unsafe ID3DXConstantTable** ConstantTableAddress(ATL.ConstantTablePtr* e)
 	{
 		return (ID3DXConstantTable**)e;
 	}
@@ -2929,17 +2929,17 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe IDirect3DTexture9* TextureGet(ATL.ant* e)
+	internal static unsafe IDirect3DTexture9* TextureGet(ATL.Direct3DTexturePtr* e)
 	{
 		return *(IDirect3DTexture9**)e;
 	}
 
-	internal static unsafe IDirect3DPixelShader9** PixelShaderAddress(ATL.att* e)
+	internal static unsafe IDirect3DPixelShader9** PixelShaderAddress(ATL.PixelShaderPtr* e)
 	{
 		return (IDirect3DPixelShader9**)e;
 	}
 
-	internal static unsafe IDirect3DPixelShader9* PixelShaderGet(ATL.att* e)
+	internal static unsafe IDirect3DPixelShader9* PixelShaderGet(ATL.PixelShaderPtr* e)
 	{
 		return *(IDirect3DPixelShader9**)e;
 	}
@@ -2950,12 +2950,12 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe IDirect3DVertexShader9** VertexShaderAddress(ATL.atu* e)
+	internal static unsafe IDirect3DVertexShader9** VertexShaderAddress(ATL.VertexShaderPtr* e)
 	{
 		return (IDirect3DVertexShader9**)e;
 	}
 
-	internal static unsafe IDirect3DVertexShader9* VertexShaderGet(ATL.atu* e)
+	internal static unsafe IDirect3DVertexShader9* VertexShaderGet(ATL.VertexShaderPtr* e)
 	{
 		return *(IDirect3DVertexShader9**)e;
 	}
@@ -2966,42 +2966,42 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe IDirect3DVertexDeclaration9* VertexDeclarationGet(ATL.bz* e)
+	internal static unsafe IDirect3DVertexDeclaration9* VertexDeclarationGet(ATL.VertexDeclarationPtr* e)
 	{
 		return *(IDirect3DVertexDeclaration9**)e;
 	}
 
-	internal static unsafe ATL.ate* InitBlobPtr(ATL.ate* e)
+	internal static unsafe ATL.BlobPtr* InitBlobPtr(ATL.BlobPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
-	internal static unsafe ATL.ath* InitEffectBufferPtr(ATL.ath* e)
+	internal static unsafe ATL.EffectBufferPtr* InitEffectBufferPtr(ATL.EffectBufferPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
-	internal static unsafe ATL.ati* InitEffectPtr(ATL.ati* e)
+	internal static unsafe ATL.EffectPtr* InitEffectPtr(ATL.EffectPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
-	internal static unsafe ATL.atk* InitConstantTablePtr(ATL.atk* e)
+	internal static unsafe ATL.ConstantTablePtr* InitConstantTablePtr(ATL.ConstantTablePtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
-	internal static unsafe ATL.att* InitPixelShaderPtr(ATL.att* e)
+	internal static unsafe ATL.PixelShaderPtr* InitPixelShaderPtr(ATL.PixelShaderPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
 	}
 
-	internal static unsafe ATL.atu* InitVertexShaderPtr(ATL.atu* e)
+	internal static unsafe ATL.VertexShaderPtr* InitVertexShaderPtr(ATL.VertexShaderPtr* e)
 	{
 		*(int*)e = 0;
 		return e;
@@ -3046,14 +3046,14 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe void SwapPixelShader(ATL.att* e, ATL.att* other)
+	internal static unsafe void SwapPixelShader(ATL.PixelShaderPtr* e, ATL.PixelShaderPtr* other)
 	{
 		IDirect3DPixelShader9* ptr = *(IDirect3DPixelShader9**)e;
 		*(IDirect3DPixelShader9**)e = *(IDirect3DPixelShader9**)other;
 		*(IDirect3DPixelShader9**)other = ptr;
 	}
 
-	internal static unsafe void SwapVertexShader(ATL.atu* e, ATL.atu* other)
+	internal static unsafe void SwapVertexShader(ATL.VertexShaderPtr* e, ATL.VertexShaderPtr* other)
 	{
 		IDirect3DVertexShader9* ptr = *(IDirect3DVertexShader9**)e;
 		*(IDirect3DVertexShader9**)e = *(IDirect3DVertexShader9**)other;
@@ -3074,12 +3074,12 @@ internal unsafe partial class Module1
 		return D3DXCreateTextureFromFileInMemory((IDirect3DDevice9*)pDevice, pbData, uDataSize, (IDirect3DTexture9**)((byte*)e + 8));
 	}
 
-	internal static unsafe ATL.azv* TextureArrow(ATL.ant* e)
+	internal static unsafe ATL.azv* TextureArrow(ATL.Direct3DTexturePtr* e)
 	{
 		return *(ATL.azv**)e;
 	}
 
-	internal static unsafe IDirect3DTexture9** TextureAddress(ATL.ant* e)
+	internal static unsafe IDirect3DTexture9** TextureAddress(ATL.Direct3DTexturePtr* e)
 	{
 		return (IDirect3DTexture9**)e;
 	}
@@ -3090,7 +3090,7 @@ internal unsafe partial class Module1
 		return e;
 	}
 
-	internal static unsafe ATL.ant* InitTexturePtr(ATL.ant* e)
+	internal static unsafe ATL.Direct3DTexturePtr* InitTexturePtr(ATL.Direct3DTexturePtr* e)
 	{
 		*(int*)e = 0;
 		return e;
@@ -3196,7 +3196,7 @@ internal unsafe partial class Module1
 	internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* e)
 	{
 		// The stage text is set before the work, so a failure here reports this stage.
-		SetHandleString((azx*)e, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetHandleString((StringHandle*)e, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		InitializeDefaultAppDomainCore();
 	}
 
@@ -3204,7 +3204,7 @@ internal unsafe partial class Module1
 	[global::System.Diagnostics.DebuggerStepThrough]
 	internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* e)
 	{
-		SetHandleString((azx*)e, "The C++ module failed to load during registration for the unload events.\n");
+		SetHandleString((StringHandle*)e, "The C++ module failed to load during registration for the unload events.\n");
 		// DomainUnload runs the exit callbacks when the domain unloads.
 		RegisterModuleUninitializer(new global::System.EventHandler(DomainUnload));
 	}
@@ -3285,14 +3285,14 @@ internal unsafe partial class Module1
 	[global::System.Security.SecurityCritical]
 	internal static unsafe CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* e)
 	{
-		AllocHandle((azx*)e);
+		AllocHandle((StringHandle*)e);
 		return e;
 	}
 
 	[global::System.Security.SecurityCritical]
 	internal static unsafe void LanguageSupportDispose(CrtImplementationDetails.LanguageSupport* e)
 	{
-		FreeHandle((azx*)e);
+		FreeHandle((StringHandle*)e);
 	}
 
 	[global::System.Runtime.ConstrainedExecution.ReliabilityContract(global::System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, global::System.Runtime.ConstrainedExecution.Cer.Success)]
@@ -3306,7 +3306,7 @@ internal unsafe partial class Module1
 		{
 			// The failure text is stored before any work starts, so the catch blocks below always
 			// have a message to throw.
-			SetHandleString((azx*)e, "The C++ module failed to load.\n");
+			SetHandleString((StringHandle*)e, "The C++ module failed to load.\n");
 			// The increment sits in a finally of an empty try inside a constrained region. A
 			// thread abort therefore cannot land between bumping LoadedModuleCount and setting
 			// incremented, and Cleanup undoes exactly the increments that happened.
@@ -3331,7 +3331,7 @@ internal unsafe partial class Module1
 			}
 			// Every failure is rethrown as a module-load exception carrying the current stage
 			// text. Later stages overwrite that text through SetHandleString.
-			ThrowModuleLoadException(GetHandleString((azx*)e), innerException);
+			ThrowModuleLoadException(GetHandleString((StringHandle*)e), innerException);
 		}
 		catch
 		{
@@ -3339,12 +3339,12 @@ internal unsafe partial class Module1
 			{
 				Cleanup(e, null);
 			}
-			ThrowModuleLoadException(GetHandleString((azx*)e), null);
+			ThrowModuleLoadException(GetHandleString((StringHandle*)e), null);
 		}
 	}
 
 	[global::System.Security.SecuritySafeCritical]
-	internal static unsafe string GetHandleString(azx* e)
+	internal static unsafe string GetHandleString(StringHandle* e)
 	{
 		// The GCHandle is kept as a 32-bit int inside the native object, so handle values must fit
 		// in 32 bits.
@@ -3355,7 +3355,7 @@ internal unsafe partial class Module1
 
 	[global::System.Security.SecurityCritical]
 	[global::System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe azx* SetHandleString(azx* e, string value)
+	internal static unsafe StringHandle* SetHandleString(StringHandle* e, string value)
 	{
 		global::System.IntPtr handlePtr = new global::System.IntPtr(*(int*)e);
 		global::System.Runtime.InteropServices.GCHandle gcHandle = (global::System.Runtime.InteropServices.GCHandle)handlePtr;
@@ -3365,7 +3365,7 @@ internal unsafe partial class Module1
 
 	[global::System.Diagnostics.DebuggerStepThrough]
 	[global::System.Security.SecurityCritical]
-	internal static unsafe void FreeHandle(azx* e)
+	internal static unsafe void FreeHandle(StringHandle* e)
 	{
 		// The slot is zeroed after Free so a second FreeHandle call cannot free the same handle
 		// twice through a stale value.
@@ -3377,7 +3377,7 @@ internal unsafe partial class Module1
 
 	[global::System.Security.SecuritySafeCritical]
 	[global::System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe azx* AllocHandle(azx* e)
+	internal static unsafe StringHandle* AllocHandle(StringHandle* e)
 	{
 		// The handle is allocated with a null target. SetHandleString fills it in later, and
 		// GetHandleString returns null until then.
