@@ -179,31 +179,31 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bb* StringBegin(std.NativeValueBlock* P_0, std.bb* P_1);
+	internal static extern unsafe std.bb* StringBegin(std.NativeString* P_0, std.bb* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.bb* StringEnd(std.NativeValueBlock* P_0, std.bb* P_1);
+	internal static extern unsafe std.bb* StringEnd(std.NativeString* P_0, std.bb* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringAssign(std.NativeValueBlock* P_0, sbyte* P_1);
+	internal static extern unsafe std.NativeString* StringAssign(std.NativeString* P_0, sbyte* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringAssign(std.NativeValueBlock* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe std.NativeString* StringAssign(std.NativeString* P_0, std.NativeString* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringDestroy(std.NativeValueBlock* P_0);
+	internal static extern unsafe void StringDestroy(std.NativeString* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringConstruct(std.NativeValueBlock* P_0, sbyte* P_1);
+	internal static extern unsafe std.NativeString* StringConstruct(std.NativeString* P_0, sbyte* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringConstruct(std.NativeValueBlock* P_0);
+	internal static extern unsafe std.NativeString* StringConstruct(std.NativeString* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -227,7 +227,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringConstruct(std.NativeValueBlock* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe std.NativeString* StringConstruct(std.NativeString* P_0, std.NativeString* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -239,7 +239,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringMove(std.NativeValueBlock* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe std.NativeString* StringMove(std.NativeString* P_0, std.NativeString* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -389,7 +389,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* MaterialNameListAt(std.ta* P_0, uint P_1);
+	internal static extern unsafe std.NativeString* MaterialNameListAt(std.ta* P_0, uint P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -437,7 +437,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe MaterialPtr* MaterialMapAt(std.vv* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe MaterialPtr* MaterialMapAt(std.vv* P_0, std.NativeString* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -465,7 +465,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StringCStr(std.NativeValueBlock* P_0);
+	internal static extern unsafe sbyte* StringCStr(std.NativeString* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -599,11 +599,11 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringReserve(std.NativeValueBlock* P_0, uint P_1);
+	internal static extern unsafe void StringReserve(std.NativeString* P_0, uint P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StringAt(std.NativeValueBlock* P_0, uint P_1);
+	internal static extern unsafe sbyte* StringAt(std.NativeString* P_0, uint P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -862,7 +862,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe _GUID* ShaderNameMapAt(std.anl* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe _GUID* ShaderNameMapAt(std.anl* P_0, std.NativeString* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -1126,7 +1126,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.aob* ShaderSourceMapFind(std.ans* P_0, std.aob* P_1, std.NativeValueBlock* P_2);
+	internal static extern unsafe std.aob* ShaderSourceMapFind(std.ans* P_0, std.aob* P_1, std.NativeString* P_2);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -1270,19 +1270,19 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe uint StringLength(std.NativeValueBlock* P_0);
+	internal static extern unsafe uint StringLength(std.NativeString* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StringChars(std.NativeValueBlock* P_0);
+	internal static extern unsafe sbyte* StringChars(std.NativeString* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringAppend(std.NativeValueBlock* P_0, sbyte* P_1);
+	internal static extern unsafe std.NativeString* StringAppend(std.NativeString* P_0, sbyte* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringAppend(std.NativeValueBlock* P_0, std.NativeValueBlock* P_1);
+	internal static extern unsafe std.NativeString* StringAppend(std.NativeString* P_0, std.NativeString* P_1);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -1330,7 +1330,7 @@ internal unsafe partial class Module1
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.NativeValueBlock* StringReset(std.NativeValueBlock* P_0);
+	internal static extern unsafe std.NativeString* StringReset(std.NativeString* P_0);
 
 	[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
 	[global::System.Security.SuppressUnmanagedCodeSecurity]
@@ -2187,7 +2187,7 @@ internal unsafe partial class Module1
 		return ModelDataPtrSlot((std.aml*)e);
 	}
 
-	internal static unsafe void* DeleteString(std.NativeValueBlock* e, uint flags)
+	internal static unsafe void* DeleteString(std.NativeString* e, uint flags)
 	{
 		StringDestroy(e);
 		if ((flags & 1u) != 0u)
@@ -2421,7 +2421,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* DeleteShaderSourceNode(std.aoc* e, uint flags)
 	{
-		StringDestroy((std.NativeValueBlock*)e);
+		StringDestroy((std.NativeString*)e);
 		if ((flags & 1u) != 0u)
 		{
 			delete(e, 40u);
@@ -2441,7 +2441,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void DisposeShaderSourceNode(std.aoc* e)
 	{
-		StringDestroy((std.NativeValueBlock*)e);
+		StringDestroy((std.NativeString*)e);
 	}
 
 	/// <summary>
