@@ -28,7 +28,7 @@ internal unsafe partial class Module1
 	internal static unsafe void* ManagedHandleToken;
 
 	[global::System.Runtime.CompilerServices.FixedAddressValueType]
-	internal static int NativeStartupCount;
+	internal static int LockRefCount;
 
 	[global::System.Runtime.CompilerServices.FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
@@ -3435,9 +3435,9 @@ internal unsafe partial class Module1
 		if (!IsLockInitialized())
 		{
 			SetLockObject(new object());
-			NativeStartupCount = 0;
+			LockRefCount = 0;
 		}
-		NativeStartupCount = NativeStartupCount + 1;
+		LockRefCount = LockRefCount + 1;
 	}
 
 	[global::System.Security.SecurityCritical]
@@ -3446,8 +3446,8 @@ internal unsafe partial class Module1
 	{
 		// The lock object is dropped when the last reference goes away. Calls must pair with
 		// AddLockRef, or the count goes below zero and the object is never released.
-		NativeStartupCount = NativeStartupCount - 1;
-		if (NativeStartupCount == 0)
+		LockRefCount = LockRefCount - 1;
+		if (LockRefCount == 0)
 		{
 			DropLockObject();
 		}
