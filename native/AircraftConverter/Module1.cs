@@ -264,7 +264,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* DeletingDestructor(AIRFile* _This, uint _Flags)
 	{
-		chj((std.ahk*)_This);
+		HashMapDestroy((std.ahk*)_This);
 		if ((_Flags & 1) != 0)
 		{
 			delete((void*)_This, 32u);
@@ -287,12 +287,12 @@ internal partial class Module1
 
 	internal unsafe static void DestroyTokenMap(std.ahd* _This)
 	{
-		chj((std.ahk*)_This);
+		HashMapDestroy((std.ahk*)_This);
 	}
 
 	internal unsafe static void DestroyAirFile(AIRFile* _This)
 	{
-		chj((std.ahk*)_This);
+		HashMapDestroy((std.ahk*)_This);
 	}
 
 	internal unsafe static AIRFile.ahb* UniquePointerGet(std.ahe* _This)
@@ -806,8 +806,8 @@ internal partial class Module1
 
 	/// <summary>
 	/// Frees the byte buffer, then zeroes first, last and end so that a second tidy or destroy sees
-	/// an empty vector and frees nothing. The size passed to bfm is the full capacity, measured as
-	/// end minus first, not the used size.
+	/// an empty vector and frees nothing. The size passed to DeallocateElements is the full capacity,
+	/// measured as end minus first, not the used size.
 	/// </summary>
 	internal unsafe static void VectorTidy(std.abb* _This)
 	{
@@ -817,7 +817,7 @@ internal partial class Module1
 			// Capacity is measured from the end-of-storage word at offset 8, because a buffer is
 			// released with the same count it was allocated with.
 			uint capacity = *(uint*)((byte*)_This + 2 * 4) - first;
-			bfm((void*)first, capacity, 1u);
+			DeallocateElements((void*)first, capacity, 1u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -934,7 +934,7 @@ internal partial class Module1
 		if (first != 0)
 		{
 			uint count = (*(uint*)((byte*)_This + 2 * 4) - first) >> 3;
-			bfm((void*)first, count, 8u);
+			DeallocateElements((void*)first, count, 8u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -1004,7 +1004,7 @@ internal partial class Module1
 		if (first != 0)
 		{
 			uint count = (*(uint*)((byte*)_This + 2 * 4) - first) >> 4;
-			bfm((void*)first, count, 16u);
+			DeallocateElements((void*)first, count, 16u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -1020,7 +1020,7 @@ internal partial class Module1
 
 	internal unsafe static void DeallocateNode(std.ail* _This)
 	{
-		bfm(*(void**)_This, 1u, 16u);
+		DeallocateElements(*(void**)_This, 1u, 16u);
 	}
 
 	internal unsafe static AIRFile.ahb** CompressedPairGetSecond(std.aim* _This)
@@ -1100,7 +1100,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.abe* _This, byte* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 1u);
+		DeallocateElements((void*)_Ptr, _Count, 1u);
 	}
 
 	internal unsafe static byte** VectorEnd(std.abg* _This)
@@ -1178,7 +1178,7 @@ internal partial class Module1
 		if (first != 0)
 		{
 			uint count = (*(uint*)((byte*)_This + 2 * 4) - first) >> 2;
-			bfm((void*)first, count, 4u);
+			DeallocateElements((void*)first, count, 4u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -1226,23 +1226,23 @@ internal partial class Module1
 
 	internal unsafe static void DeallocateNode(std.aix* _This)
 	{
-		bfm(*(void**)_This, 1u, 16u);
+		DeallocateElements(*(void**)_This, 1u, 16u);
 	}
 
 	internal unsafe static void ListDestroy(std.aii* _This)
 	{
-		cns(_This);
+		ListTidy(_This);
 	}
 
 	/// <summary>
-	/// Clears both words before asking cwr for the head node, so the list never holds an
+	/// Clears both words before asking BuyHeadNode for the head node, so the list never holds an
 	/// uninitialised head. The size word stays 0.
 	/// </summary>
 	internal unsafe static std.aii* ListConstruct(std.aii* _This, std.aik* _Al)
 	{
 		*(int*)_This = 0;
 		*(int*)((byte*)_This + 1 * 4) = 0;
-		*(int*)_This = (int)cwr((std.aix*)_This, 0, 0);
+		*(int*)_This = (int)BuyHeadNode((std.aix*)_This, 0, 0);
 		return _This;
 	}
 
@@ -1286,7 +1286,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.my* _This, double* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 8u);
+		DeallocateElements((void*)_Ptr, _Count, 8u);
 	}
 
 	internal unsafe static std.na* GetCompressedPair(std.iy* _This)
@@ -1350,7 +1350,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.nb* _This, AIRFile.TableEntry* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 16u);
+		DeallocateElements((void*)_Ptr, _Count, 16u);
 	}
 
 	internal unsafe static std.nd* GetCompressedPair(std.iz* _This)
@@ -1423,11 +1423,11 @@ internal partial class Module1
 
 	/// <summary>
 	/// Allocates _Count bytes with an element size of 1. Deallocate must pass the same count and
-	/// size back to bfm.
+	/// size back to DeallocateElements.
 	/// </summary>
 	internal unsafe static byte* Allocate(std.abe* _This, uint _Count)
 	{
-		return (byte*)bfl(_Count, 1u, 1 != 0);
+		return (byte*)AllocateElements(_Count, 1u, 1 != 0);
 	}
 
 	internal unsafe static byte** VectorEndConst(std.abg* _This)
@@ -1447,12 +1447,12 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.abp* _This, byte* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 1u);
+		DeallocateElements((void*)_Ptr, _Count, 1u);
 	}
 
 	internal unsafe static void Deallocate(std.aiz* _This, std.agt* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 4u);
+		DeallocateElements((void*)_Ptr, _Count, 4u);
 	}
 
 	internal unsafe static std.agt** VectorEnd(std.ajb* _This)
