@@ -40,16 +40,16 @@ internal static partial class Module1
     /// </summary>
     internal static unsafe agr* BucketBegin(ahk* p, uint _Bucket) => (agr*)((int)(_Bucket * 8U) + *(int*)((nint)p + 12));
 
-    internal static unsafe agr* HashMapEnd(ahk* p, agr* s)
+    internal static unsafe agr* HashMapEnd(ahk* p, agr* _Result)
     {
-        *(int*)s = *(int*)((nint)p + 4);
-        return s;
+        *(int*)_Result = *(int*)((nint)p + 4);
+        return _Result;
     }
 
-    internal static unsafe agt* HashMapEnd(ahk* p, agt* s)
+    internal static unsafe agt* HashMapEnd(ahk* p, agt* _Result)
     {
-        *(int*)s = *(int*)((nint)p + 4);
-        return s;
+        *(int*)_Result = *(int*)((nint)p + 4);
+        return _Result;
     }
 
     internal static unsafe float* GetMaxLoadFactor(aij* p) => (float*)p;
@@ -127,10 +127,10 @@ internal static partial class Module1
 
     internal static unsafe void VectorClear(aih* p) => *(int*)((nint)p + 4) = *(int*)p;
 
-    internal static unsafe ajg* VectorInsert(aih* p, ajg* s, ags _Where, uint _Count, agt* _Val)
+    internal static unsafe ajg* VectorInsert(aih* p, ajg* _Result, ags _Where, uint _Count, agt* _Val)
     {
-    cpt(p, s, _Where, _Count, _Val);
-    return s;
+    cpt(p, _Result, _Where, _Count, _Val);
+    return _Result;
     }
 
     internal static unsafe agt* VectorElement(aih* p, uint _Pos) => (agt*)((int)(_Pos * 4U) + *(int*)p);
@@ -141,10 +141,10 @@ internal static partial class Module1
     /// </summary>
     internal static unsafe uint VectorMaxSize(aih* p) => 1073741823U;
 
-    internal static unsafe ajg* VectorBegin(aih* p, ajg* s)
+    internal static unsafe ajg* VectorBegin(aih* p, ajg* _Result)
     {
-        *(int*)s = *(int*)p;
-        return s;
+        *(int*)_Result = *(int*)p;
+        return _Result;
     }
 
     /// <summary>
@@ -181,16 +181,16 @@ internal static partial class Module1
         DeallocateElements(_Pnode, 1U, 16U);
     }
 
-    internal static unsafe agr* ListEnd(aii* p, agr* s)
+    internal static unsafe agr* ListEnd(aii* p, agr* _Result)
     {
-        *(int*)s = *(int*)p;
-        return s;
+        *(int*)_Result = *(int*)p;
+        return _Result;
     }
 
-    internal static unsafe agt* ListEnd(aii* p, agt* s)
+    internal static unsafe agt* ListEnd(aii* p, agt* _Result)
     {
-        *(int*)s = *(int*)p;
-        return s;
+        *(int*)_Result = *(int*)p;
+        return _Result;
     }
 
     internal static unsafe ajk* CompressedPairGetSecond(ajj* p) => (ajk*)p;
@@ -306,15 +306,15 @@ internal static partial class Module1
     {
     // The capacity is the byte distance from the first slot to the end of storage (offset 8),
     // divided by the 4-byte element size.
-    uint oldsz = (uint)(*(int*)((nint)p + 8) - *(int*)p >> 2);
-    uint amnt = oldsz >> 1;
+    uint capacity = (uint)(*(int*)((nint)p + 8) - *(int*)p >> 2);
+    uint half = capacity >> 1;
     // Grows capacity by half of the current capacity, e.g. 10 becomes 15. If adding the half would
     // pass 1073741823 elements, the growth result is 0 and the requested count is used instead, so
     // the sum never wraps.
-    uint maxsz = amnt > 1073741823U - oldsz ? 0U : oldsz + amnt;
+    uint grown = half > 1073741823U - capacity ? 0U : capacity + half;
     // Never returns less than the caller asked for; for a capacity of 0 the half is also 0, so the
     // requested count decides.
-    return maxsz >= _Count ? maxsz : _Count;
+    return grown >= _Count ? grown : _Count;
     }
 
     /// <summary>
@@ -349,18 +349,18 @@ internal static partial class Module1
     // Builds a key/value pair: a 4-byte token at offset 0 and an owned pointer at offset 4. The
     // source holder is zeroed before the pair takes the pointer, so exactly one owner holds it and
     // the moved-from holder frees nothing.
-    nint t = (nint)p + 4;
-    AIRFile.Data* s = (AIRFile.Data*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.Data* pointer = (AIRFile.Data*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
-    internal static unsafe ajr* HashMapInsert(ahk* p, ajr* s, ahc* _Val)
+    internal static unsafe ajr* HashMapInsert(ahk* p, ajr* _Result, ahc* _Val)
     {
         _Nil t = default(_Nil);
-        HashMapInsert(p, s, _Val, t);
-        return s;
+        HashMapInsert(p, _Result, _Val, t);
+        return _Result;
     }
 
     internal static unsafe ahj* Forward(ahj* _Arg) => _Arg;
@@ -368,10 +368,10 @@ internal static partial class Module1
     internal static unsafe ahc* ConstructPair(ahc* p, AIRFile.Token* _Val1, ahj* _Val2)
     {
     *(int*)p = *(int*)_Val1;
-    nint t = (nint)p + 4;
-    AIRFile.agw* s = (AIRFile.agw*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.agw* pointer = (AIRFile.agw*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
@@ -380,10 +380,10 @@ internal static partial class Module1
     internal static unsafe ahc* ConstructPair(ahc* p, AIRFile.Token* _Val1, ahi* _Val2)
     {
     *(int*)p = *(int*)_Val1;
-    nint t = (nint)p + 4;
-    AIRFile.agx* s = (AIRFile.agx*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.agx* pointer = (AIRFile.agx*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
@@ -392,10 +392,10 @@ internal static partial class Module1
     internal static unsafe ahc* ConstructPair(ahc* p, AIRFile.Token* _Val1, ahh* _Val2)
     {
     *(int*)p = *(int*)_Val1;
-    nint t = (nint)p + 4;
-    AIRFile.agy* s = (AIRFile.agy*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.agy* pointer = (AIRFile.agy*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
@@ -404,10 +404,10 @@ internal static partial class Module1
     internal static unsafe ahc* ConstructPair(ahc* p, AIRFile.Token* _Val1, ahg* _Val2)
     {
     *(int*)p = *(int*)_Val1;
-    nint t = (nint)p + 4;
-    AIRFile.agz* s = (AIRFile.agz*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.agz* pointer = (AIRFile.agz*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
@@ -416,10 +416,10 @@ internal static partial class Module1
     internal static unsafe ahc* ConstructPair(ahc* p, AIRFile.Token* _Val1, ahf* _Val2)
     {
     *(int*)p = *(int*)_Val1;
-    nint t = (nint)p + 4;
-    AIRFile.aha* s = (AIRFile.aha*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.aha* pointer = (AIRFile.aha*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
@@ -428,10 +428,10 @@ internal static partial class Module1
     internal static unsafe ahc* ConstructPair(ahc* p, AIRFile.Token* _Val1, ahe* _Val2)
     {
     *(int*)p = *(int*)_Val1;
-    nint t = (nint)p + 4;
-    AIRFile.ahb* s = (AIRFile.ahb*)(*(int*)_Val2);
+    nint second = (nint)p + 4;
+    AIRFile.ahb* pointer = (AIRFile.ahb*)(*(int*)_Val2);
     *(int*)_Val2 = 0;
-    *(int*)t = (int)s;
+    *(int*)second = (int)pointer;
     return p;
     }
 
@@ -483,17 +483,17 @@ internal static partial class Module1
 
     internal static unsafe double* Unfancy(double* _Ptr) => _Ptr;
 
-    internal static unsafe void Construct(my* p, double* _Ptr, double* s)
+    internal static unsafe void Construct(my* p, double* _Ptr, double* _Source)
     {
         // A null destination is skipped, so nothing is written to it.
         if (_Ptr != null)
-        *_Ptr = *s;
+        *_Ptr = *_Source;
     }
 
-    internal static unsafe void ConstructConst(my* p, double* _Ptr, double* s)
+    internal static unsafe void ConstructConst(my* p, double* _Ptr, double* _Source)
     {
         if (_Ptr != null)
-        *_Ptr = *s;
+        *_Ptr = *_Source;
     }
 
     internal static unsafe AIRFile.TableEntry* AddressOf(AIRFile.TableEntry* _Val) => _Val;
@@ -530,10 +530,10 @@ internal static partial class Module1
 
     internal static unsafe ait* ConstructAllocator(ait* p, aik* _Right) => p;
 
-    internal static unsafe ajj* ConstructCompressedPair(ajj* p, _One_then_variadic_args_t tag, agq* _Val1, _One_then_variadic_args_t* s, agp* t, float* x)
+    internal static unsafe ajj* ConstructCompressedPair(ajj* p, _One_then_variadic_args_t tag, agq* _Val1, _One_then_variadic_args_t* _Tag2, agp* _Keyeqarg, float* _MaxLoadFactor)
     {
-    _One_then_variadic_args_t copy = *s;
-    *(float*)p = *x;
+    _One_then_variadic_args_t copy = *_Tag2;
+    *(float*)p = *_MaxLoadFactor;
     return p;
     }
 
@@ -657,9 +657,9 @@ internal static partial class Module1
     {
     // Ownership transfer: the pointer is read, the source is cleared, then the target is set. If
     // the source were not cleared, both holders would free the same object.
-    AIRFile.Data* s = (AIRFile.Data*)(*(int*)_Right);
+    AIRFile.Data* pointer = (AIRFile.Data*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
@@ -691,9 +691,9 @@ internal static partial class Module1
     {
         // Releases ownership: the caller gets the raw pointer and must free it, since the holder
         // is left null.
-        int v = *(int*)p;
+        int pointer = *(int*)p;
         *(int*)p = 0;
-        return (AIRFile.Data*)v;
+        return (AIRFile.Data*)pointer;
     }
 
     internal static unsafe rf* ConstructAllocator(rf* p) => p;
@@ -708,49 +708,49 @@ internal static partial class Module1
 
     internal static unsafe ahl* UniquePointerMoveConstruct(ahl* p, ahj* _Right)
     {
-    AIRFile.agw* s = (AIRFile.agw*)(*(int*)_Right);
+    AIRFile.agw* pointer = (AIRFile.agw*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
     internal static unsafe ahl* UniquePointerMoveConstruct(ahl* p, ahi* _Right)
     {
-    AIRFile.agx* s = (AIRFile.agx*)(*(int*)_Right);
+    AIRFile.agx* pointer = (AIRFile.agx*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
     internal static unsafe ahl* UniquePointerMoveConstruct(ahl* p, ahh* _Right)
     {
-    AIRFile.agy* s = (AIRFile.agy*)(*(int*)_Right);
+    AIRFile.agy* pointer = (AIRFile.agy*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
     internal static unsafe ahl* UniquePointerMoveConstruct(ahl* p, ahg* _Right)
     {
-    AIRFile.agz* s = (AIRFile.agz*)(*(int*)_Right);
+    AIRFile.agz* pointer = (AIRFile.agz*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
     internal static unsafe ahl* UniquePointerMoveConstruct(ahl* p, ahf* _Right)
     {
-    AIRFile.aha* s = (AIRFile.aha*)(*(int*)_Right);
+    AIRFile.aha* pointer = (AIRFile.aha*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
     internal static unsafe ahl* UniquePointerMoveConstruct(ahl* p, ahe* _Right)
     {
-    AIRFile.ahb* s = (AIRFile.ahb*)(*(int*)_Right);
+    AIRFile.ahb* pointer = (AIRFile.ahb*)(*(int*)_Right);
     *(int*)_Right = 0;
-    *(int*)p = (int)s;
+    *(int*)p = (int)pointer;
     return p;
     }
 
@@ -772,62 +772,62 @@ internal static partial class Module1
 
     internal static unsafe ahe* Move(ahe* _Arg) => _Arg;
 
-    internal static unsafe aim* ConstructCompressedPair(aim* p, _Zero_then_variadic_args_t tag, AIRFile.ahb** s)
+    internal static unsafe aim* ConstructCompressedPair(aim* p, _Zero_then_variadic_args_t tag, AIRFile.ahb** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
-    internal static unsafe ain* ConstructCompressedPair(ain* p, _Zero_then_variadic_args_t tag, AIRFile.aha** s)
+    internal static unsafe ain* ConstructCompressedPair(ain* p, _Zero_then_variadic_args_t tag, AIRFile.aha** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
-    internal static unsafe aio* ConstructCompressedPair(aio* p, _Zero_then_variadic_args_t tag, AIRFile.agz** s)
+    internal static unsafe aio* ConstructCompressedPair(aio* p, _Zero_then_variadic_args_t tag, AIRFile.agz** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
-    internal static unsafe aip* ConstructCompressedPair(aip* p, _Zero_then_variadic_args_t tag, AIRFile.agy** s)
+    internal static unsafe aip* ConstructCompressedPair(aip* p, _Zero_then_variadic_args_t tag, AIRFile.agy** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
-    internal static unsafe aiq* ConstructCompressedPair(aiq* p, _Zero_then_variadic_args_t tag, AIRFile.agx** s)
+    internal static unsafe aiq* ConstructCompressedPair(aiq* p, _Zero_then_variadic_args_t tag, AIRFile.agx** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
-    internal static unsafe air* ConstructCompressedPair(air* p, _Zero_then_variadic_args_t tag, AIRFile.agw** s)
+    internal static unsafe air* ConstructCompressedPair(air* p, _Zero_then_variadic_args_t tag, AIRFile.agw** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
-    internal static unsafe ais* ConstructCompressedPair(ais* p, _Zero_then_variadic_args_t tag, AIRFile.Data** s)
+    internal static unsafe ais* ConstructCompressedPair(ais* p, _Zero_then_variadic_args_t tag, AIRFile.Data** _Val2)
     {
-    *(int*)p = *(int*)s;
+    *(int*)p = *(int*)_Val2;
     return p;
     }
 
     internal static unsafe double* Forward(double* _Arg) => _Arg;
 
-    internal static unsafe void Construct(rf* _Al, double* _Ptr, double* p)
+    internal static unsafe void Construct(rf* _Al, double* _Ptr, double* _Source)
     {
         if (_Ptr != null)
-       *_Ptr = *p;
+       *_Ptr = *_Source;
     }
 
     internal static unsafe double* Move(double* _Arg) => _Arg;
 
-    internal static unsafe void ConstructConst(rf* _Al, double* _Ptr, double* p)
+    internal static unsafe void ConstructConst(rf* _Al, double* _Ptr, double* _Source)
     {
         if (_Ptr != null)
-        *_Ptr = *p;
+        *_Ptr = *_Source;
     }
 
     internal static unsafe AIRFile.TableEntry* Move(AIRFile.TableEntry* _Arg) => _Arg;
@@ -845,9 +845,9 @@ internal static partial class Module1
 
     internal static unsafe agp* Forward(agp* _Arg) => _Arg;
 
-    internal static unsafe ajk* ConstructCompressedPair(ajk* p, _One_then_variadic_args_t tag, agp* _Val1, float* s)
+    internal static unsafe ajk* ConstructCompressedPair(ajk* p, _One_then_variadic_args_t tag, agp* _Val1, float* _Val2)
     {
-    *(float*)p = *s;
+    *(float*)p = *_Val2;
     return p;
     }
 
