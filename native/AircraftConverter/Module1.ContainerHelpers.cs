@@ -295,8 +295,7 @@ internal static partial class Module1
 
     internal static unsafe agt* VectorFill(aih* p, agt* _Ptr, uint _Count, agt* _Pval)
     {
-    cm s = default(cm);
-    UninitializedFill(_Ptr, _Count, _Pval, (aiz*)p, s);
+    UninitializedFill(_Ptr, _Count, _Pval, (aiz*)p, default(cm));
     // Returns the slot just past the _Count filled elements, e.g. 3 elements after _Ptr give _Ptr
     // plus 12 bytes.
     return (agt*)((int)(_Count * 4U) + (nint)_Ptr);
@@ -358,8 +357,7 @@ internal static partial class Module1
 
     internal static unsafe ajr* HashMapInsert(ahk* p, ajr* _Result, ahc* _Val)
     {
-        _Nil t = default(_Nil);
-        HashMapInsert(p, _Result, _Val, t);
+        HashMapInsert(p, _Result, _Val, default(_Nil));
         return _Result;
     }
 
@@ -532,7 +530,6 @@ internal static partial class Module1
 
     internal static unsafe ajj* ConstructCompressedPair(ajj* p, _One_then_variadic_args_t tag, agq* _Val1, _One_then_variadic_args_t* _Tag2, agp* _Keyeqarg, float* _MaxLoadFactor)
     {
-    _One_then_variadic_args_t copy = *_Tag2;
     *(float*)p = *_MaxLoadFactor;
     return p;
     }
@@ -637,8 +634,7 @@ internal static partial class Module1
 
     internal static unsafe void UninitializedFill(agt* _First, uint _Count, agt* _Pval, aiz* _Al)
     {
-        cm p = default(cm);
-        UninitializedFill(_First, _Count, _Pval, _Al, p);
+        UninitializedFill(_First, _Count, _Pval, _Al, default(cm));
     }
 
     internal static unsafe abo* VectorConstruct(abo* p)

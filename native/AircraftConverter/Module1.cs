@@ -877,8 +877,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aig* _This, AIRFile.Data* _Ptr)
 	{
-		AIRFile.Data* ptr = _Ptr;
-		delete(ptr, 4u);
+		delete((void*)_Ptr, 4u);
 	}
 
 	internal unsafe static double** VectorEnd(std.iy* _This)
@@ -1142,12 +1141,11 @@ internal partial class Module1
 		{
 			grown = half + capacity;
 		}
-		uint result = grown;
-		if (result < _Count)
+		if (grown < _Count)
 		{
-			result = _Count;
+			grown = _Count;
 		}
-		return result;
+		return grown;
 	}
 
 	internal unsafe static void DestroyRange(std.abb* _This, byte* _First, byte* _Last)
@@ -1321,12 +1319,11 @@ internal partial class Module1
 		{
 			grown = half + capacity;
 		}
-		uint result = grown;
-		if (result < _Count)
+		if (grown < _Count)
 		{
-			result = _Count;
+			grown = _Count;
 		}
-		return result;
+		return grown;
 	}
 
 	internal unsafe static void DestroyRange(std.fr* _This, double* _First, double* _Last)
@@ -1384,12 +1381,11 @@ internal partial class Module1
 		{
 			grown = half + capacity;
 		}
-		uint result = grown;
-		if (result < _Count)
+		if (grown < _Count)
 		{
-			result = _Count;
+			grown = _Count;
 		}
-		return result;
+		return grown;
 	}
 
 	internal unsafe static void DestroyRange(std.fs* _This, AIRFile.TableEntry* _First, AIRFile.TableEntry* _Last)
@@ -1427,7 +1423,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static byte* Allocate(std.abe* _This, uint _Count)
 	{
-		return (byte*)AllocateElements(_Count, 1u, 1 != 0);
+		return (byte*)AllocateElements(_Count, 1u, true);
 	}
 
 	internal unsafe static byte** VectorEndConst(std.abg* _This)
