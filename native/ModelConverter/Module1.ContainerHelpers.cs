@@ -183,9 +183,9 @@ internal partial class Module1
     /// instances compare equal.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AllocatorsEqual(std.acc* A_0, std.acc* A_1) => true;
+    internal static unsafe bool AllocatorsEqual(std.acc* _Left, std.acc* _Right) => true;
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AllocatorsEqual(std.qo* A_0, std.qo* A_1) => true;
+    internal static unsafe bool AllocatorsEqual(std.qo* _Left, std.qo* _Right) => true;
     internal static unsafe std.eo* Unfancy(std.eo* _Ptr) => _Ptr;
     internal static unsafe std.el* Unfancy(std.el* _Ptr) => _Ptr;
     internal static unsafe std.ej* Unfancy(std.ej* _Ptr) => _Ptr;
@@ -214,8 +214,8 @@ internal partial class Module1
     /// <summary>
     /// Stores the key pointer in the first word of the wrapper. The key itself is not copied.
     /// </summary>
-    internal static unsafe std.amx* ConstructTuple(std.amx* a, AlneRa.f.__l2.Key* b) {
-        *(AlneRa.f.__l2.Key**)a = b;
+    internal static unsafe std.amx* ConstructTuple(std.amx* a, AlneRa.f.__l2.Key* _Arg1) {
+        *(AlneRa.f.__l2.Key**)a = _Arg1;
         return a;
     }
     internal static unsafe std.gy* gcc(std.gy* a) => a;
@@ -224,25 +224,25 @@ internal partial class Module1
     /// Constructs in place only when the target is non-null. A null _Ptr skips construction
     /// silently.
     /// </summary>
-    internal static unsafe void Construct(std.ys* a, AnimationSimScriptMapping* _Ptr, AnimationSimScriptMapping* b) {
+    internal static unsafe void Construct(std.ys* a, AnimationSimScriptMapping* _Ptr, AnimationSimScriptMapping* _Source) {
         if (_Ptr != null)
         {
-            bpr(_Ptr, b);
+            bpr(_Ptr, _Source);
         }
     }
     /// <summary>
     /// Copies the 32-bit value into *_Ptr. A null destination is ignored.
     /// </summary>
-    internal static unsafe void Construct(std.acc* a, uint* _Ptr, uint* b) {
+    internal static unsafe void Construct(std.acc* a, uint* _Ptr, uint* _Source) {
         if (_Ptr != null)
         {
-            *(int*)_Ptr = *(int*)b;
+            *(int*)_Ptr = *(int*)_Source;
         }
     }
-    internal static unsafe void ConstructConst(std.acc* a, uint* _Ptr, uint* b) {
+    internal static unsafe void ConstructConst(std.acc* a, uint* _Ptr, uint* _Source) {
         if (_Ptr != null)
         {
-            *(int*)_Ptr = *(int*)b;
+            *(int*)_Ptr = *(int*)_Source;
         }
     }
     internal static unsafe std.qg* Forward(std.qg* _Arg) => _Arg;
@@ -251,10 +251,10 @@ internal partial class Module1
     /// <summary>
     /// Copies only 4 bytes into the slot. This matches a pointer only on 32-bit layouts.
     /// </summary>
-    internal static unsafe void Construct(std.qo* a, sbyte** _Ptr, sbyte** b) {
+    internal static unsafe void Construct(std.qo* a, sbyte** _Ptr, sbyte** _Source) {
         if (_Ptr != null)
         {
-            *(int*)_Ptr = *(int*)b;
+            *(int*)_Ptr = *(int*)_Source;
         }
     }
     internal static unsafe std.wv* ConstructAllocator(std.wv* a, std.ro* _Right) => a;
@@ -262,19 +262,19 @@ internal partial class Module1
     /// Starts the pair with both 32-bit words zeroed, an empty state with no first or last pointer.
     /// _Val1 is not read.
     /// </summary>
-    internal static unsafe std.ahj* ConstructCompressedPair(std.ahj* a, std._One_then_variadic_args_t __unnamed000, std.mk* _Val1) {
+    internal static unsafe std.ahj* ConstructCompressedPair(std.ahj* a, std._One_then_variadic_args_t tag, std.mk* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
     }
     internal static unsafe std.xa* ConstructAllocator(std.xa* a, std.rt* _Right) => a;
-    internal static unsafe std.xd* ConstructCompressedPair(std.xd* a, std._One_then_variadic_args_t __unnamed000, std.mq* _Val1) {
+    internal static unsafe std.xd* ConstructCompressedPair(std.xd* a, std._One_then_variadic_args_t tag, std.mq* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
     }
     internal static unsafe std.xe* ConstructAllocator(std.xe* a, std.sb* _Right) => a;
-    internal static unsafe std.xh* ConstructCompressedPair(std.xh* a, std._One_then_variadic_args_t __unnamed000, std.mx* _Val1) {
+    internal static unsafe std.xh* ConstructCompressedPair(std.xh* a, std._One_then_variadic_args_t tag, std.mx* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -284,7 +284,7 @@ internal partial class Module1
     }
     internal static unsafe void Destroy(std.ade* a, std.xp* _Ptr) {
     }
-    internal static unsafe std.adc* ConstructCompressedPair(std.adc* a, std._One_then_variadic_args_t __unnamed000, std.nb* _Val1) {
+    internal static unsafe std.adc* ConstructCompressedPair(std.adc* a, std._One_then_variadic_args_t tag, std.nb* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -292,7 +292,7 @@ internal partial class Module1
     internal static unsafe std.xq* ConstructAllocator(std.xq* a, std.sm* _Right) => a;
     internal static unsafe void Destroy(std.adh* a, std.so** _Ptr) {
     }
-    internal static unsafe std.xu* ConstructCompressedPair(std.xu* a, std._One_then_variadic_args_t __unnamed000, std.nf* _Val1) {
+    internal static unsafe std.xu* ConstructCompressedPair(std.xu* a, std._One_then_variadic_args_t tag, std.nf* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -300,7 +300,7 @@ internal partial class Module1
     internal static unsafe std.xx* ConstructAllocator(std.xx* a, std.ss* _Right) => a;
     internal static unsafe void Destroy(std.adk* a, std.su** _Ptr) {
     }
-    internal static unsafe std.yb* ConstructCompressedPair(std.yb* a, std._One_then_variadic_args_t __unnamed000, std.ni* _Val1) {
+    internal static unsafe std.yb* ConstructCompressedPair(std.yb* a, std._One_then_variadic_args_t tag, std.ni* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -308,7 +308,7 @@ internal partial class Module1
     internal static unsafe std.ye* ConstructAllocator(std.ye* a, std.sy* _Right) => a;
     internal static unsafe void Destroy(std.adn* a, std.ta** _Ptr) {
     }
-    internal static unsafe std.yi* ConstructCompressedPair(std.yi* a, std._One_then_variadic_args_t __unnamed000, std.nl* _Val1) {
+    internal static unsafe std.yi* ConstructCompressedPair(std.yi* a, std._One_then_variadic_args_t tag, std.nl* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -321,10 +321,10 @@ internal partial class Module1
     /// untouched.
     /// </summary>
     internal static unsafe void Destroy(std.adr* a, std.it* _Ptr) {
-        ModelOptions* ptr = (ModelOptions*)((nint)_Ptr + 16);
-        bog(ptr);
+        ModelOptions* options = (ModelOptions*)((nint)_Ptr + 16);
+        bog(options);
     }
-    internal static unsafe std.adq* ConstructCompressedPair(std.adq* a, std._One_then_variadic_args_t __unnamed000, std.no* _Val1) {
+    internal static unsafe std.adq* ConstructCompressedPair(std.adq* a, std._One_then_variadic_args_t tag, std.no* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -345,31 +345,31 @@ internal partial class Module1
     }
     internal static unsafe void Destroy(std.mf* a, AnimationScriptVariableMapping* _Ptr) => bpp(_Ptr);
     internal static unsafe std.yu* ConstructAllocator(std.yu* a, std.tj* _Right) => a;
-    internal static unsafe std.aib* ConstructCompressedPair(std.aib* a, std._One_then_variadic_args_t __unnamed000, std.nr* _Val1) {
+    internal static unsafe std.aib* ConstructCompressedPair(std.aib* a, std._One_then_variadic_args_t tag, std.nr* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
     }
     internal static unsafe std.yy* ConstructAllocator(std.yy* a, std.tn* _Right) => a;
-    internal static unsafe std.aie* ConstructCompressedPair(std.aie* a, std._One_then_variadic_args_t __unnamed000, std.nu* _Val1) {
+    internal static unsafe std.aie* ConstructCompressedPair(std.aie* a, std._One_then_variadic_args_t tag, std.nu* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
     }
     internal static unsafe std.zc* ConstructAllocator(std.zc* a, std.tr* _Right) => a;
-    internal static unsafe std.aii* ConstructCompressedPair(std.aii* a, std._One_then_variadic_args_t __unnamed000, std.nx* _Val1) {
+    internal static unsafe std.aii* ConstructCompressedPair(std.aii* a, std._One_then_variadic_args_t tag, std.nx* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
     }
     internal static unsafe std.zg* ConstructAllocator(std.zg* a, std.tv* _Right) => a;
-    internal static unsafe std.ail* ConstructCompressedPair(std.ail* a, std._One_then_variadic_args_t __unnamed000, std.oa* _Val1) {
+    internal static unsafe std.ail* ConstructCompressedPair(std.ail* a, std._One_then_variadic_args_t tag, std.oa* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
     }
     internal static unsafe std.zk* ConstructAllocator(std.zk* a, std.tz* _Right) => a;
-    internal static unsafe std.aio* ConstructCompressedPair(std.aio* a, std._One_then_variadic_args_t __unnamed000, std.od* _Val1) {
+    internal static unsafe std.aio* ConstructCompressedPair(std.aio* a, std._One_then_variadic_args_t tag, std.od* _Val1) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
         return a;
@@ -378,13 +378,13 @@ internal partial class Module1
     internal static unsafe _GUID* UninitializedCopy(_GUID* _First, _GUID* _Last, _GUID* _Dest, std.of* _Al) {
         // Byte distance from _First to _Last. The whole range moves as one block; e.g. 3 elements
         // of 16 bytes give 48.
-        uint num = (uint)((nint)_Last - (nint)_First); 
+        uint count = (uint)((nint)_Last - (nint)_First); 
         // memmove rather than memcpy because the source and destination ranges may overlap.
-        Module1.memmove((void*)_Dest, (void*)_First, num);
+        Module1.memmove((void*)_Dest, (void*)_First, count);
         // Returns one past the last element written: _Dest advanced by the byte count, so 48 bytes
         // from _Dest give _Dest + 48. The count goes through int, so it is exact only below 2^31
         // bytes.
-        return (_GUID*)((int)num + (nint)_Dest);
+        return (_GUID*)((int)count + (nint)_Dest);
     }
     internal static unsafe _GUID** Rechecked(_GUID** _Dest, _GUID* _Src) {
         *_Dest = _Src;
@@ -393,10 +393,10 @@ internal partial class Module1
     internal static unsafe int* Unchecked(int* _Src) => _Src;
     internal static unsafe int* UninitializedCopy(int* _First, int* _Last, int* _Dest, std.ms* _Al) {
         // Same byte-span rule as the GUID copy: 5 ints give 20 bytes.
-        uint num = (uint)((nint)_Last - (nint)_First); 
-        Module1.memmove((void*)_Dest, (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First); 
+        Module1.memmove((void*)_Dest, (void*)_First, count);
         // Returns the end of the written range. The caller continues appending from there.
-        return (int*)((int)num + (nint)_Dest);
+        return (int*)((int)count + (nint)_Dest);
     }
     internal static unsafe int** Rechecked(int** _Dest, int* _Src) {
         *_Dest = _Src;
@@ -405,9 +405,9 @@ internal partial class Module1
     internal static unsafe byte* Unchecked(byte* _Src) => _Src;
     internal static unsafe byte* UninitializedCopy(byte* _First, byte* _Last, byte* _Dest, std.oz* _Al) {
         // For bytes the span equals the element count, so 7 bytes give 7.
-        uint num = (uint)((nint)_Last - (nint)_First); 
-        Module1.memmove((void*)_Dest, (void*)_First, num);
-        return (byte*)((int)num + (nint)_Dest);
+        uint count = (uint)((nint)_Last - (nint)_First); 
+        Module1.memmove((void*)_Dest, (void*)_First, count);
+        return (byte*)((int)count + (nint)_Dest);
     }
     internal static unsafe byte** Rechecked(byte** _Dest, byte* _Src) {
         *_Dest = _Src;
@@ -437,10 +437,10 @@ internal partial class Module1
     internal static unsafe uint* Unchecked(uint* _Src) => _Src;
     internal static unsafe uint* UninitializedCopy(uint* _First, uint* _Last, uint* _Dest, std.qg* _Al) {
         // Byte span of the uint range: 4 values give 16 bytes.
-        uint num = (uint)((nint)_Last - (nint)_First);
-        Module1.memmove((void*)_Dest, (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First);
+        Module1.memmove((void*)_Dest, (void*)_First, count);
         // Returns _Dest advanced past the copied bytes, one past the last uint written.
-        return (uint*)((int)num + (nint)_Dest);
+        return (uint*)((int)count + (nint)_Dest);
     }
     internal static unsafe uint** Rechecked(uint** _Dest, uint* _Src) {
         *_Dest = _Src;
@@ -588,33 +588,33 @@ internal partial class Module1
     }
     internal static unsafe std.eo* CopyBackward(std.eo* _First, std.eo* _Last, std.eo* _Dest) {
         // Byte span of the source. The copy lands so that it ends exactly at _Dest.
-        uint num = (uint)((nint)_Last - (nint)_First);
+        uint count = (uint)((nint)_Last - (nint)_First);
         // Backward placement: the block starts at _Dest minus the span, so a 24-byte range with
         // _Dest at offset 100 goes to 76..100. The returned pointer is the new start of the range,
         // not its end.
-        return (std.eo*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        return (std.eo*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
     internal static unsafe std.el* CopyBackward(std.el* _First, std.el* _Last, std.el* _Dest) {
         // Same backward copy: the range ends at _Dest and the return value is its new first
         // element.
-        uint num = (uint)((nint)_Last - (nint)_First);
-        return (std.el*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First);
+        return (std.el*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
     internal static unsafe std.ej* CopyBackward(std.ej* _First, std.ej* _Last, std.ej* _Dest) {
         // The bytes are placed immediately before _Dest. memmove keeps this correct when the
         // ranges overlap.
-        uint num = (uint)((nint)_Last - (nint)_First);
-        return (std.ej*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First);
+        return (std.ej*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
     internal static unsafe std.eh* CopyBackward(std.eh* _First, std.eh* _Last, std.eh* _Dest) {
         // The returned pointer marks where the moved range now begins.
-        uint num = (uint)((nint)_Last - (nint)_First);
-        return (std.eh*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First);
+        return (std.eh*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
     internal static unsafe std.ex* CopyBackward(std.ex* _First, std.ex* _Last, std.ex* _Dest) {
         // Span in bytes, then a move ending at _Dest.
-        uint num = (uint)((nint)_Last - (nint)_First);
-        return (std.ex*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First);
+        return (std.ex*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
     internal static unsafe std.dz* UninitializedCopy(std.dz* _First, std.dz* _Last, std.dz* _Dest, std.yu* _Al) {
         std._Any_tag pVar;
@@ -685,13 +685,13 @@ internal partial class Module1
     internal static unsafe void Destroy(std.ajl* a, std.ajm* _Ptr) => DeletingDestroy(_Ptr, 0u);
     internal static unsafe std.wx* CopyBackward(std.wx* _First, std.wx* _Last, std.wx* _Dest) {
         // Backward move of a wx range: the data ends at _Dest and the return value is its start.
-        uint num = (uint)((nint)_Last - (nint)_First); 
-        return (std.wx*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First); 
+        return (std.wx*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
     internal static unsafe std.fm* CopyBackward(std.fm* _First, std.fm* _Last, std.fm* _Dest) {
         // Backward move of an fm range with the same end-at-_Dest rule as the other backward
         // moves.
-        uint num = (uint)((nint)_Last - (nint)_First); 
-        return (std.fm*)Module1.memmove((void*)((nint)_Dest - (int)num), (void*)_First, num);
+        uint count = (uint)((nint)_Last - (nint)_First); 
+        return (std.fm*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
     }
 }
