@@ -380,7 +380,7 @@ internal partial class Module1
         // of 16 bytes give 48.
         uint count = (uint)((nint)_Last - (nint)_First); 
         // memmove rather than memcpy because the source and destination ranges may overlap.
-        Module1.memmove((void*)_Dest, (void*)_First, count);
+        Module1.memmove(_Dest, _First, count);
         // Returns one past the last element written: _Dest advanced by the byte count, so 48 bytes
         // from _Dest give _Dest + 48. The count goes through int, so it is exact only below 2^31
         // bytes.
@@ -394,7 +394,7 @@ internal partial class Module1
     internal static unsafe int* UninitializedCopy(int* _First, int* _Last, int* _Dest, std.ms* _Al) {
         // Same byte-span rule as the GUID copy: 5 ints give 20 bytes.
         uint count = (uint)((nint)_Last - (nint)_First); 
-        Module1.memmove((void*)_Dest, (void*)_First, count);
+        Module1.memmove(_Dest, _First, count);
         // Returns the end of the written range. The caller continues appending from there.
         return (int*)((int)count + (nint)_Dest);
     }
@@ -406,7 +406,7 @@ internal partial class Module1
     internal static unsafe byte* UninitializedCopy(byte* _First, byte* _Last, byte* _Dest, std.oz* _Al) {
         // For bytes the span equals the element count, so 7 bytes give 7.
         uint count = (uint)((nint)_Last - (nint)_First); 
-        Module1.memmove((void*)_Dest, (void*)_First, count);
+        Module1.memmove(_Dest, _First, count);
         return (byte*)((int)count + (nint)_Dest);
     }
     internal static unsafe byte** Rechecked(byte** _Dest, byte* _Src) {
@@ -438,7 +438,7 @@ internal partial class Module1
     internal static unsafe uint* UninitializedCopy(uint* _First, uint* _Last, uint* _Dest, std.qg* _Al) {
         // Byte span of the uint range: 4 values give 16 bytes.
         uint count = (uint)((nint)_Last - (nint)_First);
-        Module1.memmove((void*)_Dest, (void*)_First, count);
+        Module1.memmove(_Dest, _First, count);
         // Returns _Dest advanced past the copied bytes, one past the last uint written.
         return (uint*)((int)count + (nint)_Dest);
     }
@@ -459,13 +459,11 @@ internal partial class Module1
     internal static unsafe void Destroy(std.ahp* a, std.sd** _Ptr) {
     }
     /// <summary>
-    /// Forwards to the tag-dispatched copy. The tag values are uninitialised because only their
-    /// types select the overload.
+    /// Forwards to the tag-dispatched copy. Only the tags' types select the overload; their values
+    /// carry nothing.
     /// </summary>
     internal static unsafe std.eo* UninitializedCopy(std.eo* _First, std.eo* _Last, std.eo* _Dest, std.xi* _Al) {
-        std._Any_tag pVar; 
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.eo** Rechecked(std.eo** _Dest, std.eo* _Src) {
         *_Dest = _Src;
@@ -474,9 +472,7 @@ internal partial class Module1
     internal static unsafe void Destroy(std.xi* a, std.eo* _Ptr) {
     }
     internal static unsafe std.el* UninitializedCopy(std.el* _First, std.el* _Last, std.el* _Dest, std.xq* _Al) {
-        std._Any_tag pVar; 
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.el** Rechecked(std.el** _Dest, std.el* _Src) {
         *_Dest = _Src;
@@ -485,9 +481,7 @@ internal partial class Module1
     internal static unsafe void Destroy(std.xq* a, std.el* _Ptr) {
     }
     internal static unsafe std.ej* UninitializedCopy(std.ej* _First, std.ej* _Last, std.ej* _Dest, std.xx* _Al) {
-        std._Any_tag pVar; 
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.ej** Rechecked(std.ej** _Dest, std.ej* _Src) {
         *_Dest = _Src;
@@ -496,9 +490,7 @@ internal partial class Module1
     internal static unsafe void Destroy(std.xx* a, std.ej* _Ptr) {
     }
     internal static unsafe std.eh* UninitializedCopy(std.eh* _First, std.eh* _Last, std.eh* _Dest, std.ye* _Al) {
-        std._Any_tag pVar; 
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.eh** Rechecked(std.eh** _Dest, std.eh* _Src) {
         *_Dest = _Src;
@@ -507,9 +499,7 @@ internal partial class Module1
     internal static unsafe void Destroy(std.ye* a, std.eh* _Ptr) {
     }
     internal static unsafe std.ex* UninitializedCopy(std.ex* _First, std.ex* _Last, std.ex* _Dest, std.yl* _Al) {
-        std._Any_tag pVar; 
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.ex** Rechecked(std.ex** _Dest, std.ex* _Src) {
         *_Dest = _Src;
@@ -554,9 +544,7 @@ internal partial class Module1
     internal static unsafe void Destroy(std.ajl* a, std.abx** _Ptr) {
     }
     internal static unsafe std.wx* UninitializedCopy(std.wx* _First, std.wx* _Last, std.wx* _Dest, std.wv* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.wx** Rechecked(std.wx** _Dest, std.wx* _Src) {
         *_Dest = _Src;
@@ -565,9 +553,7 @@ internal partial class Module1
     internal static unsafe void Destroy(std.ahk* a, std.ahl* _Ptr) {
     }
     internal static unsafe std.fm* UninitializedCopy(std.fm* _First, std.fm* _Last, std.fm* _Dest, std.xa* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.fm** Rechecked(std.fm** _Dest, std.fm* _Src) {
         *_Dest = _Src;
@@ -578,9 +564,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Destroy(std.ahn* a, std.iv* _Ptr) => cbs((std.ix*)((nint)_Ptr + 24));
     internal static unsafe std.dw* UninitializedCopy(std.dw* _First, std.dw* _Last, std.dw* _Dest, std.xe* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.dw** Rechecked(std.dw** _Dest, std.dw* _Src) {
         *_Dest = _Src;
@@ -592,34 +576,32 @@ internal partial class Module1
         // Backward placement: the block starts at _Dest minus the span, so a 24-byte range with
         // _Dest at offset 100 goes to 76..100. The returned pointer is the new start of the range,
         // not its end.
-        return (std.eo*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.eo*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
     internal static unsafe std.el* CopyBackward(std.el* _First, std.el* _Last, std.el* _Dest) {
         // Same backward copy: the range ends at _Dest and the return value is its new first
         // element.
         uint count = (uint)((nint)_Last - (nint)_First);
-        return (std.el*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.el*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
     internal static unsafe std.ej* CopyBackward(std.ej* _First, std.ej* _Last, std.ej* _Dest) {
         // The bytes are placed immediately before _Dest. memmove keeps this correct when the
         // ranges overlap.
         uint count = (uint)((nint)_Last - (nint)_First);
-        return (std.ej*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.ej*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
     internal static unsafe std.eh* CopyBackward(std.eh* _First, std.eh* _Last, std.eh* _Dest) {
         // The returned pointer marks where the moved range now begins.
         uint count = (uint)((nint)_Last - (nint)_First);
-        return (std.eh*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.eh*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
     internal static unsafe std.ex* CopyBackward(std.ex* _First, std.ex* _Last, std.ex* _Dest) {
         // Span in bytes, then a move ending at _Dest.
         uint count = (uint)((nint)_Last - (nint)_First);
-        return (std.ex*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.ex*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
     internal static unsafe std.dz* UninitializedCopy(std.dz* _First, std.dz* _Last, std.dz* _Dest, std.yu* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.dz** Rechecked(std.dz** _Dest, std.dz* _Src) {
         *_Dest = _Src;
@@ -631,9 +613,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Destroy(std.aic* a, std.ij* _Ptr) => DeletingDestroy(_Ptr, 0u);
     internal static unsafe std.eu* UninitializedCopy(std.eu* _First, std.eu* _Last, std.eu* _Dest, std.yy* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.eu** Rechecked(std.eu** _Dest, std.eu* _Src) {
         *_Dest = _Src;
@@ -642,27 +622,21 @@ internal partial class Module1
     internal static unsafe void Destroy(std.aif* a, std.aig* _Ptr) {
     }
     internal static unsafe std.er* UninitializedCopy(std.er* _First, std.er* _Last, std.er* _Dest, std.zc* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.er** Rechecked(std.er** _Dest, std.er* _Src) {
         *_Dest = _Src;
         return _Dest;
     }
     internal static unsafe std.ef* UninitializedCopy(std.ef* _First, std.ef* _Last, std.ef* _Dest, std.zg* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.ef** Rechecked(std.ef** _Dest, std.ef* _Src) {
         *_Dest = _Src;
         return _Dest;
     }
     internal static unsafe std.ec* UninitializedCopy(std.ec* _First, std.ec* _Last, std.ec* _Dest, std.zk* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.ec** Rechecked(std.ec** _Dest, std.ec* _Src) {
         *_Dest = _Src;
@@ -670,9 +644,7 @@ internal partial class Module1
     }
     internal static unsafe void Destroy(std.aip* a, std.ik* _Ptr) => DeletingDestroy(_Ptr, 0u);
     internal static unsafe std.fk* UninitializedCopy(std.fk* _First, std.fk* _Last, std.fk* _Dest, std.aak* _Al) {
-        std._Any_tag pVar;
-        std._General_ptr_iterator_tag pVar2;
-        return UninitializedCopy(_First, _Last, _Dest, _Al, pVar2, pVar);
+        return UninitializedCopy(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Any_tag));
     }
     internal static unsafe std.fk** Rechecked(std.fk** _Dest, std.fk* _Src) {
         *_Dest = _Src;
@@ -686,12 +658,12 @@ internal partial class Module1
     internal static unsafe std.wx* CopyBackward(std.wx* _First, std.wx* _Last, std.wx* _Dest) {
         // Backward move of a wx range: the data ends at _Dest and the return value is its start.
         uint count = (uint)((nint)_Last - (nint)_First); 
-        return (std.wx*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.wx*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
     internal static unsafe std.fm* CopyBackward(std.fm* _First, std.fm* _Last, std.fm* _Dest) {
         // Backward move of an fm range with the same end-at-_Dest rule as the other backward
         // moves.
         uint count = (uint)((nint)_Last - (nint)_First); 
-        return (std.fm*)Module1.memmove((void*)((nint)_Dest - (int)count), (void*)_First, count);
+        return (std.fm*)Module1.memmove((void*)((nint)_Dest - (int)count), _First, count);
     }
 }

@@ -214,7 +214,7 @@ internal static unsafe bool GuidEquals(_GUID* guidOne, _GUID* guidOther) {
     {
         result = 1;
     }
-    return (byte)result != 0;
+    return result != 0;
 }
 /// <summary>
 /// 32-bit FNV-1a hash: offset basis 0x811C9DC5, and for each byte XOR then multiply by the prime
@@ -229,11 +229,11 @@ internal static unsafe uint HashBytes(byte* _First, uint _Count) {
     return hash;
 }
 internal static unsafe void DestroyExceptionPtr(exception_ptr* exceptionPtr) {
-    __ExceptionPtrDestroy((void*)exceptionPtr);
+    __ExceptionPtrDestroy(exceptionPtr);
 }
 [SpecialName]
 internal static unsafe exception_ptr* CopyExceptionPtr(exception_ptr* a, exception_ptr* _Rhs) {
-    __ExceptionPtrCopy((void*)a, (void*)_Rhs);
+    __ExceptionPtrCopy(a, _Rhs);
     return a;
 }
 /// <summary>
@@ -483,9 +483,9 @@ internal static unsafe void* DeletingDestroy(bv* a, uint __flags) {
     bqn((iy*)a);
     if ((__flags & 1) != 0)
     {
-        delete((void*)a, 32u);
+        delete(a, 32u);
     }
-    return (void*)a;
+    return a;
 }
 /// <summary>
 /// Same pattern for ConversionOptions, whose object is 456 bytes.
@@ -494,9 +494,9 @@ internal static unsafe void* DeletingDestroy(ConversionOptions* a, uint __flags)
     bon(a);
     if ((__flags & 1) != 0)
     {
-        delete((void*)a, 456u);
+        delete(a, 456u);
     }
-    return (void*)a;
+    return a;
 }
 internal static unsafe void Destroy(hx* a) {
     bro((je*)a);
@@ -543,8 +543,6 @@ internal static unsafe void CopyBufferToStream(void* source, uint sourceSize, Sy
 /// </summary>
 internal static unsafe Guid ToManagedGuid(_GUID* guid) {
     byte* bytes = (byte*)guid;
-    Guid result;
-    result = new Guid(*(uint*)bytes, *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
-    return result;
+    return new Guid(*(uint*)bytes, *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
 }
 }
