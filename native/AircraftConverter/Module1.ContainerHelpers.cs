@@ -627,7 +627,7 @@ internal static partial class Module1
     // Copies backward into the range ending at _Dest and returns the new start of that range.
     // memmove is used because source and destination may overlap when elements shift right inside
     // one buffer.
-    return (agt*)memmove((void*)((int)_Dest - (int)count), (void*)_First, count);
+    return (agt*)memmove((void*)((int)_Dest - (int)count), _First, count);
     }
 
     internal static unsafe uint AllocatorTraitsMaxSize(int tag, ait* _Al) => 1073741823U;

@@ -267,7 +267,7 @@ internal partial class Module1
 		HashMapDestroy((std.ahk*)_This);
 		if ((_Flags & 1) != 0)
 		{
-			delete((void*)_This, 32u);
+			delete(_This, 32u);
 		}
 		return _This;
 	}
@@ -314,7 +314,7 @@ internal partial class Module1
 		AIRFile.ahb* pointer = *(AIRFile.ahb**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 112u);
+			delete(pointer, 112u);
 		}
 	}
 
@@ -349,7 +349,7 @@ internal partial class Module1
 		AIRFile.aha* pointer = *(AIRFile.aha**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 80u);
+			delete(pointer, 80u);
 		}
 	}
 
@@ -380,7 +380,7 @@ internal partial class Module1
 		AIRFile.agz* pointer = *(AIRFile.agz**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 56u);
+			delete(pointer, 56u);
 		}
 	}
 
@@ -411,7 +411,7 @@ internal partial class Module1
 		AIRFile.agy* pointer = *(AIRFile.agy**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 40u);
+			delete(pointer, 40u);
 		}
 	}
 
@@ -442,7 +442,7 @@ internal partial class Module1
 		AIRFile.agx* pointer = *(AIRFile.agx**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 32u);
+			delete(pointer, 32u);
 		}
 	}
 
@@ -473,7 +473,7 @@ internal partial class Module1
 		AIRFile.agw* pointer = *(AIRFile.agw**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 24u);
+			delete(pointer, 24u);
 		}
 	}
 
@@ -553,7 +553,7 @@ internal partial class Module1
 		AIRFile.Data* pointer = *(AIRFile.Data**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 4u);
+			delete(pointer, 4u);
 		}
 	}
 
@@ -658,7 +658,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.ahu* _This, AIRFile.ahb* _Ptr)
 	{
-		delete((void*)_Ptr, 112u);
+		delete(_Ptr, 112u);
 	}
 
 	internal unsafe static AIRFile.aha** CompressedPairGetSecond(std.ahv* _This)
@@ -678,7 +678,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.ahw* _This, AIRFile.aha* _Ptr)
 	{
-		delete((void*)_Ptr, 80u);
+		delete(_Ptr, 80u);
 	}
 
 	internal unsafe static AIRFile.agz** CompressedPairGetSecond(std.ahx* _This)
@@ -698,7 +698,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.ahy* _This, AIRFile.agz* _Ptr)
 	{
-		delete((void*)_Ptr, 56u);
+		delete(_Ptr, 56u);
 	}
 
 	internal unsafe static AIRFile.agy** CompressedPairGetSecond(std.ahz* _This)
@@ -718,7 +718,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aia* _This, AIRFile.agy* _Ptr)
 	{
-		delete((void*)_Ptr, 40u);
+		delete(_Ptr, 40u);
 	}
 
 	internal unsafe static AIRFile.agx** CompressedPairGetSecond(std.aib* _This)
@@ -738,7 +738,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aic* _This, AIRFile.agx* _Ptr)
 	{
-		delete((void*)_Ptr, 32u);
+		delete(_Ptr, 32u);
 	}
 
 	internal unsafe static AIRFile.agw** CompressedPairGetSecond(std.aid* _This)
@@ -758,7 +758,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aie* _This, AIRFile.agw* _Ptr)
 	{
-		delete((void*)_Ptr, 24u);
+		delete(_Ptr, 24u);
 	}
 
 	internal unsafe static AIRFile.Data** CompressedPairGetSecond(std.aif* _This)
@@ -877,7 +877,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aig* _This, AIRFile.Data* _Ptr)
 	{
-		delete((void*)_Ptr, 4u);
+		delete(_Ptr, 4u);
 	}
 
 	internal unsafe static double** VectorEnd(std.iy* _This)
@@ -1099,7 +1099,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.abe* _This, byte* _Ptr, uint _Count)
 	{
-		DeallocateElements((void*)_Ptr, _Count, 1u);
+		DeallocateElements(_Ptr, _Count, 1u);
 	}
 
 	internal unsafe static byte** VectorEnd(std.abg* _This)
@@ -1284,7 +1284,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.my* _This, double* _Ptr, uint _Count)
 	{
-		DeallocateElements((void*)_Ptr, _Count, 8u);
+		DeallocateElements(_Ptr, _Count, 8u);
 	}
 
 	internal unsafe static std.na* GetCompressedPair(std.iy* _This)
@@ -1347,7 +1347,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.nb* _This, AIRFile.TableEntry* _Ptr, uint _Count)
 	{
-		DeallocateElements((void*)_Ptr, _Count, 16u);
+		DeallocateElements(_Ptr, _Count, 16u);
 	}
 
 	internal unsafe static std.nd* GetCompressedPair(std.iz* _This)
@@ -1443,12 +1443,12 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.abp* _This, byte* _Ptr, uint _Count)
 	{
-		DeallocateElements((void*)_Ptr, _Count, 1u);
+		DeallocateElements(_Ptr, _Count, 1u);
 	}
 
 	internal unsafe static void Deallocate(std.aiz* _This, std.agt* _Ptr, uint _Count)
 	{
-		DeallocateElements((void*)_Ptr, _Count, 4u);
+		DeallocateElements(_Ptr, _Count, 4u);
 	}
 
 	internal unsafe static std.agt** VectorEnd(std.ajb* _This)
