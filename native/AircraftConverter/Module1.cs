@@ -264,10 +264,10 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* DeletingDestructor(AIRFile* _This, uint _Flags)
 	{
-		chj((std.ahk*)_This);
+		HashMapDestroy((std.ahk*)_This);
 		if ((_Flags & 1) != 0)
 		{
-			delete((void*)_This, 32u);
+			delete(_This, 32u);
 		}
 		return _This;
 	}
@@ -287,12 +287,12 @@ internal partial class Module1
 
 	internal unsafe static void DestroyTokenMap(std.ahd* _This)
 	{
-		chj((std.ahk*)_This);
+		HashMapDestroy((std.ahk*)_This);
 	}
 
 	internal unsafe static void DestroyAirFile(AIRFile* _This)
 	{
-		chj((std.ahk*)_This);
+		HashMapDestroy((std.ahk*)_This);
 	}
 
 	internal unsafe static AIRFile.ahb* UniquePointerGet(std.ahe* _This)
@@ -314,7 +314,7 @@ internal partial class Module1
 		AIRFile.ahb* pointer = *(AIRFile.ahb**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 112u);
+			delete(pointer, 112u);
 		}
 	}
 
@@ -349,7 +349,7 @@ internal partial class Module1
 		AIRFile.aha* pointer = *(AIRFile.aha**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 80u);
+			delete(pointer, 80u);
 		}
 	}
 
@@ -380,7 +380,7 @@ internal partial class Module1
 		AIRFile.agz* pointer = *(AIRFile.agz**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 56u);
+			delete(pointer, 56u);
 		}
 	}
 
@@ -411,7 +411,7 @@ internal partial class Module1
 		AIRFile.agy* pointer = *(AIRFile.agy**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 40u);
+			delete(pointer, 40u);
 		}
 	}
 
@@ -442,7 +442,7 @@ internal partial class Module1
 		AIRFile.agx* pointer = *(AIRFile.agx**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 32u);
+			delete(pointer, 32u);
 		}
 	}
 
@@ -473,7 +473,7 @@ internal partial class Module1
 		AIRFile.agw* pointer = *(AIRFile.agw**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 24u);
+			delete(pointer, 24u);
 		}
 	}
 
@@ -553,7 +553,7 @@ internal partial class Module1
 		AIRFile.Data* pointer = *(AIRFile.Data**)_This;
 		if (pointer != null)
 		{
-			delete((void*)pointer, 4u);
+			delete(pointer, 4u);
 		}
 	}
 
@@ -658,7 +658,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.ahu* _This, AIRFile.ahb* _Ptr)
 	{
-		delete((void*)_Ptr, 112u);
+		delete(_Ptr, 112u);
 	}
 
 	internal unsafe static AIRFile.aha** CompressedPairGetSecond(std.ahv* _This)
@@ -678,7 +678,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.ahw* _This, AIRFile.aha* _Ptr)
 	{
-		delete((void*)_Ptr, 80u);
+		delete(_Ptr, 80u);
 	}
 
 	internal unsafe static AIRFile.agz** CompressedPairGetSecond(std.ahx* _This)
@@ -698,7 +698,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.ahy* _This, AIRFile.agz* _Ptr)
 	{
-		delete((void*)_Ptr, 56u);
+		delete(_Ptr, 56u);
 	}
 
 	internal unsafe static AIRFile.agy** CompressedPairGetSecond(std.ahz* _This)
@@ -718,7 +718,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aia* _This, AIRFile.agy* _Ptr)
 	{
-		delete((void*)_Ptr, 40u);
+		delete(_Ptr, 40u);
 	}
 
 	internal unsafe static AIRFile.agx** CompressedPairGetSecond(std.aib* _This)
@@ -738,7 +738,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aic* _This, AIRFile.agx* _Ptr)
 	{
-		delete((void*)_Ptr, 32u);
+		delete(_Ptr, 32u);
 	}
 
 	internal unsafe static AIRFile.agw** CompressedPairGetSecond(std.aid* _This)
@@ -758,7 +758,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aie* _This, AIRFile.agw* _Ptr)
 	{
-		delete((void*)_Ptr, 24u);
+		delete(_Ptr, 24u);
 	}
 
 	internal unsafe static AIRFile.Data** CompressedPairGetSecond(std.aif* _This)
@@ -806,8 +806,8 @@ internal partial class Module1
 
 	/// <summary>
 	/// Frees the byte buffer, then zeroes first, last and end so that a second tidy or destroy sees
-	/// an empty vector and frees nothing. The size passed to bfm is the full capacity, measured as
-	/// end minus first, not the used size.
+	/// an empty vector and frees nothing. The size passed to DeallocateElements is the full capacity,
+	/// measured as end minus first, not the used size.
 	/// </summary>
 	internal unsafe static void VectorTidy(std.abb* _This)
 	{
@@ -817,7 +817,7 @@ internal partial class Module1
 			// Capacity is measured from the end-of-storage word at offset 8, because a buffer is
 			// released with the same count it was allocated with.
 			uint capacity = *(uint*)((byte*)_This + 2 * 4) - first;
-			bfm((void*)first, capacity, 1u);
+			DeallocateElements((void*)first, capacity, 1u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -877,8 +877,7 @@ internal partial class Module1
 
 	internal unsafe static void DeleterInvoke(std.aig* _This, AIRFile.Data* _Ptr)
 	{
-		AIRFile.Data* ptr = _Ptr;
-		delete(ptr, 4u);
+		delete(_Ptr, 4u);
 	}
 
 	internal unsafe static double** VectorEnd(std.iy* _This)
@@ -934,7 +933,7 @@ internal partial class Module1
 		if (first != 0)
 		{
 			uint count = (*(uint*)((byte*)_This + 2 * 4) - first) >> 3;
-			bfm((void*)first, count, 8u);
+			DeallocateElements((void*)first, count, 8u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -1004,7 +1003,7 @@ internal partial class Module1
 		if (first != 0)
 		{
 			uint count = (*(uint*)((byte*)_This + 2 * 4) - first) >> 4;
-			bfm((void*)first, count, 16u);
+			DeallocateElements((void*)first, count, 16u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -1020,7 +1019,7 @@ internal partial class Module1
 
 	internal unsafe static void DeallocateNode(std.ail* _This)
 	{
-		bfm(*(void**)_This, 1u, 16u);
+		DeallocateElements(*(void**)_This, 1u, 16u);
 	}
 
 	internal unsafe static AIRFile.ahb** CompressedPairGetSecond(std.aim* _This)
@@ -1100,7 +1099,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.abe* _This, byte* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 1u);
+		DeallocateElements(_Ptr, _Count, 1u);
 	}
 
 	internal unsafe static byte** VectorEnd(std.abg* _This)
@@ -1142,12 +1141,11 @@ internal partial class Module1
 		{
 			grown = half + capacity;
 		}
-		uint result = grown;
-		if (result < _Count)
+		if (grown < _Count)
 		{
-			result = _Count;
+			grown = _Count;
 		}
-		return result;
+		return grown;
 	}
 
 	internal unsafe static void DestroyRange(std.abb* _This, byte* _First, byte* _Last)
@@ -1178,7 +1176,7 @@ internal partial class Module1
 		if (first != 0)
 		{
 			uint count = (*(uint*)((byte*)_This + 2 * 4) - first) >> 2;
-			bfm((void*)first, count, 4u);
+			DeallocateElements((void*)first, count, 4u);
 			*(int*)_This = 0;
 			*(int*)((byte*)_This + 1 * 4) = 0;
 			*(int*)((byte*)_This + 2 * 4) = 0;
@@ -1226,23 +1224,23 @@ internal partial class Module1
 
 	internal unsafe static void DeallocateNode(std.aix* _This)
 	{
-		bfm(*(void**)_This, 1u, 16u);
+		DeallocateElements(*(void**)_This, 1u, 16u);
 	}
 
 	internal unsafe static void ListDestroy(std.aii* _This)
 	{
-		cns(_This);
+		ListTidy(_This);
 	}
 
 	/// <summary>
-	/// Clears both words before asking cwr for the head node, so the list never holds an
+	/// Clears both words before asking BuyHeadNode for the head node, so the list never holds an
 	/// uninitialised head. The size word stays 0.
 	/// </summary>
 	internal unsafe static std.aii* ListConstruct(std.aii* _This, std.aik* _Al)
 	{
 		*(int*)_This = 0;
 		*(int*)((byte*)_This + 1 * 4) = 0;
-		*(int*)_This = (int)cwr((std.aix*)_This, 0, 0);
+		*(int*)_This = (int)BuyHeadNode((std.aix*)_This, 0, 0);
 		return _This;
 	}
 
@@ -1286,7 +1284,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.my* _This, double* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 8u);
+		DeallocateElements(_Ptr, _Count, 8u);
 	}
 
 	internal unsafe static std.na* GetCompressedPair(std.iy* _This)
@@ -1321,12 +1319,11 @@ internal partial class Module1
 		{
 			grown = half + capacity;
 		}
-		uint result = grown;
-		if (result < _Count)
+		if (grown < _Count)
 		{
-			result = _Count;
+			grown = _Count;
 		}
-		return result;
+		return grown;
 	}
 
 	internal unsafe static void DestroyRange(std.fr* _This, double* _First, double* _Last)
@@ -1350,7 +1347,7 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.nb* _This, AIRFile.TableEntry* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 16u);
+		DeallocateElements(_Ptr, _Count, 16u);
 	}
 
 	internal unsafe static std.nd* GetCompressedPair(std.iz* _This)
@@ -1384,12 +1381,11 @@ internal partial class Module1
 		{
 			grown = half + capacity;
 		}
-		uint result = grown;
-		if (result < _Count)
+		if (grown < _Count)
 		{
-			result = _Count;
+			grown = _Count;
 		}
-		return result;
+		return grown;
 	}
 
 	internal unsafe static void DestroyRange(std.fs* _This, AIRFile.TableEntry* _First, AIRFile.TableEntry* _Last)
@@ -1423,11 +1419,11 @@ internal partial class Module1
 
 	/// <summary>
 	/// Allocates _Count bytes with an element size of 1. Deallocate must pass the same count and
-	/// size back to bfm.
+	/// size back to DeallocateElements.
 	/// </summary>
 	internal unsafe static byte* Allocate(std.abe* _This, uint _Count)
 	{
-		return (byte*)bfl(_Count, 1u, 1 != 0);
+		return (byte*)AllocateElements(_Count, 1u, true);
 	}
 
 	internal unsafe static byte** VectorEndConst(std.abg* _This)
@@ -1447,12 +1443,12 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.abp* _This, byte* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 1u);
+		DeallocateElements(_Ptr, _Count, 1u);
 	}
 
 	internal unsafe static void Deallocate(std.aiz* _This, std.agt* _Ptr, uint _Count)
 	{
-		bfm((void*)_Ptr, _Count, 4u);
+		DeallocateElements(_Ptr, _Count, 4u);
 	}
 
 	internal unsafe static std.agt** VectorEnd(std.ajb* _This)
