@@ -331,11 +331,11 @@ namespace ContentConverter
 							using (var output = File.Create(options.Output))
 							{
 								DDSConverter.FileType fileType = DDSConverter.FileType.Unknown;
+								int format = 0;
 								int width = 0;
-								int height = 0;
-								// Width and height of -1 are passed, and the detected type and
-								// size come back by ref but are not used afterwards.
-								DDSConverter.ConvertTo(input, DDSConverter.ConversionFlags.Normal, DDSConverter.FileType.MDL, 0, 0, -1, -1, ref fileType, ref width, ref height, output);
+								// Width and height of -1 are passed, and the detected type,
+								// format and width come back by ref but are not used afterwards.
+								DDSConverter.ConvertTo(input, DDSConverter.ConversionFlags.Normal, DDSConverter.FileType.MDL, 0, 0, -1, -1, ref fileType, ref format, ref width, output);
 							}
 						}
 						else
@@ -396,11 +396,11 @@ namespace ContentConverter
 								var proceduralNames = new Dictionary<Guid, string>();
 								{
 									var assets = AssetLocator.Instance.GetAssetMetadatasByType(Asset.ToGuid(Asset.Type.Autogen));
-									var propSet = assets.Where(x => x.Tags != null && x.Tags.Contains("@ProceduralBuildings"));
-									foreach (var asset in propSet)
+									var procedural = assets.Where(x => x.Tags != null && x.Tags.Contains("@ProceduralBuildings"));
+									foreach (var asset in procedural)
 									{
-										var propSet2 = PropertySet.Load(null, FileLocator.Instance.OpenFile(asset.VirtualPath));
-										var assetSets = propSet2.GetChildSet("Autogen.MaterialVariationGroups").ChildSets;
+										var propSet = PropertySet.Load(null, FileLocator.Instance.OpenFile(asset.VirtualPath));
+										var assetSets = propSet.GetChildSet("Autogen.MaterialVariationGroups").ChildSets;
 										var idToName = assetSets.ToDictionary(x => Guid.Parse(x.GetChildProperty("id").String), y => y.GetChildProperty("FriendlyName").String.Replace(',', ' '));
 										foreach (var kv in idToName)
 										{
@@ -422,10 +422,10 @@ namespace ContentConverter
 
 								var outputWriter = new StreamWriter(output);
 								outputWriter.WriteLine("FSX Class Name,FSX Id,,Flight Id,Width,Height,,Possible Flight Id,Possible Flight Name");
-								foreach (XmlNode c in doc.SelectNodes("AUTOGEN/REGION/CLASS"))
+								foreach (XmlNode autogenClass in doc.SelectNodes("AUTOGEN/REGION/CLASS"))
 								{
-									var name = c.SelectSingleNode("NAME");
-									var guid = c.SelectSingleNode("GUID");
+									var name = autogenClass.SelectSingleNode("NAME");
+									var guid = autogenClass.SelectSingleNode("GUID");
 
 									// Commas are removed for the CSV, and the z_ and y_ markers
 									// are dropped wherever they appear in the name, not only as
@@ -438,7 +438,7 @@ namespace ContentConverter
 									// field order.
 									int a = int.Parse(guid.InnerText.Substring(0, 8), NumberStyles.HexNumber);
 									short b = short.Parse(guid.InnerText.Substring(12, 4), NumberStyles.HexNumber);
-									short c2 = short.Parse(guid.InnerText.Substring(8, 4), NumberStyles.HexNumber);
+									short c = short.Parse(guid.InnerText.Substring(8, 4), NumberStyles.HexNumber);
 									// Bytes 16..23 of the text give d[3]..d[0] and bytes 24..31
 									// give d[7]..d[4]; changing any offset yields a different id
 									// and silently breaks the exact match against the asset ids.
@@ -453,7 +453,7 @@ namespace ContentConverter
 										byte.Parse(guid.InnerText.Substring(26,2), NumberStyles.HexNumber),
 										byte.Parse(guid.InnerText.Substring(24,2), NumberStyles.HexNumber)
 									};
-									Guid fsxId = new Guid(a, b, c2, d);
+									Guid fsxId = new Guid(a, b, c, d);
 
 									Guid possibleFlightId = Guid.Empty;
 									// An exact id match is preferred; only when it fails is a name
@@ -753,19 +753,19 @@ namespace ContentConverter
 							// variants are ignored.
 							if (Regex.IsMatch(x.VirtualPath, @"[0-9][0-9][0-9][a-z]2[a-z][a-z][0-9][.]dds", RegexOptions.IgnoreCase))
 							{
-								string a = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(0, 4).ToUpperInvariant();
-								string b = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(5, 2).ToUpperInvariant();
-								if (b != "LM")
+								string key = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(0, 4).ToUpperInvariant();
+								string variant = Path.GetFileNameWithoutExtension(x.VirtualPath.Replace('\\', '/')).Substring(5, 2).ToUpperInvariant();
+								if (variant != "LM")
 								{
 									if (!dlcTextures.ContainsKey(x.MappingVirtualPath))
 									{
 										dlcTextures.Add(x.MappingVirtualPath, new Dictionary<string, HashSet<string>>());
 									}
-									if (!dlcTextures[x.MappingVirtualPath].ContainsKey(a))
+									if (!dlcTextures[x.MappingVirtualPath].ContainsKey(key))
 									{
-										dlcTextures[x.MappingVirtualPath].Add(a, new HashSet<string>());
+										dlcTextures[x.MappingVirtualPath].Add(key, new HashSet<string>());
 									}
-									dlcTextures[x.MappingVirtualPath][a].Add(b);
+									dlcTextures[x.MappingVirtualPath][key].Add(variant);
 								}
 							}
 						});
@@ -793,25 +793,25 @@ namespace ContentConverter
 						{
 							if (Regex.IsMatch(f, @"[0-9][0-9][0-9][a-z]2[a-z][a-z][0-9][.]bmp", RegexOptions.IgnoreCase))
 							{
-								string a = Path.GetFileNameWithoutExtension(f).Substring(0, 4).ToUpperInvariant();
-								string b = Path.GetFileNameWithoutExtension(f).Substring(5, 2).ToUpperInvariant();
-								if (b != "LM")
+								string key = Path.GetFileNameWithoutExtension(f).Substring(0, 4).ToUpperInvariant();
+								string variant = Path.GetFileNameWithoutExtension(f).Substring(5, 2).ToUpperInvariant();
+								if (variant != "LM")
 								{
-									if (!fsxTextures.ContainsKey(a))
+									if (!fsxTextures.ContainsKey(key))
 									{
-										fsxTextures.Add(a, new HashSet<string>());
+										fsxTextures.Add(key, new HashSet<string>());
 									}
-									fsxTextures[a].Add(b);
+									fsxTextures[key].Add(variant);
 
 									// An FSX texture is listed as filtered when no add-on texture
 									// shares its key and variant.
-									if (!allDLCTextures.ContainsKey(a) || !allDLCTextures[a].Contains(b))
+									if (!allDLCTextures.ContainsKey(key) || !allDLCTextures[key].Contains(variant))
 									{
-										if (!filteredFSXTextures.ContainsKey(a))
+										if (!filteredFSXTextures.ContainsKey(key))
 										{
-											filteredFSXTextures.Add(a, new HashSet<string>());
+											filteredFSXTextures.Add(key, new HashSet<string>());
 										}
-										filteredFSXTextures[a].Add(b);
+										filteredFSXTextures[key].Add(variant);
 									}
 								}
 							}
