@@ -33,7 +33,7 @@ namespace ContentConverter
 		{
 			if (Directory.Exists(path))
 			{
-				var allFiles = Directory.EnumerateFiles(path, "*.*", SearchOption.AllDirectories).Where(filter);;
+				var allFiles = Directory.EnumerateFiles(path, "*.*", SearchOption.AllDirectories).Where(filter);
 				foreach (var f in allFiles)
 				{
 					File.Delete(f);
