@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sys = System.Diagnostics.Process;
+using System.Diagnostics;
 
 namespace AlneRa
 {
@@ -205,10 +205,10 @@ namespace AlneRa
                           select x).Select(x => (ValueAttribute)x.GetCustomAttributes(typeof(ValueAttribute), false).FirstOrDefault()).ToList();
 
 
-            Console.WriteLine($"{ Sys.GetCurrentProcess().ProcessName }, Version: { Sys.GetCurrentProcess().MainModule.FileVersionInfo.FileVersion }");
+            Console.WriteLine($"{ Process.GetCurrentProcess().ProcessName }, Version: { Process.GetCurrentProcess().MainModule.FileVersionInfo.FileVersion }");
             Console.WriteLine();
             Console.WriteLine("Usage:");
-            Console.WriteLine($"  { Sys.GetCurrentProcess().ProcessName }{ (options.Count > 0 ? " [options] " : " ") }{ string.Join(" ", values.Select(x => $"<{x.DisplayName}>"))}");
+            Console.WriteLine($"  { Process.GetCurrentProcess().ProcessName }{ (options.Count > 0 ? " [options] " : " ") }{ string.Join(" ", values.Select(x => $"<{x.DisplayName}>"))}");
             Console.WriteLine();
 
             foreach (var value in values)
