@@ -27,9 +27,9 @@ namespace AlneRa
 
                 // Only direct SceneryObject children of the root are scanned; IDs may appear
                 // either as child elements or as attributes, so both forms are collected.
-                foreach (var properties in xml.Elements("SceneryObject"))
+                foreach (var sceneryObject in xml.Elements("SceneryObject"))
                 {
-                    var libraryObjects = properties.Elements("LibraryObject");
+                    var libraryObjects = sceneryObject.Elements("LibraryObject");
 
                     // Duplicates are kept: an ID used by several objects appears once per use.
                     dependencies.AddRange(
@@ -38,7 +38,7 @@ namespace AlneRa
                     dependencies.AddRange(
                         libraryObjects.Attributes("name").Select(x => Guid.Parse(x.Value)));
 
-                    var proceduralBuildings = properties.Elements("ProceduralBuilding");
+                    var proceduralBuildings = sceneryObject.Elements("ProceduralBuilding");
 
                     dependencies.AddRange(
                         proceduralBuildings.Elements("materialVariation").Select(x => Guid.Parse(x.Value)));
@@ -48,7 +48,7 @@ namespace AlneRa
 
                     // Descendants, not Elements, so attached objects nested at any depth under
                     // this scenery object are included.
-                    foreach (var attachedObject in properties.Descendants("AttachedObject"))
+                    foreach (var attachedObject in sceneryObject.Descendants("AttachedObject"))
                     {
                         var attachedLibraryObjects = attachedObject.Elements("LibraryObject");
 
