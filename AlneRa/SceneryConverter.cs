@@ -240,8 +240,8 @@ namespace AlneRa
             Dictionary<Guid, SimProp.PropertySet> guidsToGroupings = new Dictionary<Guid, SimProp.PropertySet>();
             foreach (SimProp.PropertySet ps in autogenGroupings)
             {
-                Guid modelGuid = Guid.Parse(ps.GetChildProperty("id").String);
-                guidsToGroupings.Add(modelGuid, ps);
+                Guid groupingGuid = Guid.Parse(ps.GetChildProperty("id").String);
+                guidsToGroupings.Add(groupingGuid, ps);
             }
 
 
@@ -249,8 +249,8 @@ namespace AlneRa
             Dictionary<Guid, SimProp.PropertySet> guidsToRegs = new Dictionary<Guid, SimProp.PropertySet>();
             foreach (SimProp.PropertySet ps in regionalizations)
             {
-                Guid modelGuid = Guid.Parse(ps.GetChildProperty("id").String);
-                guidsToRegs.Add(modelGuid, ps);
+                Guid regionalizationGuid = Guid.Parse(ps.GetChildProperty("id").String);
+                guidsToRegs.Add(regionalizationGuid, ps);
             }
 
             HashSet<Guid> autogenReferences = setAutogenReferences;
