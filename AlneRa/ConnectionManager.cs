@@ -112,26 +112,26 @@ namespace AlneRa
                 catch (Exception)
                 {
                     // swLog stays null here, and later messages go only to the Log property.
-                    ErrorLog("Error: Couldn't create log file");
+                    WriteLog("Error: Couldn't create log file");
                 }
 
-                ErrorLog("Starting Connection Manager");
+                WriteLog("Starting Connection Manager");
 
                 interop = new Interop();
                 abort = false;
                 initialized = true;
                 interop.Status += (msg) =>
                 {
-                    ErrorLog(msg);
+                    WriteLog(msg);
                 };
                 interop.Connected += () =>
                 {
-                    ErrorLog("Connected");
+                    WriteLog("Connected");
                     NotifyPropertyChanged("IsConnected");
                 };
                 interop.Disconnected += () =>
                 {
-                    ErrorLog("Disconnected");
+                    WriteLog("Disconnected");
                     // The replies to requests still pending never come, so those requests fail.
                     foreach (var messageId in pendingMessages.Keys)
                     {
@@ -184,7 +184,7 @@ namespace AlneRa
                 };
 
 
-                ErrorLog("Starting Connection Thread");
+                WriteLog("Starting Connection Thread");
                 // Background, so this thread never keeps the process alive on exit.
                 thread = new Thread(WorkThreadFunction) { IsBackground = true };
 
@@ -204,18 +204,18 @@ namespace AlneRa
             await tcs.Task;
         }
 
-        private void ErrorLog(string sErrMsg)
+        private void WriteLog(string message)
         {
-            var sLogFormat = string.Format("[{0}] {1}", DateTime.Now.ToString("T"), sErrMsg);
+            var entry = string.Format("[{0}] {1}", DateTime.Now.ToString("T"), message);
             // The whole session accumulates in memory, and every append raises PropertyChanged.
             // CRLF goes only between entries, e.g. "[14:03:22] Connected" with the culture's long
             // time pattern. Entries come from several threads: one appends at a time.
             lock (logLock)
             {
-                Log += ((Log == null) ? "" : "\r\n") + sLogFormat;
+                Log += ((Log == null) ? "" : "\r\n") + entry;
                 if (swLog != null)
                 {
-                    this.swLog.WriteLine(sLogFormat);
+                    this.swLog.WriteLine(entry);
                     this.swLog.Flush();
                 }
             }
@@ -227,7 +227,7 @@ namespace AlneRa
         /// </summary>
         private async void WorkThreadFunction()
         {
-            ErrorLog("Connection thread running...");
+            WriteLog("Connection thread running...");
             while (!abort)
             {
                 try
@@ -257,7 +257,7 @@ namespace AlneRa
                 {
                     // Failures, including one during the replay above, are logged and the loop
                     // retries after the same wait. abort is still honoured on the next pass.
-                    ErrorLog("Unexpected exception in connection thread.");
+                    WriteLog("Unexpected exception in connection thread.");
                     Thread.Sleep(1000);
                 }
             }
