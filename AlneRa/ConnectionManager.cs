@@ -237,8 +237,7 @@ namespace AlneRa
                     // them up.
                     if (!interop.CheckConnection() && interop.Connect())
                     {
-                        GameMode mode = await GetCurrentGameModeAsync();
-                        this.GameMode = mode; // Initial report
+                        this.GameMode = await GetCurrentGameModeAsync(); // Initial report
                         // A copy, so a mapping added meanwhile (that call sends it itself) doesn't
                         // end the replay.
                         Tuple<string, string>[] mappings;
@@ -412,8 +411,7 @@ namespace AlneRa
                     
                     await pending.taskCompletionSource.Task;
                     // Re-queries the mode after the test command and reports the result.
-                    GameMode mode = await GetCurrentGameModeAsync();
-                    this.GameMode = mode;
+                    this.GameMode = await GetCurrentGameModeAsync();
                 });
             }
             else
@@ -426,7 +424,7 @@ namespace AlneRa
         {
             if (IsConnected)
             {
-                var mode = await Task.Run(async () =>
+                return await Task.Run(async () =>
                 {
                     var messageId = Interlocked.Increment(ref nextMessageId);
                     var pending = new PendingMessage<bool>();
@@ -438,7 +436,6 @@ namespace AlneRa
                     // The simulator answers only yes or no, so this never yields MissionTesting.
                     return isInMissionEditingMode ? GameMode.MissionEditing : GameMode.Playing;
                 });
-                return mode;
             }
             else
             {
@@ -641,7 +638,7 @@ namespace AlneRa
         {
             if (IsConnected)
             {
-                var result = await Task.Run(async () =>
+                return await Task.Run(async () =>
                 {
                     var messageId = Interlocked.Increment(ref nextMessageId);
                     var pending = new PendingMessage<double>();
@@ -651,7 +648,6 @@ namespace AlneRa
                     
                     return await pending.taskCompletionSource.Task;
                 });
-                return result;
             }
             else
             {
