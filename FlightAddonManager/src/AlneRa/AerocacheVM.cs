@@ -22,7 +22,7 @@ namespace AlneRa
             FiveStars
         }
         /// <summary>
-        /// Each member's numeric value is an index into areocacheContentIds, so the order here must
+        /// Each member's numeric value is an index into aerocacheContentIds, so the order here must
         /// match that array.
         /// </summary>
         public enum AerocacheContent
@@ -42,7 +42,7 @@ namespace AlneRa
         /// Position i holds the id for AerocacheContent value i. A new area needs an entry in both
         /// places at the same position.
         /// </summary>
-        private readonly ContentID[] areocacheContentIds = new ContentID[]
+        private readonly ContentID[] aerocacheContentIds = new ContentID[]
         {
             new ContentID("0000000000000000000000000000000000000000"),
             new ContentID("6CEB63A6F8E30EB01603D1695F0DDC14AE95C8B1"),
@@ -192,9 +192,9 @@ namespace AlneRa
         { 
             // Array.IndexOf compares with ContentID's Equals. An id missing from the array gives
             // -1, which casts to an unnamed AerocacheContent.
-            get => (AerocacheContent)Array.IndexOf(areocacheContentIds, AssociatedContentId); 
+            get => (AerocacheContent)Array.IndexOf(aerocacheContentIds, AssociatedContentId); 
             // A value outside 0 to 3 throws IndexOutOfRangeException.
-            set => AssociatedContentId = areocacheContentIds[(int)value];
+            set => AssociatedContentId = aerocacheContentIds[(int)value];
         }
 
         [System.ComponentModel.Category("Aerocache")]

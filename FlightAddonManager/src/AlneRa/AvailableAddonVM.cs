@@ -56,7 +56,7 @@ namespace AlneRa
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(""));
         }
 
-        private void OnAddonInstallProgressChanged(ContentID id, double d)
+        private void OnAddonInstallProgressChanged(ContentID id, double progress)
         {
             // Progress events arrive for every addon. Only a matching ID raises a change, and only
             // for Progress.

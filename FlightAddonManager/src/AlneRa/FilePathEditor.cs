@@ -16,11 +16,11 @@ namespace AlneRa
             panel.Orientation = Orientation.Horizontal;
             panel.HorizontalAlignment = HorizontalAlignment.Stretch;
 
-            // A TextBox despite the name, so the path can be typed as well as browsed.
-            var textBlock = new TextBox();
-            textBlock.Name = "_box";
-            textBlock.HorizontalAlignment = HorizontalAlignment.Stretch;
-            textBlock.MinWidth = 250;
+            // A TextBox, so the path can be typed as well as browsed.
+            var textBox = new TextBox();
+            textBox.Name = "_box";
+            textBox.HorizontalAlignment = HorizontalAlignment.Stretch;
+            textBox.MinWidth = 250;
             var binding = new Binding("Value");
             binding.Source = propertyItem;
             // Exceptions thrown by the property setter show as validation errors instead of
@@ -28,9 +28,9 @@ namespace AlneRa
             binding.ValidatesOnExceptions = true;
             binding.ValidatesOnDataErrors = true;
             binding.Mode = BindingMode.TwoWay;
-            textBlock.SetBinding(TextBox.TextProperty, binding);
+            textBox.SetBinding(TextBox.TextProperty, binding);
 
-            panel.Children.Add(textBlock);
+            panel.Children.Add(textBox);
 
             var button = new Button();
             button.Name = "Browse";

@@ -68,8 +68,8 @@ namespace AlneRa.Manager
 
         private void Click_About(object sender, RoutedEventArgs e)
         {
-            var a = new About("Flight Addon Manager Beta");
-            a.ShowDialog();
+            var about = new About("Flight Addon Manager Beta");
+            about.ShowDialog();
         }
     }
 }
