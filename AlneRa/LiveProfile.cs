@@ -33,19 +33,19 @@ namespace AlneRa
 
         static internal LiveProfile Login(MySqlConnection connection, string username,string password)
         {
-            using (MySqlCommand sql = new MySqlCommand("SELECT * FROM LiveProfile WHERE Username=@username", connection))
+            using (MySqlCommand cmd = new MySqlCommand("SELECT * FROM LiveProfile WHERE Username=@username", connection))
             {
-                sql.Parameters.AddWithValue("@username", username);
-                using (MySqlDataReader r = sql.ExecuteReader())
+                cmd.Parameters.AddWithValue("@username", username);
+                using (MySqlDataReader reader = cmd.ExecuteReader())
                 {
                     var enc = new System.Text.ASCIIEncoding();
-                    if (!r.Read() || enc.GetString((byte[])r["password"]) != password) {
+                    if (!reader.Read() || enc.GetString((byte[])reader["password"]) != password) {
                         throw new Exception("Unknown username/password");
                     }
                     return new LiveProfile
                     {
-                        LiveID = (long)r["LiveID"],
-                        Username = (string)r["Username"]
+                        LiveID = (long)reader["LiveID"],
+                        Username = (string)reader["Username"]
                     };
                 }
             }

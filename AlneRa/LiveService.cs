@@ -178,7 +178,7 @@ namespace AlneRa
                         return;
 
                     var tmpList = new List<RegisteredAddon>();
-                    List<long> authorIndices = new List<long>();
+                    List<long> authorIds = new List<long>();
                     using (MySqlCommand cmd = new MySqlCommand("SELECT * FROM RegisteredAddon", connection))
                     using (MySqlDataReader reader = cmd.ExecuteReader())
                     {
@@ -194,13 +194,13 @@ namespace AlneRa
                             tmpList.Add(addon);
 
                             var foundAuthorId = (long)reader["Author"];
-                            authorIndices.Add(foundAuthorId);
+                            authorIds.Add(foundAuthorId);
                         }
                     }
-                    for (int i = 0; i < authorIndices.Count; i++)
+                    for (int i = 0; i < authorIds.Count; i++)
                         using (MySqlCommand cmd = new MySqlCommand("SELECT Name FROM LiveProfile WHERE LiveId=@liveId", connection))
                         {
-                            cmd.Parameters.AddWithValue("@liveId", authorIndices[i]);
+                            cmd.Parameters.AddWithValue("@liveId", authorIds[i]);
                             using (MySqlDataReader reader = cmd.ExecuteReader())
                             {
                                 if (!reader.Read())
@@ -303,11 +303,11 @@ namespace AlneRa
         // methods that call them also compile where WPF can't load (Mono) and run up to that call.
         static void CheckImageSize(Stream fileStream, int expectedWidth, int expectedHeight)
         {
-            JpegBitmapDecoder Decoder = new JpegBitmapDecoder(fileStream, BitmapCreateOptions.None, BitmapCacheOption.None);
-            var previewSize = Decoder.Frames[0];
-            if (previewSize.PixelWidth != expectedWidth || previewSize.PixelHeight != expectedHeight)
+            JpegBitmapDecoder decoder = new JpegBitmapDecoder(fileStream, BitmapCreateOptions.None, BitmapCacheOption.None);
+            var frame = decoder.Frames[0];
+            if (frame.PixelWidth != expectedWidth || frame.PixelHeight != expectedHeight)
                 throw new Exception(string.Format("Image size is not correct, should be {2}x{3}, but it is {0}x{1}",
-                    Decoder.Frames[0].PixelWidth, Decoder.Frames[0].PixelHeight, expectedWidth, expectedHeight));
+                    decoder.Frames[0].PixelWidth, decoder.Frames[0].PixelHeight, expectedWidth, expectedHeight));
         }
 
         static void ShowMessage(string message)
@@ -338,13 +338,13 @@ namespace AlneRa
                     throw new Exception("Unable to calculate image CRC");
                 crcPicture = Crc32.Compute(data);
 
-                FtpWebRequest ftpPngRequest = (FtpWebRequest)WebRequest.Create(ftpPath);
-                ftpPngRequest.Method = WebRequestMethods.Ftp.UploadFile;
-                ftpPngRequest.Credentials = new NetworkCredential(ftpUsername, ftpPassword);
-                ftpPngRequest.UsePassive = true;
-                ftpPngRequest.UseBinary = true;
-                ftpPngRequest.KeepAlive = false;
-                using (var stream = ftpPngRequest.GetRequestStream())
+                FtpWebRequest ftpRequest = (FtpWebRequest)WebRequest.Create(ftpPath);
+                ftpRequest.Method = WebRequestMethods.Ftp.UploadFile;
+                ftpRequest.Credentials = new NetworkCredential(ftpUsername, ftpPassword);
+                ftpRequest.UsePassive = true;
+                ftpRequest.UseBinary = true;
+                ftpRequest.KeepAlive = false;
+                using (var stream = ftpRequest.GetRequestStream())
                 {
                     stream.Write(data, 0, data.Length);
                 }
@@ -354,10 +354,10 @@ namespace AlneRa
         public void AddMessageOfTheDay(string title, string contents, string linkURL, string picturePath, byte priority, ulong offerId)
         {
             var httpAddress = "http://" + Properties.Settings.Default.HttpHost + "/FlightLiveCDN";
-            var pngFilename = Path.GetFileName(picturePath);
+            var pictureFilename = Path.GetFileName(picturePath);
 
             uint crcPicture;
-            UploadImageToPendingWebServerPath(picturePath, 540, 486, "MOD/" + pngFilename, out crcPicture);
+            UploadImageToPendingWebServerPath(picturePath, 540, 486, "MOD/" + pictureFilename, out crcPicture);
 
             lock (this)
             {
@@ -365,7 +365,7 @@ namespace AlneRa
                 using (var ta = new AlneRa.FlightLiveDataSetTableAdapters.MessageOfTheDayTableAdapter())
                 {
                     ta.Connection = connection;
-                    ta.Insert(contents, title, linkURL, priority, offerId, httpAddress, pngFilename, crcPicture);
+                    ta.Insert(contents, title, linkURL, priority, offerId, httpAddress, pictureFilename, crcPicture);
                 }
             }
         }
