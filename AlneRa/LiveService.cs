@@ -113,7 +113,7 @@ namespace AlneRa
                     {
                         if (username.Contains(";") || username.Contains("=") || password.Contains(";") || password.Contains("="))
                             throw new ArgumentException("Invalid username/password");
-                        db = new DBInfo() { address = databases[0].address, database = databases[0].database, username = username, password = password };
+                        db = new DBInfo() { address = databases[(int)DatabaseType.ApprovedReadOnly].address, database = databases[(int)DatabaseType.ApprovedReadOnly].database, username = username, password = password };
                     }
                     else
                         db = databases[(int)dbType];
@@ -193,8 +193,7 @@ namespace AlneRa
                             addon.Version = new Version((string)reader["Version"]);
                             tmpList.Add(addon);
 
-                            var foundAuthorId = (long)reader["Author"];
-                            authorIds.Add(foundAuthorId);
+                            authorIds.Add((long)reader["Author"]);
                         }
                     }
                     for (int i = 0; i < authorIds.Count; i++)
@@ -454,7 +453,7 @@ namespace AlneRa
 
                 /* Insert to database */
                 var records = new FlightLiveDataSet();
-                records.Aerocache.AddAerocacheRow("{" + aerocacheId.ToString() + "}", name, hint, httpAddress, previewImageFilename, previewImageCRC,
+                records.Aerocache.AddAerocacheRow("{" + aerocacheId + "}", name, hint, httpAddress, previewImageFilename, previewImageCRC,
                     thumbnailFilename, thumbnailCRC, difficulty, hiddenTimestamp, expiryTimestamp, latitude, longitude, altitude, altIsAGL, pitch, bank, heading,
                     searchKeyword, poiDistance, activationDistance, nearestAirport, associatedContentId.ToString(), xpGranted);
                 using (var ta = new AlneRa.FlightLiveDataSetTableAdapters.AerocacheTableAdapter())
