@@ -119,7 +119,6 @@ namespace AlneRa
             #region Determine Relative, Absolute Livery Paths
 
             long liveryID = 0;
-            AssetMetadata existingMetadata = new AssetMetadata();
 
             // We need to find a new livery index - so iterate from "Livery_0" all the way "Livery_<some limit, e.g. 100>" to see if
             // the directory exists. If it does, skip.
@@ -235,14 +234,13 @@ namespace AlneRa
             // With no textures this divides by zero, but the loop below never runs. Progress moves
             // from 0.2 towards 0.95. With 3 textures it reports 0.2, 0.45 and 0.7, because it
             // reports before each wait.
-            double progressPerTask = 0.75 / (double)tasks.Count;
+            double progressPerTask = 0.75 / tasks.Count;
 
             while (tasks.Count > 0)
             {
                 progress(currentProgress);
 
-                Task<string> taskResult = await Task.WhenAny(tasks);
-                Task<string> completedTask = taskResult;
+                Task<string> completedTask = await Task.WhenAny(tasks);
                 Tuple<PropertySet, Stream, Stream> currentTaskStreams = taskStreams[completedTask];
                 // The converter returns the path to write. A faulted conversion rethrows here as
                 // an AggregateException.
