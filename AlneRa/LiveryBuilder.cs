@@ -118,7 +118,7 @@ namespace AlneRa
 
             #region Determine Relative, Absolute Livery Paths
 
-            long liveryID = 0;
+            long liveryIndex = 0;
 
             // We need to find a new livery index - so iterate from "Livery_0" all the way "Livery_<some limit, e.g. 100>" to see if
             // the directory exists. If it does, skip.
@@ -134,18 +134,18 @@ namespace AlneRa
             // Remove asset specific filenames (e.g. aircraft.xml, livery.xml, etc)
             relativeExistingLiveryPath = Path.GetDirectoryName(relativeExistingLiveryPath);
             // Trim off any existing livery directory trees
-            int liveryIndex = relativeExistingLiveryPath.IndexOf("livery_", StringComparison.OrdinalIgnoreCase);
-            if (liveryIndex >= 0)
+            int liveryPathIndex = relativeExistingLiveryPath.IndexOf("livery_", StringComparison.OrdinalIgnoreCase);
+            if (liveryPathIndex >= 0)
             {
                 // The -1 drops the separator before "livery_". This requires "livery_" not to
                 // start the path, since a length of -1 makes Substring throw.
-                relativeExistingLiveryPath = relativeExistingLiveryPath.Substring(0, liveryIndex - 1);
+                relativeExistingLiveryPath = relativeExistingLiveryPath.Substring(0, liveryPathIndex - 1);
             }
             // This is what we want to use for the new path
 
-            for (liveryID = 0; liveryID < 100; liveryID++)
+            for (liveryIndex = 0; liveryIndex < 100; liveryIndex++)
             {
-                string testLiveryPath = Path.Combine(relativeExistingLiveryPath, "Livery_" + liveryID).Replace("\\", "/");
+                string testLiveryPath = Path.Combine(relativeExistingLiveryPath, "Livery_" + liveryIndex).Replace("\\", "/");
                 if (!Directory.Exists(Path.Combine(fullLiveryRootPath, testLiveryPath)))
                 {
                     break;
@@ -174,7 +174,7 @@ namespace AlneRa
                 string parentMappingVirtualPath = FileLocator.Instance.FindFileEntry(metadata.VirtualPath).MappingVirtualPath;
                 inContextAssetPath = inContextAssetPath.Substring(parentMappingVirtualPath.Length + 1).Replace('\\', Path.DirectorySeparatorChar);
                 // Modify the directory to be the new livery
-                inContextAssetPath = Regex.Replace(inContextAssetPath, @"livery_[0-9]+", "Livery_" + liveryID, RegexOptions.IgnoreCase);
+                inContextAssetPath = Regex.Replace(inContextAssetPath, @"livery_[0-9]+", "Livery_" + liveryIndex, RegexOptions.IgnoreCase);
                 // We now have our "in context" asset path. We can join this onto any of the containing addon directories to update them to the new livery!
 
                 string absoluteAssetPath = Path.Combine(fullLiveryRootPath, inContextAssetPath);
