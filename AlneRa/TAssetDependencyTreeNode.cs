@@ -72,15 +72,15 @@ namespace AlneRa
                     // reuses it instead of recursing again.
                     nodes.Add(ret);
 
-                    foreach (var a in thisAsset.DirectDependencies)
+                    foreach (var dependencyID in thisAsset.DirectDependencies)
                     {
-                        if (nodes.Contains(a))
+                        if (nodes.Contains(dependencyID))
                         {
-                            ret.dependencies.Add(nodes[a]);
+                            ret.dependencies.Add(nodes[dependencyID]);
                         }
                         else
                         {
-                            var child = BuildTreeForAsset (AssetLocator.Instance.GetAssetMetadata(a), ref nodes);
+                            var child = BuildTreeForAsset (AssetLocator.Instance.GetAssetMetadata(dependencyID), ref nodes);
                             if (child != null)
                             {
                                 ret.dependencies.Add(child);
