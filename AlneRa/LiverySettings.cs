@@ -470,7 +470,6 @@ namespace AlneRa
             }
 
             //find Livery directory
-            new AssetMetadata();
             // This throws if the livery's own id is not among the stored assets.
             AssetData liveryAssetData = assetIDToData[liveryAssetID];
             string livDir = Path.GetDirectoryName(liveryAssetData.virtualPath);
