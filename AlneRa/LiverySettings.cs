@@ -506,7 +506,7 @@ namespace AlneRa
                 file.AddEntry(fileName + ".meta", data.meta);
 
                 TextureAssetData textureData = data as TextureAssetData;
-                SimPropAssetData modelData = data as SimPropAssetData;
+                SimPropAssetData simPropData = data as SimPropAssetData;
 
                 if (textureData != null)
                 {
@@ -525,9 +525,9 @@ namespace AlneRa
                         file.AddEntry(fileName, ms);
                     }
                 }
-                else if (modelData != null)
+                else if (simPropData != null)
                 {
-                    file.AddEntry(fileName, modelData.data);
+                    file.AddEntry(fileName, simPropData.data);
                 }
                 else
                 {
