@@ -207,13 +207,13 @@ namespace AlneRa
 		}
 
 
-		public void EnumerateFiles(string searchPath, Action<FileEntry> predicate)
+		public void EnumerateFiles(string searchPath, Action<FileEntry> action)
 		{
 			Regex regex = new Regex(WildcardToRegex(searchPath), RegexOptions.IgnoreCase);
 
 			foreach (var fileMapping in fileMappings)
 			{
-				fileMapping.EnumerateFiles(regex, predicate);
+				fileMapping.EnumerateFiles(regex, action);
 			}
 		}
 

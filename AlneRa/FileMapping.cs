@@ -20,11 +20,11 @@ namespace AlneRa
 		/// <summary>
 		/// Only entries whose full virtual path matches the regex are passed to the callback.
 		/// </summary>
-		internal void EnumerateFiles(Regex regex, Action<FileEntry> predicate)
+		internal void EnumerateFiles(Regex regex, Action<FileEntry> action)
 		{
 			foreach (var fileEntry in entries.Where(x => regex.IsMatch(x.VirtualPath)))
 			{
-				predicate(fileEntry);
+				action(fileEntry);
 			}
 		}
 
