@@ -13,7 +13,7 @@ namespace AlneRa
 		internal override Stream OpenFile()
 		{
 			// The stored relative path uses backslashes, turned into this system's separators.
-			return File.OpenRead(Path.Combine(((DirectoryFileMapping)parent).physicalPath, MappingRelativePath.Replace('\\', Path.DirectorySeparatorChar)));
+			return File.OpenRead(Path.Combine(parent.physicalPath, MappingRelativePath.Replace('\\', Path.DirectorySeparatorChar)));
 		}
 	}
 }
