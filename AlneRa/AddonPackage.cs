@@ -623,26 +623,25 @@ namespace AlneRa
         {
             var result = new List<KeyValuePair<string, string>>();
 
-            var folder = Path.GetDirectoryName(config);
             var xml = new XmlDocument();
             xml.XmlResolver = null;
             xml.Load(config);
 
             var variables = new Dictionary<string, string>();
-            foreach (var variable in xml.SelectNodes("descendant::Variable"))
+            foreach (XmlNode variable in xml.SelectNodes("descendant::Variable"))
             {
-                var key = "[" + ((XmlNode)variable).SelectSingleNode("@Name").Value + "]";
-                var value = ((XmlNode)variable).SelectSingleNode("@Value").Value;
+                var key = "[" + variable.SelectSingleNode("@Name").Value + "]";
+                var value = variable.SelectSingleNode("@Value").Value;
                 // Variables are keyed with their brackets, e.g. Name "ContentName" becomes
                 // "[ContentName]"; a later duplicate name overrides an earlier one.
                 variables[key] = value;
             }
 
             // Only Zip-backed mappings are returned; other location types are ignored.
-            foreach (var entry in xml.SelectNodes("descendant::MappingEntry[@LocationType='Zip']"))
+            foreach (XmlNode entry in xml.SelectNodes("descendant::MappingEntry[@LocationType='Zip']"))
             {
-                var physicalLocation = ((XmlNode)entry).SelectSingleNode("@PhysicalLocation").Value;
-                var virtualPath = ((XmlNode)entry).SelectSingleNode("@VirtualPath").Value;
+                var physicalLocation = entry.SelectSingleNode("@PhysicalLocation").Value;
+                var virtualPath = entry.SelectSingleNode("@VirtualPath").Value;
 
                 // Each variable is replaced in turn, so a value containing another variable's
                 // token may itself be expanded by a later pass.
