@@ -161,7 +161,6 @@ namespace AlneRa
             fileMappings = new List<KeyValuePair<string, string>>();
         }
 
-        private IDictionary<string, PakFileInfo> PakFiles => pakFiles;
         [Browsable(false)]
         public IEnumerable<KeyValuePair<string, string>> FileMappings => fileMappings;
         [Browsable(false)]
@@ -450,7 +449,7 @@ namespace AlneRa
             // Localized paks, whose virtual path starts with Languages\, get no entry of their
             // own; each other pak emits a base entry plus a [LocaleName] pattern entry that covers
             // its translations.
-            foreach (var file in PakFiles)
+            foreach (var file in pakFiles)
             {
                 string virtualPath = file.Value.virtualPath;
                 if (virtualPath.StartsWith(@"Languages\"))
