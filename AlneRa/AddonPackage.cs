@@ -198,9 +198,9 @@ namespace AlneRa
             var filename = culture == null ? name + ".pak" : name + "." + culture.IetfLanguageTag + ".pak";
             if (!pakFiles.ContainsKey(filename))
             {
-                var compressedFile = new ZipFile();
-                compressedFile.CompressionLevel = CompressionLevel.None;
-                pakFiles.Add(filename, new PakFileInfo() { virtualPath = virtualPath, zipFile = compressedFile });
+                var pak = new ZipFile();
+                pak.CompressionLevel = CompressionLevel.None;
+                pakFiles.Add(filename, new PakFileInfo() { virtualPath = virtualPath, zipFile = pak });
             }
             return pakFiles[filename].zipFile;
         }
@@ -429,10 +429,10 @@ namespace AlneRa
                 }
             }
 
-            var resourcesStream = new MemoryStream();
-            WriteAddonDescriptionXML(resourcesStream);
-            resourcesStream.Seek(0, SeekOrigin.Begin);
-            output.Add(contentPath + @"AddonDescription.xml", resourcesStream);
+            var descriptionStream = new MemoryStream();
+            WriteAddonDescriptionXML(descriptionStream);
+            descriptionStream.Seek(0, SeekOrigin.Begin);
+            output.Add(contentPath + @"AddonDescription.xml", descriptionStream);
 
             var mappingStream = new MemoryStream();
             var mappingWriter = new XmlTextWriter(mappingStream, Encoding.UTF8);
