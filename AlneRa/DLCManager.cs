@@ -24,7 +24,7 @@ namespace AlneRa
 {
     public class DLCManager: INotifyPropertyChanged
     {
-        public delegate void ProgressChangedHandler(ContentID id, double d);
+        public delegate void ProgressChangedHandler(ContentID id, double progress);
         private delegate void RefreshedHandler();
 
         private static bool initialized = false;
@@ -673,15 +673,15 @@ namespace AlneRa
         }
 
         /// <summary>
-        /// Parses through an InstalledAddon recursively building lists of addons that are missing and a list of any addons that must be enabled or disabled to bEnabling or disabe the parameter addon.
+        /// Parses through an InstalledAddon recursively building lists of addons that are missing and a list of any addons that must be enabled or disabled to enable or disable the parameter addon.
         /// </summary>
         /// <param name="addon">Addon we are building lists for.</param>
-        /// <param name="bEnabling">Specifies if we are enabling or disabling this addon</param>
+        /// <param name="enabling">Specifies if we are enabling or disabling this addon</param>
         /// <param name="addonsMissing">List of addons that are missing</param>
-        /// <param name="addonsToEnableOrDisable">List of addons that we need to enable or disable to bEnabling</param>
-        private void BuildAddonLists(InstalledAddon addon, bool bEnabling, ref List<DLCDependency> addonsMissing, ref List<ContentID> addonsToEnableOrDisable)
+        /// <param name="addonsToEnableOrDisable">List of addons that we need to enable or disable along with it</param>
+        private void BuildAddonLists(InstalledAddon addon, bool enabling, ref List<DLCDependency> addonsMissing, ref List<ContentID> addonsToEnableOrDisable)
         {
-            if (bEnabling)
+            if (enabling)
             {
                 //Locate all dependent addons for this addon that are not installed and are not enabled
                 foreach (var dep in addon.AddonPackage.Dependencies)
@@ -696,7 +696,7 @@ namespace AlneRa
                     else if (!installedDepAddon.Enabled)
                     {
                         addonsToEnableOrDisable.Add(installedDepAddon.AddonPackage.ID);
-                        BuildAddonLists(installedDepAddon, bEnabling, ref addonsMissing, ref addonsToEnableOrDisable);
+                        BuildAddonLists(installedDepAddon, enabling, ref addonsMissing, ref addonsToEnableOrDisable);
                     }
                 }
             }
@@ -714,7 +714,7 @@ namespace AlneRa
                             if (dep.ID == addon.AddonPackage.ID)
                             {
                                 addonsToEnableOrDisable.Add(enabledAddon.AddonPackage.ID);
-                                BuildAddonLists(enabledAddon, bEnabling, ref addonsMissing, ref addonsToEnableOrDisable);
+                                BuildAddonLists(enabledAddon, enabling, ref addonsMissing, ref addonsToEnableOrDisable);
                             }
                         }
                     }
