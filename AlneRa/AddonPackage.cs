@@ -161,7 +161,6 @@ namespace AlneRa
             fileMappings = new List<KeyValuePair<string, string>>();
         }
 
-        private IDictionary<string, PakFileInfo> PakFiles => pakFiles;
         [Browsable(false)]
         public IEnumerable<KeyValuePair<string, string>> FileMappings => fileMappings;
         [Browsable(false)]
@@ -199,9 +198,9 @@ namespace AlneRa
             var filename = culture == null ? name + ".pak" : name + "." + culture.IetfLanguageTag + ".pak";
             if (!pakFiles.ContainsKey(filename))
             {
-                var compressedFile = new ZipFile();
-                compressedFile.CompressionLevel = CompressionLevel.None;
-                pakFiles.Add(filename, new PakFileInfo() { virtualPath = virtualPath, zipFile = compressedFile });
+                var pak = new ZipFile();
+                pak.CompressionLevel = CompressionLevel.None;
+                pakFiles.Add(filename, new PakFileInfo() { virtualPath = virtualPath, zipFile = pak });
             }
             return pakFiles[filename].zipFile;
         }
@@ -430,10 +429,10 @@ namespace AlneRa
                 }
             }
 
-            var resourcesStream = new MemoryStream();
-            WriteAddonDescriptionXML(resourcesStream);
-            resourcesStream.Seek(0, SeekOrigin.Begin);
-            output.Add(contentPath + @"AddonDescription.xml", resourcesStream);
+            var descriptionStream = new MemoryStream();
+            WriteAddonDescriptionXML(descriptionStream);
+            descriptionStream.Seek(0, SeekOrigin.Begin);
+            output.Add(contentPath + @"AddonDescription.xml", descriptionStream);
 
             var mappingStream = new MemoryStream();
             var mappingWriter = new XmlTextWriter(mappingStream, Encoding.UTF8);
@@ -450,7 +449,7 @@ namespace AlneRa
             // Localized paks, whose virtual path starts with Languages\, get no entry of their
             // own; each other pak emits a base entry plus a [LocaleName] pattern entry that covers
             // its translations.
-            foreach (var file in PakFiles)
+            foreach (var file in pakFiles)
             {
                 string virtualPath = file.Value.virtualPath;
                 if (virtualPath.StartsWith(@"Languages\"))
@@ -623,26 +622,25 @@ namespace AlneRa
         {
             var result = new List<KeyValuePair<string, string>>();
 
-            var folder = Path.GetDirectoryName(config);
             var xml = new XmlDocument();
             xml.XmlResolver = null;
             xml.Load(config);
 
             var variables = new Dictionary<string, string>();
-            foreach (var variable in xml.SelectNodes("descendant::Variable"))
+            foreach (XmlNode variable in xml.SelectNodes("descendant::Variable"))
             {
-                var key = "[" + ((XmlNode)variable).SelectSingleNode("@Name").Value + "]";
-                var value = ((XmlNode)variable).SelectSingleNode("@Value").Value;
+                var key = "[" + variable.SelectSingleNode("@Name").Value + "]";
+                var value = variable.SelectSingleNode("@Value").Value;
                 // Variables are keyed with their brackets, e.g. Name "ContentName" becomes
                 // "[ContentName]"; a later duplicate name overrides an earlier one.
                 variables[key] = value;
             }
 
             // Only Zip-backed mappings are returned; other location types are ignored.
-            foreach (var entry in xml.SelectNodes("descendant::MappingEntry[@LocationType='Zip']"))
+            foreach (XmlNode entry in xml.SelectNodes("descendant::MappingEntry[@LocationType='Zip']"))
             {
-                var physicalLocation = ((XmlNode)entry).SelectSingleNode("@PhysicalLocation").Value;
-                var virtualPath = ((XmlNode)entry).SelectSingleNode("@VirtualPath").Value;
+                var physicalLocation = entry.SelectSingleNode("@PhysicalLocation").Value;
+                var virtualPath = entry.SelectSingleNode("@VirtualPath").Value;
 
                 // Each variable is replaced in turn, so a value containing another variable's
                 // token may itself be expanded by a later pass.
