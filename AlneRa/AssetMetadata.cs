@@ -37,12 +37,12 @@ namespace AlneRa
                 Path.GetExtension(virtualPath).Equals(".psd", StringComparison.OrdinalIgnoreCase))
             {
                 //temporary fix while we wait for the editor to output asset types for texture files
-                type = Guid.Parse("{FAAC47A8-FF97-411B-938C-CABD3AA77143}"); // TEXTURE_TYPE
+                type = Asset.Type.Texture.ToGuid();
             }
             else if (Path.GetExtension(virtualPath).Equals(".spb", StringComparison.OrdinalIgnoreCase))
             {
                 //temporary fix while we wait for the editor to output asset types for modeldef files
-                type = Guid.Parse("{CBE4B7E4-A2E7-4078-B031-BA309E04417A}"); // MODELDEF_TYPE
+                type = Asset.Type.GenericSimprop.ToGuid();
             }
             else
             {
