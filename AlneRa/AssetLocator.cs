@@ -16,7 +16,7 @@ namespace AlneRa
         private static readonly AssetLocator instance = new AssetLocator();
 
         Dictionary<Guid, IAssetMetadata> idToMetadata;
-        Dictionary<Guid, List<Guid>> typeToMetdataIDList;
+        Dictionary<Guid, List<Guid>> typeToMetadataIDList;
 
         AssetLocator()
         {
@@ -74,7 +74,7 @@ namespace AlneRa
                 // Fresh dictionaries on each refresh, so entries for deleted meta files do not
                 // survive.
                 idToMetadata = new Dictionary<Guid, IAssetMetadata>();
-                typeToMetdataIDList = new Dictionary<Guid, List<Guid>>();
+                typeToMetadataIDList = new Dictionary<Guid, List<Guid>>();
                 FileLocator.Instance.EnumerateFiles("*.meta", fe =>
                 {
                     AssetMetadata m = new AssetMetadata();
@@ -100,9 +100,9 @@ namespace AlneRa
                     // skipped.
                     if (!idToMetadata.ContainsKey(m.id))
                     {
-                        if (!typeToMetdataIDList.ContainsKey(m.type))
-                            typeToMetdataIDList[m.type] = new List<Guid>();
-                        typeToMetdataIDList[m.type].Add(m.id);
+                        if (!typeToMetadataIDList.ContainsKey(m.type))
+                            typeToMetadataIDList[m.type] = new List<Guid>();
+                        typeToMetadataIDList[m.type].Add(m.id);
                         idToMetadata[m.id] = m;
                     }
                 });
@@ -134,23 +134,23 @@ namespace AlneRa
         /// </summary>
         public IEnumerable<IAssetMetadata> FindAssetMetadatas(string virtualPath )
         {
-            List<IAssetMetadata> tmp = new List<IAssetMetadata>();
+            List<IAssetMetadata> matches = new List<IAssetMetadata>();
             lock (this)
             {
-                foreach (var MetaData in idToMetadata)
+                foreach (var entry in idToMetadata)
                 {
                     // Compares only the prefix's length, so a shorter VirtualPath sorts apart and
                     // does not match.
-                    if (string.Compare(virtualPath, 0, MetaData.Value.VirtualPath, 0, virtualPath.Length, true) == 0)
+                    if (string.Compare(virtualPath, 0, entry.Value.VirtualPath, 0, virtualPath.Length, true) == 0)
                     {
-                        tmp.Add(MetaData.Value);
+                        matches.Add(entry.Value);
                     }
 
                 }
                 
             }
 
-            return tmp;
+            return matches;
         }
 
         public IAssetMetadata GetAssetMetadata(Guid id)
@@ -167,8 +167,8 @@ namespace AlneRa
             lock (this)
             {
                 // A detached list, read under the lock, so a later refresh cannot change it.
-                if (typeToMetdataIDList.ContainsKey(typeID))
-                    return typeToMetdataIDList[typeID].Select(x => idToMetadata[x]).ToList();
+                if (typeToMetadataIDList.ContainsKey(typeID))
+                    return typeToMetadataIDList[typeID].Select(x => idToMetadata[x]).ToList();
                 return new List<IAssetMetadata>();
             }
         }

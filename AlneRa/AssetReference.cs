@@ -47,8 +47,8 @@ namespace AlneRa
                 throw new Exception("Type supplied to template does not have an AssetType attribute, or has too many.");
             }
 
-            AssetTypeAttribute assetTypeId = (AssetTypeAttribute)attribs[0];
-            return assetTypeId.Id;
+            AssetTypeAttribute attribute = (AssetTypeAttribute)attribs[0];
+            return attribute.Id;
         }
 
         public Guid AssetId
