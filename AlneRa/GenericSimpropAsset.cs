@@ -34,9 +34,9 @@ namespace AlneRa
                 throw new Exception("Could not find asset '" + id.ToString() + "'");
             }
 
-            using (Stream propertySet = FileLocator.Instance.OpenFile(MetaData.VirtualPath))
+            using (Stream stream = FileLocator.Instance.OpenFile(MetaData.VirtualPath))
             {
-                this.propertySet = PropertySet.Load(null, propertySet);
+                this.propertySet = PropertySet.Load(null, stream);
             }
         }
 

@@ -15,10 +15,10 @@ namespace AlneRa
         {
             ThreadPool.QueueUserWorkItem(state =>
             {
-                MissionAsset model = null;
+                MissionAsset asset = null;
                 try
                 {
-                    model = new MissionAsset(id);
+                    asset = new MissionAsset(id);
                 }
                 catch (Exception)
                 {
@@ -26,7 +26,7 @@ namespace AlneRa
 
                 // Any construction failure is swallowed, so the callback gets null and runs on the
                 // pool thread.
-                action(model);
+                action(asset);
             });
         }
     }

@@ -13,17 +13,17 @@ namespace AlneRa
         {
             ThreadPool.QueueUserWorkItem(state =>
             {
-                SoundAsset model = null;
+                SoundAsset asset = null;
                 try
                 {
-                    model = new SoundAsset(id);
+                    asset = new SoundAsset(id);
                 }
                 catch (Exception)
                 {
                 }
 
                 // Null when loading failed. Called from the thread pool.
-                action(model);
+                action(asset);
             });
         }
     }
