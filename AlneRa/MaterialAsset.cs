@@ -30,7 +30,7 @@ namespace AlneRa
                 if (!bRuntimeGenerated) { throw new Exception("Cannot modify asset from disk"); }
                 var item = propertySet.GetChildProperty(@"Material\ShaderPipeline");
                 if (item == null) { item = propertySet.CreateChildProperty(@"Material\ShaderPipeline"); }
-                item.Guid = (Guid)value;
+                item.Guid = value;
             }
         }
         [Browsable(false)]

@@ -51,7 +51,7 @@ namespace AlneRa
                     propertySet.RemoveChildProperty(@"MaterialVariation\BaseMaterialVariationReference");
                     item = propertySet.CreateChildProperty(@"MaterialVariation\ModelReference");
                 }
-                item.Guid = (Guid)value;
+                item.Guid = value;
             }
         }
         [Category("References")]
@@ -73,7 +73,7 @@ namespace AlneRa
                     propertySet.RemoveChildProperty(@"MaterialVariation\ModelReference");
                     item = propertySet.CreateChildProperty(@"MaterialVariation\BaseMaterialVariationReference");
                 }
-                item.Guid = (Guid)value;
+                item.Guid = value;
             }
         }
         [Category("References")]
@@ -191,7 +191,7 @@ namespace AlneRa
                     if (!bRuntimeGenerated) { throw new Exception("Cannot modify asset from disk"); }
                     var item = set.GetChildProperty("MaterialID");
                     if (item == null) { item = set.CreateChildProperty("MaterialID"); }
-                    item.Guid = (Guid)value;
+                    item.Guid = value;
                 }
             }
         }
