@@ -9,7 +9,7 @@ namespace AlneRa
     /// Builds seasonal variations in the background.
     /// </summary>
     [AssetFactory("4C4F5F62-A978-483E-9957-6604D12107A5", typeof(SeasonalVariationAsset))]
-    public class SeasonaleVariationFactory : IAssetFactory
+    public class SeasonalVariationFactory : IAssetFactory
     {
         public void Create(Guid id, Action<IAsset> action)
         {
