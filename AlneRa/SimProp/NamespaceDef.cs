@@ -124,7 +124,7 @@ namespace AlneRa.SimProp
             // without end on a miss.
             foreach (var includeNamespace in Includes)
             {
-                value = (includeNamespace.GetSymbolDef(guid));
+                value = includeNamespace.GetSymbolDef(guid);
                 if (value != null)
                     return value;
             }

@@ -402,7 +402,7 @@ namespace AlneRa.SimProp {
 				if(locid != Guid.Empty)
 					bw.Write(idToObjectSizeTable.IndexOfKey(locid));
 				else
-					bw.Write((Int32)0);
+					bw.Write(0);
 			}
 			switch(def.Type.Type) {
 			case Type.Byte4:
@@ -412,7 +412,7 @@ namespace AlneRa.SimProp {
 			case Type.Enum: case Type.Bool: case Type.Long: case Type.Long2: case Type.Long3: case Type.Long4: case Type.ULong:
 				int[] i = Int;
 				foreach(var n in i)
-					bw.Write((Int32)n);
+					bw.Write(n);
 				break;
 			case Type.Filetime:
 				long ft = Filetime.ToFileTimeUtc();
@@ -422,11 +422,11 @@ namespace AlneRa.SimProp {
 			case Type.Float: case Type.Float2: case Type.Float3: case Type.Float4: case Type.Matrix:
 				float[] f = Float;
 				foreach(var n in f)
-					bw.Write((float)n);
+					bw.Write(n);
 				break;
 			case Type.Double:
 				double[] d = Double;
-				bw.Write((Double)d[0]);
+				bw.Write(d[0]);
 				break;
 			case Type.Guid:
 				bw.Write(Guid.ToByteArray());
@@ -435,8 +435,8 @@ namespace AlneRa.SimProp {
 				byte[] bytes = System.Text.Encoding.UTF8.GetBytes((string)data ?? "");
 				// The written length includes the terminator byte, matching len - 1 in
 				// ReadBinaryData.
-				bw.Write((Int32)bytes.Length + 1);
-				bw.Write((byte[])bytes);
+				bw.Write(bytes.Length + 1);
+				bw.Write(bytes);
 				bw.Write((byte)0); // String terminator
 				break;
 			case Type.LLA:
@@ -459,7 +459,7 @@ namespace AlneRa.SimProp {
 				bw.Write((int)(pbh[2] / (180.0f / Int32.MaxValue)));
 				// The fourth zero int keeps the PBH record 16 bytes long; ReadBinaryData reads and
 				// discards it, so both sides must agree.
-				bw.Write((int)0); // Structure padding
+				bw.Write(0); // Structure padding
 				break;
 			default:
 				throw new InvalidDataException("UNEXPECTED TYPE FOR PROPERTY");
@@ -483,7 +483,7 @@ namespace AlneRa.SimProp {
 					x[i] = br.ReadInt32();
 				break;
 			case Type.Filetime:
-				long ft = (long)br.ReadUInt32();
+				long ft = br.ReadUInt32();
 				// The high word is read as signed so that the shift rebuilds the same 64-bit value
 				// WriteBinaryData split into two 32-bit halves.
 				ft |= ((long)br.ReadInt32() << 32);

@@ -48,7 +48,7 @@ namespace AlneRa.SimProp
             Int32 firstSymbol = reader.ReadInt32();
             // The first symbol is an index into the guid table, not a guid; an index beyond the
             // table throws from the lookup.
-            SymbolDef firstSymbolDef = symbols.GetSymbolDef(guidTable.GetKeyByIndex((Int32)firstSymbol));
+            SymbolDef firstSymbolDef = symbols.GetSymbolDef(guidTable.GetKeyByIndex(firstSymbol));
             if (firstSymbolDef == null || firstSymbolDef.Name != "Document")
             {
                 throw new Exception("Unexpected first symbol.");

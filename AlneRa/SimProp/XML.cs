@@ -46,7 +46,7 @@ namespace AlneRa.SimProp
                         if (symbolDef.Type.Type == Type.PropertySet)
                         {
                             PropertySet propSet = new PropertySet((PropertySetDef)symbolDef);
-                            (propSet).ReadXML(symbols, reader);
+                            propSet.ReadXML(symbols, reader);
                             return propSet;
                         }
                         else
