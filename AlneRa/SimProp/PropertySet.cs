@@ -1070,7 +1070,7 @@ namespace AlneRa.SimProp
 
                             // A type value of 0 marks the end record that WriteBinaryData emits as
                             // a zero id.
-                            if (child.Type.Type != 0)
+                            if (child.Type.Type != Type.None)
                             {
                                 if (child.Type.Type == Type.PropertySet)
                                 {
