@@ -314,18 +314,18 @@ namespace AlneRa.SimProp {
 				data = text;
 				break;
 			case Type.LLA:
-				string[] llqStr = text.Split(',');
+				string[] llaParts = text.Split(',');
 				// The text must split into exactly three comma parts even for the
 				// degree/minute/second notations, so a position without an altitude is rejected
 				// here.
-				if(llqStr == null || llqStr.Length != 3)
+				if(llaParts == null || llaParts.Length != 3)
 					throw new Exception("Unsupported LLA format in xml");
 
 				double[] lla = null;
 				// Plain "lat,lon,alt" decimal text is tried first; any parse failure leaves lla
 				// null and falls through to the notation patterns.
 				try {
-					lla = llqStr.Select(n => Convert.ToDouble(n, CultureInfo.InvariantCulture)).ToArray();
+					lla = llaParts.Select(n => Convert.ToDouble(n, CultureInfo.InvariantCulture)).ToArray();
 				} catch {
 				}
 

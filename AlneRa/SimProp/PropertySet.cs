@@ -853,13 +853,13 @@ namespace AlneRa.SimProp
             // The namespace prefix is written only when the parent's namespace does not define
             // this symbol. This keeps nested elements short while still being able to resolve them
             // on read.
-            string str = "";
+            string ns = "";
             if (parentNamespace == null || parentNamespace.GetSymbolDef(this.def.Id) == null)
             {
-                str = this.def.namespaceDef.Name + ".";
+                ns = this.def.namespaceDef.Name + ".";
             }
 
-            xw.WriteStartElement(str + this.def.Name);
+            xw.WriteStartElement(ns + this.def.Name);
 
             // Attribute properties are written first because XML attributes must come before any
             // child content of the start element.
@@ -1017,24 +1017,24 @@ namespace AlneRa.SimProp
             // Children are written to a buffer first, because the size prefix must come before the
             // body.
             MemoryStream stream = new MemoryStream();
-            BinaryWriter bw2 = new BinaryWriter(stream);
+            BinaryWriter bodyWriter = new BinaryWriter(stream);
             foreach (Property p in this.childProperties)
             {
-                p.WriteBinaryData(idToObjectSizeTable, format, bw2);
+                p.WriteBinaryData(idToObjectSizeTable, format, bodyWriter);
             }
 
             foreach (PropertySet s in this.childSets)
             {
-                s.WriteBinaryData(idToObjectSizeTable, format, bw2);
+                s.WriteBinaryData(idToObjectSizeTable, format, bodyWriter);
             }
 
             // A zero id ends the child list. FlightBinary writes a second zero that the reader
             // skips.
-            bw2.Write(0);
+            bodyWriter.Write(0);
 
             if (format == Format.FlightBinary)
             {
-                bw2.Write(0);
+                bodyWriter.Write(0);
             }
 
             // GetBuffer can be longer than the data, so only Length bytes are copied. For example,

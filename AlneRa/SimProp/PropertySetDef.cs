@@ -25,12 +25,12 @@ namespace AlneRa.SimProp
             // other type.
             this.Type = symbols.LookupTypeDefByName("SET");
 
-            XAttribute a0 = def.Attribute("policy");
-            if (a0 != null)
+            XAttribute policyAttrib = def.Attribute("policy");
+            if (policyAttrib != null)
             {
                 // Without a policy attribute the default enum value is kept, and the code only
                 // ever tests for Inclusive.
-                this.policy = LookupPolicyByName(a0.Value);
+                this.policy = LookupPolicyByName(policyAttrib.Value);
             }
 
             XAttribute baseOf = def.Attribute("basedOn");
@@ -61,23 +61,23 @@ namespace AlneRa.SimProp
 
             // The four lists are appended in step, so an index found in propertyNames also indexes
             // properties and both override lists. A missing name attribute throws.
-            foreach (XElement e1 in def.Descendants("property"))
+            foreach (XElement propertyElement in def.Descendants("property"))
             {
-                string propertyName = e1.Attribute("name").Value;
+                string propertyName = propertyElement.Attribute("name").Value;
                 this.propertyNames.Add(propertyName);
 
                 Localize localization = Localize.Unknown;
-                XAttribute l1 = e1.Attribute("localize");
-                if (l1 != null)
+                XAttribute localizeAttrib = propertyElement.Attribute("localize");
+                if (localizeAttrib != null)
                 {
-                    localization = LookupLocalizeByName(l1.Value);
+                    localization = LookupLocalizeByName(localizeAttrib.Value);
                 }
 
                 Cardinality cardinality = Cardinality.Unknown;
-                XAttribute c1 = e1.Attribute("cardinality");
-                if (c1 != null)
+                XAttribute cardinalityAttrib = propertyElement.Attribute("cardinality");
+                if (cardinalityAttrib != null)
                 {
-                    cardinality = LookupCardinalityByName(c1.Value);
+                    cardinality = LookupCardinalityByName(cardinalityAttrib.Value);
                 }
 
                 // Unknown means no override, and callers then fall back to the symbol's own value.
