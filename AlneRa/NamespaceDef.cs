@@ -50,9 +50,9 @@ namespace AlneRa
             PropertyDefs = new Dictionary<Guid, SymbolDef>();
             foreach (var pd in propDefs)
                 {
-                var def2 = new PropertyDef(symbols, this, pd);
+                var propertyDef = new PropertyDef(symbols, this, pd);
                 // A duplicate id in the same file makes Add throw.
-                PropertyDefs.Add(def2.Id, def2);
+                PropertyDefs.Add(propertyDef.Id, propertyDef);
                 }
 
             // Second pass is for the set definitions.
@@ -60,8 +60,8 @@ namespace AlneRa
             SetDefs = new Dictionary<Guid, SymbolDef>();
             foreach (var sd in setDefs)
                 {
-                var def2 = new PropertySetDef(symbols, this, sd);
-                SetDefs.Add(def2.Id, def2);
+                var setDef = new PropertySetDef(symbols, this, sd);
+                SetDefs.Add(setDef.Id, setDef);
                 }
 
             // Third pass completes the set definitions.
@@ -121,15 +121,15 @@ namespace AlneRa
             {
             // Names match ignoring case; local properties take priority over local sets, which
             // take priority over includes.
-            var matches1 = PropertyDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (matches1.Count() > 0)
+            var matchingPropDefs = PropertyDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (matchingPropDefs.Count() > 0)
                 {
-                var match1 = matches1.First();
+                var match1 = matchingPropDefs.First();
                 return match1.Value;
                 }
 
-            var matches2 = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (matches2.Count() > 0) return matches2.First().Value;
+            var matchingSetDefs = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (matchingSetDefs.Count() > 0) return matchingSetDefs.First().Value;
 
             foreach (var def in Includes)
                 {
@@ -142,15 +142,15 @@ namespace AlneRa
 
         internal Guid LookupSymbolIDByName(string name)
             {
-            var matches1 = PropertyDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (matches1.Count() > 0)
+            var matchingPropDefs = PropertyDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (matchingPropDefs.Count() > 0)
                 {
-                var match1 = matches1.First();
+                var match1 = matchingPropDefs.First();
                 return match1.Key;
                 }
 
-            var matches2 = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (matches2.Count() > 0) return matches2.First().Key;
+            var matchingSetDefs = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (matchingSetDefs.Count() > 0) return matchingSetDefs.First().Key;
 
             foreach (var def in Includes)
                 {
@@ -164,13 +164,13 @@ namespace AlneRa
 
         internal PropertySetDef LookupSetDefByName(string name)
             {
-            var matches2 = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (matches2.Count() > 0) return (PropertySetDef)matches2.First().Value;
+            var matchingSetDefs = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (matchingSetDefs.Count() > 0) return (PropertySetDef)matchingSetDefs.First().Value;
 
             foreach (var def in Includes)
                 {
-                var id = def.LookupSetDefByName(name);
-                if (id != null) return id;
+                var setDef = def.LookupSetDefByName(name);
+                if (setDef != null) return setDef;
                 }
 
             return null;
