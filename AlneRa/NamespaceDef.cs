@@ -124,8 +124,7 @@ namespace AlneRa
             var matchingPropDefs = PropertyDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
             if (matchingPropDefs.Count() > 0)
                 {
-                var match1 = matchingPropDefs.First();
-                return match1.Value;
+                return matchingPropDefs.First().Value;
                 }
 
             var matchingSetDefs = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
@@ -145,8 +144,7 @@ namespace AlneRa
             var matchingPropDefs = PropertyDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
             if (matchingPropDefs.Count() > 0)
                 {
-                var match1 = matchingPropDefs.First();
-                return match1.Key;
+                return matchingPropDefs.First().Key;
                 }
 
             var matchingSetDefs = SetDefs.Where(x => x.Value.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
