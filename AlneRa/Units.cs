@@ -353,7 +353,7 @@ namespace AlneRa
                 case Unit.ENUM:
                     // Any nonzero value prints True, including negatives and NaN, because NaN != 0
                     // is true.
-                    return ""+((m_value != 0) ? "True" : "False") ;
+                    return (m_value != 0) ? "True" : "False";
                 
                 default:
                     // 3.5 in FEET prints "3.5 ft". Units with an empty symbol keep the separating
